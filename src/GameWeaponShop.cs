@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GameWeaponShop : MonoBehaviour
+{
+	public enum WeaponType
+	{
+		Normal,
+		Special
+	}
+
+	public UIGrid weaponGrid;
+
+	public UISprite weaponItem;
+
+	public UIGrid dotGird;
+
+	public UISprite dot;
+
+	public UICenterOnChild centerOnChild;
+
+	public GameWeaponShop.WeaponType weaponType;
+
+	private List<string> rangedWeaponNames = new List<string>();
+
+	/// <summary>
+	/// The list is sorted before it is built, since the build walks rangedWeaponNames in order.
+	/// </summary>
+	private void Start()
+	{
+		this.SortWeaponNameList();
+		this.CreatWeaponList(this.weaponType);
+	}
+
+	/// <summary>
+	/// Soft-currency weapons come first by ascending price, then hard-currency ones, again by
+	/// price.
+	/// </summary>
+	private void SortWeaponNameList()
+	{
+		// This is the shared list from the config manager, and matched names are removed from it,
+		// so the source list is emptied as it sorts.
+		List<string> rangedWeaponNames = SingletonMonoBehaviour<ConfigDataManager>.Instance.RangedWeaponNames;
+		List<int> list = new List<int>();
+		List<int> list2 = new List<int>();
+		for (int i = 0; i < rangedWeaponNames.Count; i++)
+		{
+			Weapon.RangedWeaponConfigTable rangedWeaponConfigTable = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(rangedWeaponNames[i]);
+			RangedWeaponConfig baseConfigData = rangedWeaponConfigTable.GetBaseConfigData();
+			if (GetWeaponData.GetWeaponCostIsHard(rangedWeaponNames[i]))
+			{
+				list2.Add(baseConfigData.HardCurrencyCost);
+			}
+			else
+			{
+				list.Add(baseConfigData.SoftCurrencyCost);
+			}
+		}
+		list2.Sort();
+		list.Sort();
+		for (int j = 0; j < list.Count; j++)
+		{
+			for (int k = 0; k < rangedWeaponNames.Count; k++)
+			{
+				Weapon.RangedWeaponConfigTable rangedWeaponConfigTable2 = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(rangedWeaponNames[k]);
+				RangedWeaponConfig baseConfigData2 = rangedWeaponConfigTable2.GetBaseConfigData();
+				// Weapons with the same price are matched in their config order, one per sorted
+				// entry. The match only checks the price, not the currency type, so a hard weapon
+				// whose soft cost is equal can be taken here.
+				if (baseConfigData2.SoftCurrencyCost == list[j])
+				{
+					this.rangedWeaponNames.Add(rangedWeaponNames[k]);
+					rangedWeaponNames.Remove(rangedWeaponNames[k]);
+					break;
+				}
+			}
+		}
+		for (int l = 0; l < list2.Count; l++)
+		{
+			for (int m = 0; m < rangedWeaponNames.Count; m++)
+			{
+				Weapon.RangedWeaponConfigTable rangedWeaponConfigTable3 = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(rangedWeaponNames[m]);
+				RangedWeaponConfig baseConfigData3 = rangedWeaponConfigTable3.GetBaseConfigData();
+				if (baseConfigData3.HardCurrencyCost == list2[l])
+				{
+					this.rangedWeaponNames.Add(rangedWeaponNames[m]);
+					rangedWeaponNames.Remove(rangedWeaponNames[m]);
+					break;
+				}
+			}
+		}
+	}
+
+	public void CreatWeaponList(GameWeaponShop.WeaponType type)
+	{
+		// Counts only the shown items, which decides which of them get a page dot.
+		int num = 0;
+		for (int i = 0; i < this.weaponGrid.GetChildList().Count; i++)
+		{
+			// Destroy takes effect at the end of the frame, so the child list stays stable while
+			// this loop runs.
+			UnityEngine.Object.Destroy(this.weaponGrid.GetChildList()[i].gameObject);
+		}
+		for (int j = 0; j < this.dotGird.GetChildList().Count; j++)
+		{
+			UnityEngine.Object.Destroy(this.dotGird.GetChildList()[j].gameObject);
+		}
+		for (int k = 0; k < this.rangedWeaponNames.Count; k++)
+		{
+			string text = this.rangedWeaponNames[k];
+			Weapon.RangedWeaponConfigTable rangedWeaponConfigTable = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(text);
+			RangedWeaponConfig baseConfigData = rangedWeaponConfigTable.GetBaseConfigData();
+			bool flag = false;
+			// Hidden weapons are never listed, whatever the type.
+			if (baseConfigData.IsHidden)
+			{
+				continue;
+			}
+			if (type == GameWeaponShop.WeaponType.Normal)
+			{
+				flag = true;
+			} 
+			else if (type == GameWeaponShop.WeaponType.Special)
+			{
+				continue;
+			}
+			if (flag)
+			{
+				GameObject gameObject = UnityEngine.Object.Instantiate(this.weaponItem.gameObject) as GameObject;
+				gameObject.transform.parent = this.weaponGrid.transform;
+				gameObject.transform.localScale = this.weaponItem.transform.localScale;
+				gameObject.gameObject.SetActive(true);
+				gameObject.gameObject.name = text;
+				GameShopWeaponItem component = gameObject.GetComponent<GameShopWeaponItem>();
+				component.Init(text);
+				// One dot is made for every two items, for items 0, 2, 4 and so on.
+				if (num % 2 == 0)
+				{
+					GameObject gameObject2 = UnityEngine.Object.Instantiate(this.dot.gameObject) as GameObject;
+					gameObject2.transform.parent = this.dotGird.transform;
+					gameObject2.transform.localScale = this.dot.transform.localScale;
+					gameObject2.gameObject.SetActive(true);
+					component.dot = gameObject2.gameObject.FindChildByName("Dot").GetComponent<UISprite>();
+				}
+				num++;
+			}
+		}
+		// Reposition runs now so the layout is ready while the grids are hidden.
+		this.weaponGrid.repositionNow = true;
+		this.dotGird.repositionNow = true;
+		this.weaponGrid.Reposition();
+		this.dotGird.Reposition();
+		this.weaponGrid.gameObject.SetActive(false);
+		this.dotGird.gameObject.SetActive(false);
+		// The grids are shown again after a short delay, so they appear with their layout already
+		// in place.
+		Invoke("OpenGrid", 0.01f);
+	}
+
+	public void OpenGrid()
+	{
+		this.weaponGrid.gameObject.SetActive(true);
+		this.dotGird.gameObject.SetActive(true);
+	}
+
+	public void ResetList()
+	{
+		for (int i = 0; i < this.weaponGrid.GetChildList().Count; i++)
+		{
+			GameShopWeaponItem component = this.weaponGrid.GetChildList()[i].gameObject.GetComponent<GameShopWeaponItem>();
+			component.ResetInfo();
+		}
+	}
+
+	private void Update()
+	{
+	}
+
+	/// <summary>
+	/// Runs each time the tab is shown, so equip state changed elsewhere is picked up.
+	/// </summary>
+	private void OnEnable()
+	{
+		this.ResetList();
+	}
+}

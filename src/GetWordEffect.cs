@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class GetWordEffect : MonoBehaviour {
+    public UILabel label;
+
+	// Use this for initialization
+	void Start () {
+		SoundManager.PlaySFX(SingletonMonoBehaviour<DHSound>.Instance.UI_Gold);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    public void toDestroy() {
+        Destroy(gameObject);
+    }
+
+    public static void DestoryGetWord() {
+        GameObject tmp = GameObject.Find("GetWordEffect");
+        if (tmp != null) {
+            Destroy(tmp);
+        }
+    }
+
+    public static void Creat(string text) {
+        GameObject tmp = GameObject.Find("GetWordEffect");
+        if (tmp != null) {
+            Destroy(tmp);
+        }
+        GameObject obj = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/GetWordEffect", typeof(GameObject));
+        GameObject newObj = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, obj);
+        newObj.name = "GetWordEffect";
+        newObj.GetComponent<GetWordEffect>().label.text = text;
+    }
+
+}

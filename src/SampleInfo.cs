@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class SampleInfo : MonoBehaviour {
+	/// <summary>
+	/// OnGUI runs several times per frame, so the text and button are drawn again each time; the
+	/// button opens the library's site.
+	/// </summary>
+	void OnGUI () {
+		GUILayout.Label("iTween can spin, shake, punch, move, handle audio, fade color and transparency \nand much more with each task needing only one line of code.");
+		GUILayout.BeginHorizontal();	
+		GUILayout.Label("iTween works with C#, JavaScript and Boo. For full documentation and examples visit:");
+		if(GUILayout.Button("http://itween.pixelplacement.com")){
+			Application.OpenURL("http://itween.pixelplacement.com");	
+		}
+		GUILayout.EndHorizontal();
+	}
+}

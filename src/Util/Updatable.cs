@@ -1,0 +1,10 @@
+namespace Util
+{
+	/// <summary>
+	/// Lets objects be driven by an explicit per-frame Update call.
+	/// </summary>
+	public interface Updatable
+	{
+		void Update();
+	}
+}
