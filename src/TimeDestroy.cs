@@ -16,9 +16,7 @@ public class TimeDestroy : MonoBehaviour
 
     void Update()
     {
-        // Dividing by timeScale turns scaled time back into real time; a timeScale of 0 gives
-        // Infinity or NaN here.
-        realTime += Time.deltaTime / Time.timeScale;
+        realTime += Time.unscaledDeltaTime;
 
         if (realTime > Dtime)
         {

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// A component of which the scene holds one: Instance finds it, active or not, and keeps it.
+/// </summary>
+public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
+{
+	private static T s_instance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (s_instance == null)
+			{
+				s_instance = null;
+				foreach (T found in Resources.FindObjectsOfTypeAll<T>())
+				{
+					s_instance = found;
+					break;
+				}
+			}
+			return s_instance;
+		}
+	}
+
+	public static bool Exists
+	{
+		get { return Instance != null; }
+	}
+}

@@ -1,0 +1,209 @@
+// Stand-in for UnityEngine's cameras, animation, audio, renderers, lights and assets: they hold
+// their settings and record what plays; nothing is drawn or heard. Gizmos and GUILayout draw nothing.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Internal;
+
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public float nearClipPlane = 0.3f;
+		public float farClipPlane = 1000f;
+		public bool orthographic;
+		public float orthographicSize = 1f;
+		public float depth;
+
+		/// <summary>The first enabled camera tagged MainCamera.</summary>
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject go in Engine.AllSceneObjects(false))
+					if (go.tag == "MainCamera")
+					{
+						Camera c = go.GetComponent<Camera>();
+						if (c != null && c.enabled) return c;
+					}
+				return null;
+			}
+		}
+
+		public int pixelWidth { get { return Screen.width; } }
+		public int pixelHeight { get { return Screen.height; } }
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+		float HalfHeightAt(float distance)
+		{
+			return orthographic ? orthographicSize : distance * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+		}
+
+		/// <summary>Screen pixels (0,0 at the bottom left); z is the distance in front of the camera.</summary>
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			float h = HalfHeightAt(v.z);
+			if (h == 0f) h = 1e-6f;
+			return new Vector3((v.x / (h * aspect) + 1f) * 0.5f * pixelWidth, (v.y / h + 1f) * 0.5f * pixelHeight, v.z);
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			float h = HalfHeightAt(position.z);
+			Vector3 v = new Vector3((position.x / pixelWidth * 2f - 1f) * h * aspect, (position.y / pixelHeight * 2f - 1f) * h, position.z);
+			return transform.position + transform.rotation * v;
+		}
+
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+			Vector3 origin = orthographic ? near : transform.position;
+			Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
+			return new Ray(origin, orthographic ? transform.forward : far - origin);
+		}
+	}
+
+	/// <summary>Plays named clips; each lasts its length from <see cref="clips"/> ("name:seconds;..."), else one second.</summary>
+	public class Animation : Behaviour, IEngineTick
+	{
+		public string clips = "";
+		public WrapMode wrapMode = WrapMode.Once;
+		internal string m_playing;
+		internal float m_left;
+
+		public bool isPlaying { get { return m_playing != null; } }
+
+		public bool IsPlaying(string name) { return m_playing == name; }
+
+		public bool Play() { return Play(FirstClip()); }
+
+		public bool Play(string animation)
+		{
+			if (string.IsNullOrEmpty(animation)) return false;
+			m_playing = animation;
+			m_left = Length(animation);
+			return true;
+		}
+
+		public void Stop() { m_playing = null; }
+
+		string FirstClip()
+		{
+			string first = clips.Split(';')[0];
+			return first.Split(':')[0].Trim();
+		}
+
+		internal float Length(string animation)
+		{
+			foreach (string part in clips.Split(';'))
+			{
+				string[] kv = part.Split(':');
+				if (kv[0].Trim() == animation && kv.Length > 1) return float.Parse(kv[1], System.Globalization.CultureInfo.InvariantCulture);
+			}
+			return 1f;
+		}
+
+		void IEngineTick.EngineTick(float deltaTime)
+		{
+			if (m_playing == null || wrapMode == WrapMode.Loop) return;
+			m_left -= deltaTime;
+			if (m_left <= 0f) m_playing = null;
+		}
+	}
+
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+	public class AudioClip : Object
+	{
+		public float length { get { return 0f; } }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public bool loop;
+		public float volume = 1f;
+		internal AudioClip m_playing;
+
+		/// <summary>The clip playing, or null; the stand-in plays no sound.</summary>
+		public bool isPlaying { get { return m_playing != null; } }
+
+		public void Play() { m_playing = clip; }
+
+		public void PlayOneShot(AudioClip one) { m_playing = one; }
+
+		public void Stop() { m_playing = null; }
+	}
+
+	public class Texture : Object { }
+
+	public class Texture2D : Texture { }
+
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Texture mainTexture;
+		public int renderQueue = 2000;
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material[] materials = new Material[] { new Material() };
+		public Vector3 size = Vector3.one;
+
+		public Material material { get { return materials[0]; } set { materials[0] = value; } }
+
+		/// <summary>The renderer's box in its object's space, a unit box unless set.</summary>
+		internal Bounds localBounds { get { return new Bounds(Vector3.zero, size); } }
+
+		public Bounds bounds
+		{
+			get
+			{
+				Bounds b = new Bounds(transform.TransformPoint(Vector3.zero), Vector3.zero);
+				Vector3 e = size * 0.5f;
+				for (int i = 0; i < 8; i++)
+					b.Encapsulate(transform.TransformPoint(new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
+				return b;
+			}
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class SkinnedMeshRenderer : Renderer { }
+
+	public class LineRenderer : Renderer
+	{
+		internal readonly Dictionary<int, Vector3> m_positions = new Dictionary<int, Vector3>();
+
+		public void SetPosition(int index, Vector3 position) { m_positions[index] = position; }
+	}
+
+	public class TrailRenderer : Renderer { }
+
+	public class Light : Behaviour
+	{
+		public float intensity = 1f;
+	}
+
+	public static class Gizmos
+	{
+		public static Color color { get; set; }
+
+		public static void DrawSphere(Vector3 center, float radius) { }
+	}
+
+	public static class GUILayout
+	{
+		public static void Label(string text) { }
+
+		public static bool Button(string text) { return false; }
+
+		public static void BeginHorizontal() { }
+
+		public static void EndHorizontal() { }
+	}
+}

@@ -1,0 +1,202 @@
+// Stand-in for UnityEngine.Transform: the hierarchy and its local and world space math.
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.Internal;
+
+namespace UnityEngine
+{
+	public class Transform : Component, IEnumerable
+	{
+		internal Transform m_parent;
+		internal readonly List<Transform> m_children = new List<Transform>();
+		internal Vector3 m_localPosition = Vector3.zero;
+		internal Quaternion m_localRotation = Quaternion.identity;
+		internal Vector3 m_localScale = Vector3.one;
+
+		public Transform parent
+		{
+			get { return m_parent; }
+			set { SetParent(value, true); }
+		}
+
+		public void SetParent(Transform p) { SetParent(p, true); }
+
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			if (p == m_parent) return;
+			Vector3 pos = position;
+			Quaternion rot = rotation;
+			Vector3 scale = lossyScale;
+			bool wasActive = gameObject.activeInHierarchy;
+			if (m_parent != null) m_parent.m_children.Remove(this);
+			else Engine.RemoveRoot(gameObject);
+			m_parent = p;
+			if (p != null) p.m_children.Add(this);
+			else if (gameObject.m_inScene) Engine.AddRoot(gameObject);
+			if (worldPositionStays)
+			{
+				position = pos;
+				rotation = rot;
+				Vector3 ps = p != null ? p.lossyScale : Vector3.one;
+				m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+			}
+			if (p != null && p.gameObject.m_inScene != gameObject.m_inScene)
+			{
+				if (p.gameObject.m_inScene) Engine.AddToScene(gameObject);
+			}
+			else if (wasActive != gameObject.activeInHierarchy) Engine.ActivationChanged(gameObject, !wasActive);
+		}
+
+		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
+
+		public Transform root
+		{
+			get
+			{
+				Transform t = this;
+				while (t.m_parent != null) t = t.m_parent;
+				return t;
+			}
+		}
+
+		public int childCount { get { return m_children.Count; } }
+
+		public Transform GetChild(int index) { return m_children[index]; }
+
+		public int GetSiblingIndex() { return m_parent != null ? m_parent.m_children.IndexOf(this) : 0; }
+
+		public void DetachChildren()
+		{
+			foreach (Transform child in m_children.ToArray()) child.SetParent(null, true);
+		}
+
+		public bool IsChildOf(Transform p)
+		{
+			for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true;
+			return false;
+		}
+
+		/// <summary>Finds a child by name or by path ("A/B"), inactive ones too.</summary>
+		public Transform Find(string path)
+		{
+			Transform t = this;
+			foreach (string part in path.Split('/'))
+			{
+				if (part.Length == 0) continue;
+				if (part == "..") { t = t.m_parent; if (t == null) return null; continue; }
+				Transform next = null;
+				foreach (Transform c in t.m_children)
+					if (c.gameObject.name == part && !c.gameObject.m_destroyed) { next = c; break; }
+				if (next == null) return null;
+				t = next;
+			}
+			return t;
+		}
+
+		public Transform FindChild(string path) { return Find(path); }
+
+		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
+
+		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
+		public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
+		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
+		public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
+
+		public Vector3 position
+		{
+			get { return m_parent != null ? m_parent.TransformPoint(m_localPosition) : m_localPosition; }
+			set { m_localPosition = m_parent != null ? m_parent.InverseTransformPoint(value) : value; }
+		}
+
+		public Quaternion rotation
+		{
+			get { return m_parent != null ? m_parent.rotation * m_localRotation : m_localRotation; }
+			set { m_localRotation = m_parent != null ? Quaternion.Inverse(m_parent.rotation) * value : value; }
+		}
+
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+
+		public Vector3 lossyScale
+		{
+			get { return m_parent != null ? Vector3.Scale(m_parent.lossyScale, m_localScale) : m_localScale; }
+		}
+
+		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
+		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 q = m_localRotation * Vector3.Scale(p, m_localScale) + m_localPosition;
+			return m_parent != null ? m_parent.TransformPoint(q) : q;
+		}
+
+		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			Vector3 q = m_parent != null ? m_parent.InverseTransformPoint(p) : p;
+			q = Quaternion.Inverse(m_localRotation) * (q - m_localPosition);
+			return new Vector3(Div(q.x, m_localScale.x), Div(q.y, m_localScale.y), Div(q.z, m_localScale.z));
+		}
+
+		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+
+		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+
+		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+
+		public void Translate(Vector3 translation, Space relativeTo)
+		{
+			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
+		}
+
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+
+		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
+
+		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
+
+		public void Rotate(Vector3 eulers, Space relativeTo)
+		{
+			Quaternion q = Quaternion.Euler(eulers);
+			if (relativeTo == Space.Self) m_localRotation = m_localRotation * q;
+			else rotation = q * rotation;
+		}
+
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+
+		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
+
+		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
+
+		public void Rotate(Vector3 axis, float angle, Space relativeTo)
+		{
+			Vector3 worldAxis = relativeTo == Space.Self ? TransformDirection(axis) : axis;
+			rotation = Quaternion.AngleAxis(angle, worldAxis) * rotation;
+		}
+
+		public void RotateAround(Vector3 point, Vector3 axis, float angle)
+		{
+			Quaternion q = Quaternion.AngleAxis(angle, axis);
+			position = point + q * (position - point);
+			rotation = q * rotation;
+		}
+
+		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+
+		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
+
+		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+
+		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		{
+			Vector3 dir = worldPosition - position;
+			if (dir.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(dir, worldUp);
+		}
+
+		internal override void DestroyNow() { Debug.LogError("Destroying the Transform component is not allowed."); }
+	}
+
+	public enum Space { World, Self }
+}
