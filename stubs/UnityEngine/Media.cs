@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's cameras, animation, audio, renderers, lights and assets: they hold
-// their settings and record what plays; nothing is drawn or heard. Gizmos and GUILayout draw nothing.
+// Stand-in for UnityEngine's cameras, animation, animators, audio, renderers, lights and assets: they
+// hold their settings and record what plays; nothing is drawn or heard. Gizmos and GUILayout draw nothing.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Internal;
@@ -112,6 +112,25 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>Records the bool parameters set on it; parameters are named by StringToHash.</summary>
+	public class Animator : Behaviour
+	{
+		internal readonly Dictionary<int, bool> m_bools = new Dictionary<int, bool>();
+
+		/// <summary>A stable hash of the name (FNV-1a).</summary>
+		public static int StringToHash(string name)
+		{
+			unchecked
+			{
+				uint h = 2166136261;
+				foreach (char c in name) h = (h ^ c) * 16777619;
+				return (int)h;
+			}
+		}
+
+		public void SetBool(int id, bool value) { m_bools[id] = value; }
+	}
+
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public class AudioClip : Object
@@ -119,21 +138,31 @@ namespace UnityEngine
 		public float length { get { return 0f; } }
 	}
 
-	public class AudioSource : Behaviour
+	/// <summary>Records the clip playing; a clip that doesn't loop ends after its length. No sound.</summary>
+	public class AudioSource : Behaviour, IEngineTick
 	{
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1f;
 		internal AudioClip m_playing;
+		float m_time;
 
-		/// <summary>The clip playing, or null; the stand-in plays no sound.</summary>
 		public bool isPlaying { get { return m_playing != null; } }
 
-		public void Play() { m_playing = clip; }
-
-		public void PlayOneShot(AudioClip one) { m_playing = one; }
+		public void Play()
+		{
+			m_playing = clip;
+			m_time = 0f;
+		}
 
 		public void Stop() { m_playing = null; }
+
+		void IEngineTick.EngineTick(float deltaTime)
+		{
+			if (m_playing == null || loop) return;
+			m_time += deltaTime;
+			if (m_time >= m_playing.length) m_playing = null;
+		}
 	}
 
 	public class Texture : Object { }

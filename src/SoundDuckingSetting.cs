@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a sound lowers the others while it plays.
+/// </summary>
+public enum SoundDuckingSetting
+{
+	DoNotDuck,
+	Duck
+}
