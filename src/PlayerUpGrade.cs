@@ -6,7 +6,6 @@ using Enums = AlviNia.Enums;
 using Strings = AlviNia.Strings;
 using eCurrency = AlviNia.Enums.eCurrency;
 
-using ch.sycoforge.Decal;
 
 /// <summary>
 /// Upgrade screen for six abilities. UpGradeButton index i maps to PlayerUpGradeManager.Type in

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ch.sycoforge.Decal;
 using UnityEngine;
 using AlviNia;
 

@@ -1,8 +1,6 @@
 namespace UnitSpace
 {
-using Beltelio;
 using UnityEngine;
-using UtageExtensions;
 
 	#region 爆撃破壊するexecutor
     /// <summary>

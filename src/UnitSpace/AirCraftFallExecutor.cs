@@ -1,8 +1,6 @@
 namespace UnitSpace
 {
-	using Beltelio;
 	using UnityEngine;
-	using UtageExtensions;
 	#region 胴体落下executor
     /// <summary>
     /// Crash sequence: flies the aircraft to a random fall node while it trails smoke and starts an

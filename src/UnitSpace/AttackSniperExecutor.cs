@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using UnitSpace;
-using UnityUtil;
 
 namespace UnitSpace{
 	/// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ch.sycoforge.Decal.EX;
 namespace UnitSpace
 {
     /// <summary>

@@ -106,7 +106,7 @@ namespace UnityEngine.Internal
 			object clone = Activator.CreateInstance(type, true);
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsInitOnly) f.SetValue(clone, Convert(f.GetValue(value), map));
+					if (!f.IsInitOnly && !f.IsNotSerialized) f.SetValue(clone, Convert(f.GetValue(value), map));
 			return clone;
 		}
 	}

@@ -19,6 +19,12 @@ namespace UnityEngine.Internal
 		string Describe();
 	}
 
+	/// <summary>A serialized value that a prefab attribute sets from text naming objects by path (an NGUI event delegate, an anchor).</summary>
+	internal interface IPrefabValue
+	{
+		void Read(string text, Func<string, GameObject> find);
+	}
+
 	public static class Engine
 	{
 		internal class PendingInvoke

@@ -165,6 +165,37 @@ namespace UnityEngine
 		}
 	}
 
+	public struct Keyframe
+	{
+		public float time, value;
+
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
+	}
+
+	/// <summary>A curve through its keys, straight between them (tangents are not kept), flat past the ends.</summary>
+	[Serializable]
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+
+		public AnimationCurve() { keys = new Keyframe[0]; }
+
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+		public float Evaluate(float time)
+		{
+			if (keys == null || keys.Length == 0) return 0f;
+			if (time <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (time <= keys[i].time)
+				{
+					Keyframe a = keys[i - 1], b = keys[i];
+					return b.time > a.time ? Mathf.Lerp(a.value, b.value, (time - a.time) / (b.time - a.time)) : b.value;
+				}
+			return keys[keys.Length - 1].value;
+		}
+	}
+
 	public class Texture : Object { }
 
 	public class Texture2D : Texture { }
