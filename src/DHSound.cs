@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -10,7 +11,7 @@ public class DHSound : SingletonMonoBehaviour<DHSound>
 	public AudioClip Effect_AirPlane;
 	public AudioClip Effect_Bomb;
 	public AudioClip Final_Enemy_Fall;
-	public AudioClip Final_Enemy_Scream;
+	public List<AudioClip> Final_Enemy_Scream;
 	public AudioClip Girl_Cry;
 	public AudioClip GrenadeComeing;
 	public AudioClip MenuBGM;
@@ -29,7 +30,7 @@ public class DHSound : SingletonMonoBehaviour<DHSound>
 	public AudioClip button_click_normal;
 	public AudioClip button_click_select;
 	public AudioClip button_click_selectlevel;
-	public AudioClip char_player_grand;
+	public List<AudioClip> char_player_grand;
 	public AudioClip event_unlock;
 	public AudioClip fx_buy_gun;
 	public AudioClip fx_get_award;

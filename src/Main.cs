@@ -5,8 +5,162 @@ using UnityEngine;
 /// </summary>
 public class Main : SingletonMonoBehaviour<Main>
 {
+	public TeachManager TeachManager;
+
+	private ResourceManager m_resourceManager;
+
+	public PlayerData PlayerData;
+	public MissionManager MissionManager;
+	public NavNodeManager NavNodeManager = new NavNodeManager();
+	public PlayerUpGradeManager PlayerUpGradeManager;
+	public MadelDataManager MadelDataManager;
+	public UIRoot UIRoot;
+	public TopMenu TopMenu;
+	public KTPlayer Player;
+	/// <summary>
+	/// The enemies hold their fire (the tutorial's replays); it ends with the mission.
+	/// </summary>
+	public bool PeaceTime;
+
+	public ResourceManager ResourceManager
+	{
+		get { return m_resourceManager; }
+	}
+
+	/// <summary>
+	/// Also brings up the game's data: the ConfigDataManager on this object loads its tables here.
+	/// </summary>
 	void Awake()
 	{
 		DontDestroyOnLoad(gameObject);
+		TeachManager = new TeachManager();
+		m_resourceManager = AssetManager.Instance.ResourceManager;
+		gameObject.AddComponent<ConfigDataManager>();
+		gameObject.AddComponent<IOSNotification>();
+		PlayerData = new PlayerData();
+		MissionManager = new MissionManager();
+		PlayerUpGradeManager = new PlayerUpGradeManager();
+		PlayerUpGradeManager.LoadData();
+		MadelDataManager = new MadelDataManager();
+		MadelDataManager.LoadData();
+		LoadSceneObjects();
+	}
+
+	void OnLevelWasLoaded(int level)
+	{
+		LoadSceneObjects();
+	}
+
+	/// <summary>
+	/// The objects of the main scene, kept across level loads: the sounds, the billing SDK and its
+	/// receiver, the video ads, and the UI. Each is made only when it isn't there, so a level load brings back what was destroyed.
+	/// </summary>
+	private void LoadSceneObjects()
+	{
+		if (GameObject.Find("SoundControl") == null)
+		{
+			GameObject sound = (GameObject)Instantiate(m_resourceManager.LoadAsset("Prefabs/SoundControl", typeof(GameObject)));
+			sound.name = "SoundControl";
+			DontDestroyOnLoad(sound);
+		}
+		if (GameObject.Find("MMBill") == null)
+		{
+			DontDestroyOnLoad(new GameObject("MMBill", typeof(MMBill)));
+		}
+		if (GameObject.Find("BusinessApi") == null)
+		{
+			DontDestroyOnLoad(new GameObject("BusinessApi", typeof(BusinessApi)));
+		}
+		if (VideoAD.Instance == null)
+		{
+			new GameObject("VideoAD", typeof(VideoAD));
+		}
+		if (GameObject.Find("PlayerCamera") == null)
+		{
+			GameObject playerCamera = (GameObject)Instantiate(m_resourceManager.LoadAsset("Prefabs/PlayerCamera", typeof(GameObject)));
+			playerCamera.name = "PlayerCamera";
+		}
+		if (GameObject.Find("UI Root") == null)
+		{
+			GameObject uiRoot = (GameObject)Instantiate(m_resourceManager.LoadAsset("Prefabs/UI Root", typeof(GameObject)));
+			uiRoot.name = "UI Root";
+			DontDestroyOnLoad(uiRoot);
+			UIRoot = uiRoot.GetComponent<UIRoot>();
+			TopMenu = uiRoot.GetComponentInChildren<TopMenu>();
+		}
+	}
+
+	/// <summary>
+	/// Makes the player (Prefabs/Player), armed from the player's data; it is there when callback
+	/// is called.
+	/// </summary>
+	public void CreatePlayer(System.Action callback)
+	{
+		GameObject go = (GameObject)Instantiate(m_resourceManager.LoadAsset("Prefabs/Player", typeof(GameObject)));
+		go.name = "Player";
+		Player = go.GetComponent<KTPlayer>();
+		Player.Init();
+		if (callback != null)
+		{
+			callback();
+		}
+	}
+
+	public void DestroyPlayer()
+	{
+		if (Player != null)
+		{
+			Destroy(Player.gameObject);
+		}
+		Player = null;
+	}
+
+	/// <summary>
+	/// Puts the player on the environment's node and shows the world through its view.
+	/// </summary>
+	public void ShowPlayer()
+	{
+		Player.gameObject.SetActive(true);
+		Player.PlaceOnNode();
+		Player.SetVisible(true);
+		UIUtils.ShowWorld(true);
+	}
+
+	public void HidePlayer()
+	{
+		Player.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// The player made for an earlier mission, armed and healed again for this one.
+	/// </summary>
+	public void RestorePlayerVisuals()
+	{
+		Player.Init();
+		Player.SetVisible(true);
+	}
+
+	public void StartMission()
+	{
+		MissionManager.StartMission();
+		Player.control.Begin();
+	}
+
+	/// <summary>
+	/// Ends the mission being played, once: the HUD goes and the end screen comes.
+	/// </summary>
+	public void EndMission()
+	{
+		if (!MissionManager.IsMissionActive)
+		{
+			return;
+		}
+		HUDActionHandler.Show(false);
+		if (Player != null)
+		{
+			Player.control.EnableSlow = false;
+		}
+		PeaceTime = false;
+		MissionManager.FinishMission();
 	}
 }

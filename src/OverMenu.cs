@@ -436,9 +436,10 @@ public class OverMenu : MonoBehaviour {
 		
 		Umeng.Analytics.Event("ClickAgain", "ClickAgain"+ SingletonMonoBehaviour<Main>.Instance.MissionManager.CurrentMissionData.DisplayName	+SingletonMonoBehaviour<Main>.Instance.MissionManager.CurrentMissionData.Mode);
 		
-		// Energy is charged first; when there is not enough, nothing else happens.
+		// Energy is only checked here, as EnterGame.ReplayGame charges it; when there is not enough,
+		// nothing else happens.
 		int cost = SingletonMonoBehaviour<Main>.Instance.MissionManager.CurrentMissionData.EnergyCost;
-		if(!EnergyManage.ReduceEnergy(cost)){
+		if(EnergyManage.GetEnergy() < cost && !EnergyManage.ReduceEnergy(cost)){
 			return;
 		}
 		

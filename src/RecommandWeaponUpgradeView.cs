@@ -144,7 +144,7 @@ public class RecommandWeaponUpgradeView : MonoBehaviour
 			recView.Init(recData);
 			
 			UILabel desLabel = cell.GetComponentInChildren<UILabel>();
-			desLabel.text = recData.missionData.GetRecommendationString(i);
+			desLabel.text = recData.missionData.GetRecommendationString(recData.recIdx);
 			
 			recViews[i] = recView;
 		}

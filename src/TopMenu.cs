@@ -57,6 +57,13 @@ public class TopMenu : SingletonMonoBehaviour<TopMenu>
 
     public static int thisLevel;
 
+    /// <summary>Page ids of PageList, as listed above.</summary>
+    public enum MenuIndex
+    {
+        ChooseMode = 4,
+        MissionMenu = 5,
+    }
+
     private Vector2 Size;
     private bool MadelCountIsOK = false;
     private bool HasCheckLoadFinish = false;

@@ -12,6 +12,8 @@ public class UIPageData : MonoBehaviour {
 		Kill = 2,
 		WeaponUpData = 3,
 		WeaponGirlPage = 4,
+		Play = 5,
+		Speed = 6,
 	};
 
 	public static void SetLastPage(Page page){

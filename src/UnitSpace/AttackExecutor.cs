@@ -14,7 +14,7 @@ namespace UnitSpace
         /// </summary>
         public enum State
         {
-            Idle,
+            Idle, None = Idle,
             Cover,
             CrouchDown,
             Aiming,

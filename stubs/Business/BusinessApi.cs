@@ -44,10 +44,10 @@ public class BusinessApi : MonoBehaviour
 		Debug.Log("purchase " + productId + ": not paid");
 	}
 
-	/// <summary>What the store does on a paid purchase: the game's MMBill object is told the product.</summary>
-	public void ConfirmPurchase(string productId)
+	/// <summary>What the store does on a paid purchase: the game's receiving object is told the product.</summary>
+	public void ConfirmPurchase(string receiver, string callback, string productId)
 	{
-		GameObject.Find("MMBill").SendMessage("AddDiamond", productId);
+		GameObject.Find(receiver).SendMessage(callback, productId);
 	}
 }
 

@@ -1,5 +1,7 @@
 // Stands in for NGUI's EventDelegate: a method to call on an event, either a target behaviour's
-// method by name (serialized, so prefabs set it as "path:Method") or a C# callback.
+// method by name (serialized, so prefabs set it as "path:Method", or "path:Method(argPath.member)" to
+// pass the value of a field or property of a component at argPath, as NGUI's parameters do) or a C#
+// callback.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -13,6 +15,9 @@ public class EventDelegate : IPrefabValue
 
 	public MonoBehaviour target;
 	public string methodName;
+	/// <summary>The one parameter's source: a component and the name of its field or property; none when null.</summary>
+	public Component parameterObject;
+	public string parameterMember;
 	[NonSerialized] Callback m_callback;
 
 	public EventDelegate() { }
@@ -39,14 +44,22 @@ public class EventDelegate : IPrefabValue
 			return true;
 		}
 		if (target == null || string.IsNullOrEmpty(methodName)) return false;
-		MethodInfo method = Array.Find(Messages.Find(target.GetType(), methodName), m => m.GetParameters().Length == 0);
+		int count = parameterObject != null ? 1 : 0;
+		MethodInfo method = Array.Find(Messages.Find(target.GetType(), methodName), m => m.GetParameters().Length == count);
 		if (method == null)
 		{
-			Debug.LogError("EventDelegate: " + target.GetType().Name + " has no method " + methodName + "()");
+			Debug.LogError("EventDelegate: " + target.GetType().Name + " has no method " + methodName + " of " + count + " parameters");
 			return false;
 		}
-		Messages.Invoke(target, method, null);
+		Messages.Invoke(target, method, count == 1 ? new[] { ParameterValue() } : null);
 		return true;
+	}
+
+	object ParameterValue()
+	{
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		FieldInfo f = parameterObject.GetType().GetField(parameterMember, flags);
+		return f != null ? f.GetValue(parameterObject) : parameterObject.GetType().GetProperty(parameterMember, flags).GetValue(parameterObject);
 	}
 
 	public static void Execute(List<EventDelegate> list)
@@ -56,9 +69,24 @@ public class EventDelegate : IPrefabValue
 			if (d != null) d.Execute();
 	}
 
-	/// <summary>"path:Method": the first behaviour on the object at the path that has the method.</summary>
+	/// <summary>
+	/// "path:Method": the first behaviour on the object at the path that has the method;
+	/// "path:Method(argPath.member)" passes the member of the first component at argPath that has it.
+	/// </summary>
 	void IPrefabValue.Read(string text, Func<string, GameObject> find)
 	{
+		int open = text.IndexOf('(');
+		if (open > 0 && text.EndsWith(")"))
+		{
+			string arg = text.Substring(open + 1, text.Length - open - 2);
+			int dot = arg.LastIndexOf('.');
+			parameterMember = arg.Substring(dot + 1);
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			parameterObject = Array.Find(find(arg.Substring(0, dot)).GetComponents<Component>(),
+				c => c.GetType().GetField(parameterMember, flags) != null || c.GetType().GetProperty(parameterMember, flags) != null);
+			if (parameterObject == null) throw new FormatException("no component with " + parameterMember + " at " + arg);
+			text = text.Substring(0, open);
+		}
 		int colon = text.LastIndexOf(':');
 		methodName = text.Substring(colon + 1);
 		foreach (MonoBehaviour mb in find(text.Substring(0, colon)).GetComponents<MonoBehaviour>())

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static class NGUITools
 {
-	/// <summary>A copy of the prefab as the parent's child, at the parent's origin, unrotated and unscaled, on its layer.</summary>
+	/// <summary>A copy of the prefab as the parent's child, at the parent's origin, unrotated and unscaled, on its layer (the whole copy).</summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = (GameObject)Object.Instantiate(prefab);
@@ -14,9 +14,18 @@ public static class NGUITools
 			t.localPosition = Vector3.zero;
 			t.localRotation = Quaternion.identity;
 			t.localScale = Vector3.one;
-			go.layer = parent.layer;
+			SetLayer(go, parent.layer);
 		}
 		return go;
+	}
+
+	public const int UILayer = 5;
+
+	/// <summary>Puts the object and everything under it on the layer.</summary>
+	public static void SetLayer(GameObject go, int layer)
+	{
+		go.layer = layer;
+		foreach (Transform child in go.transform) SetLayer(child.gameObject, layer);
 	}
 
 	/// <summary>The component on the object or the nearest of its parents.</summary>

@@ -3,4 +3,9 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
+	/// <summary>The UI's objects are on the UI layer, as NGUI puts them, so world raycasts pass them by.</summary>
+	void Awake()
+	{
+		NGUITools.SetLayer(gameObject, NGUITools.UILayer);
+	}
 }

@@ -87,6 +87,7 @@ namespace UnityEngine.Internal
 			LoadedLevel = "";
 			Input.Clear();
 			Resources.ClearCache();
+			PlayerPrefs.Unload();
 		}
 
 		/// <summary>Runs frames of 1/30 second for the given seconds of unscaled time.</summary>
@@ -313,6 +314,10 @@ namespace UnityEngine.Internal
 			s_destroy.RemoveAll(d => d.target == null);
 			LoadedLevel = s_pendingLevel;
 			s_loadStart?.Invoke();
+			int index;
+			int.TryParse(LoadedLevel, out index);
+			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				if (Live(mb)) Messages.Send(mb, "OnLevelWasLoaded", index);
 			op.m_done = true;
 		}
 
@@ -322,10 +327,26 @@ namespace UnityEngine.Internal
 
 		// ---- the player's and the tests' hands ----
 
-		/// <summary>Finds an active object by its hierarchy path from a root.</summary>
+		/// <summary>
+		/// Finds an active object by its hierarchy path from a root. "Name[2]" in the path is the third
+		/// active object of that name there, to tell same-named siblings (list cells) apart.
+		/// </summary>
 		public static GameObject Get(string path)
 		{
-			return GameObject.Find(path.Contains("/") ? path : path + "/");
+			if (!path.Contains("]")) return GameObject.Find(path.Contains("/") ? path : path + "/");
+			IEnumerable<GameObject> level = Roots();
+			GameObject go = null;
+			foreach (string part in path.Split('/'))
+			{
+				int open = part.LastIndexOf('[');
+				bool indexed = open > 0 && part.EndsWith("]");
+				string name = indexed ? part.Substring(0, open) : part;
+				int index = indexed ? int.Parse(part.Substring(open + 1, part.Length - open - 2)) : 0;
+				go = level.Where(g => g.name == name && g.m_activeSelf && !g.m_destroyed).ElementAtOrDefault(index);
+				if (go == null) return null;
+				level = go.transform.m_children.Select(c => c.gameObject).ToArray();
+			}
+			return go;
 		}
 
 		/// <summary>Touches the object at the path as a finger would: OnPress(true), OnPress(false), OnClick.</summary>

@@ -13,7 +13,11 @@ namespace UnityEngine
 		public bool activated;
 		public Vector3 startPos;
 		public Vector3 endPos;
+		public OffMeshLink offMeshLink;
 	}
+
+	/// <summary>A link the agent crosses off the mesh (a jump or a rope); straight paths never use one.</summary>
+	public class OffMeshLink : Behaviour { }
 
 	public class NavMeshAgent : Behaviour, IEngineTick
 	{
@@ -49,12 +53,15 @@ namespace UnityEngine
 		{
 			m_destination = target;
 			m_hasPath = true;
+			m_stopped = false;
 			return true;
 		}
 
 		public bool CalculatePath(Vector3 targetPosition, NavMeshPath path) { return NavMesh.CalculatePath(transform.position, targetPosition, NavMesh.AllAreas, path); }
 
 		public void Stop() { m_stopped = true; }
+
+		public void Stop(bool stopUpdates) { m_stopped = true; }
 
 		public void Resume() { m_stopped = false; }
 
@@ -68,7 +75,12 @@ namespace UnityEngine
 			if (distance <= Mathf.Max(stoppingDistance, 1e-4f)) return;
 			Quaternion look = Quaternion.LookRotation(to);
 			transform.rotation = Quaternion.RotateTowards(transform.rotation, look, angularSpeed * deltaTime);
-			float step = Mathf.Min(speed * deltaTime, distance - stoppingDistance);
+			float step = speed * deltaTime;
+			if (distance - step <= stoppingDistance)
+			{
+				transform.position = new Vector3(m_destination.x, transform.position.y, m_destination.z);
+				return;
+			}
 			transform.position += to / distance * step;
 		}
 	}

@@ -114,17 +114,26 @@ namespace UnityEngine
 		public bool isKinematic;
 		public bool useGravity = true;
 
+		public Vector3 angularVelocity;
+
 		public void AddForce(Vector3 force) { velocity += force; }
+
+		public void AddTorque(Vector3 torque) { angularVelocity += torque; }
 
 		void IEngineTick.EngineTick(float deltaTime)
 		{
-			if (!isKinematic) transform.position += velocity * deltaTime;
+			if (isKinematic) return;
+			if (useGravity) velocity += Physics.gravity * deltaTime;
+			transform.position += velocity * deltaTime;
 		}
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~4;
+		/// <summary>All but Ignore Raycast (2) and UI (5): here the UI shares the world's space, so world rays must pass it by.</summary>
+		public const int DefaultRaycastLayers = ~(4 | 32);
+
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		static readonly HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
 
@@ -162,6 +171,15 @@ namespace UnityEngine
 				}
 			}
 			return found;
+		}
+
+		/// <summary>Every collider the ray passes into within the distance, in no set order.</summary>
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+		{
+			List<RaycastHit> hits = new List<RaycastHit>();
+			foreach (Collider c in Colliders())
+				if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Intersect(ray, maxDistance, out RaycastHit hit)) hits.Add(hit);
+			return hits.ToArray();
 		}
 
 		static List<Collider> Colliders()

@@ -181,6 +181,9 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Forgets what was read, so the next use reads the file again (as after a restart).</summary>
+		internal static void Unload() { s_values = null; }
+
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
 		public static int GetInt(string key, int defaultValue = 0)

@@ -121,6 +121,17 @@ namespace UnityEngine
 			get { return m_parent != null ? Vector3.Scale(m_parent.lossyScale, m_localScale) : m_localScale; }
 		}
 
+		public Matrix4x4 localToWorldMatrix
+		{
+			get
+			{
+				Matrix4x4 local = Matrix4x4.TRS(m_localPosition, m_localRotation, m_localScale);
+				return m_parent != null ? m_parent.localToWorldMatrix * local : local;
+			}
+		}
+
+		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
+
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }

@@ -1,0 +1,10 @@
+using XmlBridge;
+
+/// <summary>
+/// The one row of Data/PlayerConstants.
+/// </summary>
+public class PlayerConstants
+{
+	[Schema(SchemaAccess.External)]
+	public int MissionStarCount;
+}

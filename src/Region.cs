@@ -1,0 +1,12 @@
+/// <summary>
+/// A region of missions, as MissionManager.RegionDict holds it.
+/// </summary>
+public class Region
+{
+	public RegionData Data;
+
+	public Region(RegionData data)
+	{
+		Data = data;
+	}
+}

@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Weapon
+{
+	/// <summary>
+	/// The weapons the player owns and, per weapon and part, the upgrade stage fitted and the
+	/// highest stage bought. Everything is kept in PlayerPrefs under the given prefix.
+	/// </summary>
+	public class Inventory
+	{
+		private readonly string _prefix;
+		private readonly List<string> _items = new List<string>();
+
+		public Inventory(string prefix)
+		{
+			_prefix = prefix;
+			string saved = PlayerPrefs.GetString(_prefix, "");
+			if (saved.Length > 0)
+			{
+				_items.AddRange(saved.Split('|'));
+			}
+		}
+
+		public int NumItems
+		{
+			get { return _items.Count; }
+		}
+
+		public string GetItemName(int index)
+		{
+			return _items[index];
+		}
+
+		public bool HasItem(string name)
+		{
+			return _items.Contains(name);
+		}
+
+		public void AddItem(string name)
+		{
+			if (HasItem(name))
+			{
+				return;
+			}
+			_items.Add(name);
+			Save();
+		}
+
+		public void RemoveItem(string name)
+		{
+			if (_items.Remove(name))
+			{
+				Save();
+			}
+		}
+
+		public int GetUpgradeForItem(string name, RangedWeaponConfig.eUpgradeType type)
+		{
+			return PlayerPrefs.GetInt(Key(name, type, "fit"), 0);
+		}
+
+		public void SetUpgradeForItem(string name, RangedWeaponConfig.eUpgradeType type, int stage)
+		{
+			PlayerPrefs.SetInt(Key(name, type, "fit"), stage);
+		}
+
+		/// <summary>Fits the stage of one part on every weapon owned.</summary>
+		public void SetAllUpgradeForItem(RangedWeaponConfig.eUpgradeType type, int stage)
+		{
+			foreach (string name in _items)
+			{
+				SetUpgradeForItem(name, type, stage);
+			}
+		}
+
+		public int GetMaxUpgradeStageOwnedForItem(string name, RangedWeaponConfig.eUpgradeType type)
+		{
+			return PlayerPrefs.GetInt(Key(name, type, "owned"), 0);
+		}
+
+		public void SetMaxUpgradeStageOwnedForItem(string name, RangedWeaponConfig.eUpgradeType type, int stage)
+		{
+			PlayerPrefs.SetInt(Key(name, type, "owned"), stage);
+		}
+
+		/// <summary>The weapon's auto upgrade, an ItemSlotSaveData.AutoUpgradeStatus.</summary>
+		public void SetAutoUpgrade(string name, int status)
+		{
+			PlayerPrefs.SetInt(_prefix + "." + name + ".auto", status);
+		}
+
+		private string Key(string name, RangedWeaponConfig.eUpgradeType type, string what)
+		{
+			return _prefix + "." + name + "." + type + "." + what;
+		}
+
+		private void Save()
+		{
+			PlayerPrefs.SetString(_prefix, string.Join("|", _items.ToArray()));
+		}
+	}
+}

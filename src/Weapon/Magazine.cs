@@ -1,0 +1,9 @@
+namespace Weapon
+{
+	/// <summary>
+	/// The magazine fitted on a weapon.
+	/// </summary>
+	public class Magazine : Attachment
+	{
+	}
+}

@@ -1,0 +1,18 @@
+namespace Weapon
+{
+	/// <summary>
+	/// How far a shot reaches and how many surfaces it goes through before it stops.
+	/// </summary>
+	public class ProjectileData
+	{
+		public static readonly ProjectileData DefaultData = new ProjectileData();
+
+		/// <summary>
+		/// A piercing shot: goes on through every unit on its line.
+		/// </summary>
+		public static readonly ProjectileData PiercingData = new ProjectileData { MaxHits = int.MaxValue };
+
+		public float MaxDistance = 2000f;
+		public int MaxHits = 1;
+	}
+}

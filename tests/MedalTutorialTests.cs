@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Internal;
+using Xunit;
+
+public class MedalTutorialTests
+{
+	const string Container = "UI Root/TopMenu/UIRootContainer/";
+
+	public MedalTutorialTests()
+	{
+		Engine.Reset();
+	}
+
+	/// <summary>A new player at the main menu, the page stack as TopMenu.Start would make it.</summary>
+	static string Boot()
+	{
+		string data = TestGame.Boot();
+		Engine.Errors.Clear();
+		return data;
+	}
+
+	static string Text(string path)
+	{
+		return Engine.Get(path).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void AReachedMedalShowsItsProgressAndItsGiftIsGrantedOnce()
+	{
+		Boot();
+		PlayerData player = Main.Instance.PlayerData;
+		player.AddMadelCurrency(MadelDataManager.MadelType.Active, 1);
+		Main.Instance.MadelDataManager.LoadData();
+		Assert.Equal(1, Main.Instance.MadelDataManager.GetNewMadelCount());
+
+		Assert.True(Engine.Tap(Container + "MainMenu/Madel"));
+		Engine.Run(1f);
+		string first = Container + "MadelPanel/Scroll/View/Grid/UnitPane1/";
+		Assert.Equal("1/1", Text(first + "Hide/Bar/Label"));
+		Assert.Equal("领取", Text(first + "Hide/Get/Label"));
+		Assert.Equal("0/5", Text(Container + "MadelPanel/Scroll/View/Grid/UnitPane3/Hide/Bar/Label"));
+
+		int gems = player.GetCurrency(Enums.eCurrency.Hard);
+		Assert.True(Engine.Tap(first + "Hide/Get"));
+		Engine.Run(0.1f);
+		Assert.True(Engine.Tap("UI Root/GetGiftMenu(Clone)/BackSmall/Get"));
+		Engine.Run(0.1f);
+		Assert.Equal(gems + 10, player.GetCurrency(Enums.eCurrency.Hard));
+		Assert.True(player.GetMadelGot("0"));
+		Assert.Equal("已领取", Text(first + "Hide/Get/Label"));
+		Assert.Equal(0, Main.Instance.MadelDataManager.GetNewMadelCount());
+
+		Engine.Tap(first + "Hide/Get");
+		Engine.Run(0.1f);
+		Assert.Null(Engine.Get("UI Root/GetGiftMenu(Clone)"));
+		Assert.Equal(gems + 10, player.GetCurrency(Enums.eCurrency.Hard));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheLotteryDrawsFreeOnceADay()
+	{
+		Boot();
+		PlayerData player = Main.Instance.PlayerData;
+		const string page = "UI Root/LotteryPage(Clone)/";
+		LotteryPage.Creat();
+		Engine.Run(0.1f);
+		Assert.Equal("免费抽取", Text(page + "Draw/Label"));
+
+		int gems = player.GetCurrency(Enums.eCurrency.Hard);
+		Assert.True(Engine.Tap(page + "Draw"));
+		Engine.Run(0.1f);
+		Assert.Equal(gems + 50, player.GetCurrency(Enums.eCurrency.Hard));
+		Assert.Equal("宝石 X 50", Text(page + "GetGift/Label"));
+		Assert.Equal(DateTime.Now.Day, player.GetLotterylastDay());
+		Assert.Equal("抽取1次", Text(page + "Draw/Label"));
+
+		Assert.True(Engine.Tap(page + "GetGift/OK"));
+		Assert.True(Engine.Tap(page + "Draw"));
+		Engine.Run(0.1f);
+		Assert.Null(Engine.Get(page + "GetGift"));
+		Assert.Equal(gems + 50, player.GetCurrency(Enums.eCurrency.Hard));
+
+		// On another day the page opens with a free draw again.
+		player.SetLotterylastDay(DateTime.Now.Day % 28 + 1);
+		Assert.True(Engine.Tap(page + "Close"));
+		Engine.Run(0.1f);
+		LotteryPage.Creat();
+		Engine.Run(0.1f);
+		Assert.Equal("免费抽取", Text(page + "Draw/Label"));
+		Assert.True(Engine.Tap(page + "Draw"));
+		Engine.Run(0.1f);
+		Assert.NotNull(Engine.Get(page + "GetGift"));
+		Assert.Equal(DateTime.Now.Day, player.GetLotterylastDay());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheTurntableStopsOnAPrizeSlotAndRefusesASpinWhileTurning()
+	{
+		Boot();
+		const string page = "UI Root/TurnTablePage(Clone)/";
+		TurnTablePage.Create();
+		Engine.Run(0.1f);
+
+		Assert.True(Engine.Tap(page + "Start"));
+		Engine.Run(1f);
+		Assert.False(Engine.Tap(page + "Start"));
+		Assert.False(Engine.Tap(page + "Back"));
+		Engine.Run(5f);
+
+		// Only slots 0 (-27..27 degrees) and 3 (153..207) can be won.
+		float z = Engine.Get(page + "Needle").transform.localEulerAngles.z;
+		Assert.True(z <= 27.01f || z >= 332.99f || (z >= 152.99f && z <= 207.01f), "needle at " + z);
+		Assert.True(Engine.Tap(page + "Back"));
+		Engine.Run(0.1f);
+		Assert.Null(Engine.Get("UI Root/TurnTablePage(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheUpgradeLessonEndsOnBackAndNotOnAnotherButton()
+	{
+		Boot();
+		Assert.Equal(TeachManager.TeachState.Phone, Main.Instance.TeachManager.State);
+		Main.Instance.TeachManager.State = TeachManager.TeachState.UIUpGradeEndBack;
+
+		Assert.True(Engine.Tap(Container + "MainMenu/Madel"));
+		Engine.Run(0.2f);
+		Assert.Equal(TeachManager.TeachState.UIUpGradeEndBack, Main.Instance.TeachManager.State);
+
+		Assert.True(Engine.Tap("UI Root/TopMenu/TopBack/Back"));
+		Engine.Run(0.2f);
+		Assert.Equal(TeachManager.TeachState.End, Main.Instance.TeachManager.State);
+		Assert.Null(Engine.Get("UI Root/TeachMenu"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AFinishedTutorialStaysFinished()
+	{
+		string data = Boot();
+		Main.Instance.TeachManager.State = TeachManager.TeachState.UIUpGradeEndBack;
+		Assert.True(Engine.Tap("UI Root/TopMenu/TopBack/Set"));
+		Engine.Run(0.2f);
+
+		TestGame.Restart(data);
+		Assert.Equal(TeachManager.TeachState.End, Main.Instance.TeachManager.State);
+		TestGame.Boot();
+		Assert.Equal(TeachManager.TeachState.Phone, Main.Instance.TeachManager.State);
+	}
+}

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Internal;
+using Xunit;
+
+public class MenuTests
+{
+	const string Container = "UI Root/TopMenu/UIRootContainer/";
+
+	[Fact]
+	public void OutsideTheRealGameTheMenuShowsTheFakeUI()
+	{
+		TestGame.Boot();
+		Assert.NotNull(GameObject.Find("UI Root/FakeUI(Clone)"));
+		Assert.Null(TopMenu.Instance.PageList);
+	}
+
+	[Fact]
+	public void PagesOpenOnTheStackAndBackReturns()
+	{
+		TestGame.Boot();
+		TopMenu.Instance.PageList = new List<int> { 0 };
+
+		Assert.True(Engine.Tap(Container + "MainMenu/Mission"));
+		Engine.Run(0.2f);
+		Assert.NotNull(GameObject.Find(Container + "MissionPanel"));
+		Assert.Null(GameObject.Find(Container + "MainMenu"));
+		Assert.Equal(new List<int> { 0, 5 }, TopMenu.Instance.PageList);
+
+		Assert.True(Engine.Tap("UI Root/TopMenu/TopBack/Back"));
+		Engine.Run(0.2f);
+		Assert.Null(GameObject.Find(Container + "MissionPanel"));
+		Assert.NotNull(GameObject.Find(Container + "MainMenu"));
+		Assert.Equal(new List<int> { 0 }, TopMenu.Instance.PageList);
+	}
+
+	[Fact]
+	public void EscapeOnTheMainMenuOpensTheExitMenu()
+	{
+		TestGame.Boot();
+		TopMenu.Instance.PageList = new List<int> { 0 };
+		Engine.Key(KeyCode.Escape);
+		Engine.Run(0.2f);
+		Assert.NotNull(GameObject.Find("UI Root/ExitMenu(Clone)"));
+	}
+}

@@ -1,0 +1,96 @@
+using System;
+using UnityEngine;
+using UnityEngine.Internal;
+using Xunit;
+
+public class ProgressTests
+{
+	[Fact]
+	public void EnergyIsSpentAndRegeneratesOnePointPerIntervalUpToTheCap()
+	{
+		TestGame.Boot();
+		PlayerData data = PlayerData.Instance;
+		int full = EnergyManage.maxEnergy;
+		Assert.Equal(full, data.GetCurrentEnergy());
+
+		Assert.True(EnergyManage.ReduceEnergy(5));
+		Assert.Equal(full - 5, data.GetCurrentEnergy());
+
+		long now = DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
+		data.SetLastAddEnergySec(now - 61);
+		EnergyManage.CheckEnergy();
+		Assert.Equal(full - 4, data.GetCurrentEnergy());
+		EnergyManage.CheckEnergy();
+		Assert.Equal(full - 4, data.GetCurrentEnergy());
+
+		data.SetCurrentEnergy(full);
+		data.SetLastAddEnergySec(now - 600);
+		EnergyManage.CheckEnergy();
+		Assert.Equal(full, data.GetCurrentEnergy());
+	}
+
+	[Fact]
+	public void CurrenciesToolsAndWeaponsSurviveARestart()
+	{
+		string folder = TestGame.Boot();
+		PlayerData data = PlayerData.Instance;
+		int diamonds = data.GetCurrency(Enums.eCurrency.Hard);
+		int grenades = data.GetToolCurrency(Enums.eTool.ToolTelephoto);
+		data.AddCurrency(Enums.eCurrency.Hard, 250, PlayerData.eCurrencyFrom.Gifting);
+		data.AddToolCurrency(Enums.eTool.ToolTelephoto, 2);
+		data.WeaponInventory.AddItem("QuinnOsprey");
+		data.WeaponInventory.SetUpgradeForItem("QuinnOsprey", RangedWeaponConfig.eUpgradeType.Barrel, 2);
+
+		TestGame.Restart(folder);
+		data = PlayerData.Instance;
+		Assert.Equal(diamonds + 250, data.GetCurrency(Enums.eCurrency.Hard));
+		Assert.Equal(grenades + 2, data.GetToolCurrency(Enums.eTool.ToolTelephoto));
+		Assert.True(data.WeaponInventory.HasItem("QuinnOsprey"));
+		Assert.Equal(2, data.WeaponInventory.GetUpgradeForItem("QuinnOsprey", RangedWeaponConfig.eUpgradeType.Barrel));
+	}
+
+	[Fact]
+	public void AnAbilityUpgradeSpendsDiamondsAndIsRefusedWhenTheyAreShort()
+	{
+		TestGame.Boot();
+		PlayerData data = PlayerData.Instance;
+		Assert.True(Engine.Tap("UI Root/TopMenu/TopBack/LevelPane"));
+		Engine.Run(0.3f);
+		string page = "UI Root/TopMenu/UIRootContainer/PlayerUpGradePage/PlayerUpGrade/";
+		Assert.True(Engine.Tap(page + "Sway"));
+		int cost = PlayerUpGradeManager.GetDiamond(PlayerUpGradeManager.Type.Sway, 1);
+		data.AddCurrency(Enums.eCurrency.Hard, cost - data.HardCurrency, PlayerData.eCurrencyFrom.Gifting);
+
+		Assert.True(Engine.Tap(page + "Info/Show/LevelUp"));
+		Assert.Equal(1, data.GetPlayerPartLevel(PlayerUpGradeManager.Type.Sway));
+		Assert.Equal(0, data.HardCurrency);
+
+		Engine.Tap(page + "Info/Show/LevelUp");
+		Assert.Equal(1, data.GetPlayerPartLevel(PlayerUpGradeManager.Type.Sway));
+		Assert.Equal(0, data.HardCurrency);
+		Assert.NotNull(GameObject.Find("BuyDiamondPage(Clone)"));
+	}
+
+	[Fact]
+	public void PurchasesAskTheStoreWhichAnswersUnpaid()
+	{
+		TestGame.Boot();
+		PlayerData data = PlayerData.Instance;
+		int diamonds = data.HardCurrency;
+
+		Engine.Tap("UI Root/TopMenu/UIRootContainer/MainMenu/Vip");
+		Engine.Tap("UI Root/VipPage/Buy");
+		Assert.Equal("VIP", BusinessApi.Instance.lastRequested);
+		Assert.Equal(0, data.GetVIP());
+
+		BuyDiamondPage.Creat(BuyDiamondPage.PageType.Buy2);
+		Engine.Tap("UI Root/BuyDiamondPage(Clone)/Buy");
+		Assert.Equal(BusinessApi.Instance.pid_baoshi, BusinessApi.Instance.lastRequested);
+		Assert.Equal(diamonds, data.HardCurrency);
+
+		VideoAD.Instance.giftType = VideoAD.GiftType.Diamond;
+		VideoAD.Instance.Show();
+		Engine.Run(0.2f);
+		Assert.Equal(diamonds, data.HardCurrency);
+	}
+}

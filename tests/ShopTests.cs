@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.Internal;
+using Xunit;
+
+public class ShopTests
+{
+	const string Container = "UI Root/TopMenu/UIRootContainer/";
+	const string Grid = Container + "GameShop/WeaponShop/View/Grid/";
+	const string Upgrade = Container + "WeaponUpgrade/";
+
+	public ShopTests()
+	{
+		Engine.Reset();
+	}
+
+	static void Tap(string path)
+	{
+		Assert.True(Engine.Tap(path), "nothing to tap at " + path);
+		Engine.Run(0.2f);
+	}
+
+	static PlayerData OpenWeaponShop()
+	{
+		TestGame.Boot();
+		TopMenu.Instance.PageList = new List<int> { 0 };
+		Engine.Errors.Clear();
+		Tap(Container + "MainMenu/WeaponShop");
+		Engine.Run(0.3f);
+		return PlayerData.Instance;
+	}
+
+	static string Label(string path)
+	{
+		return GameObject.Find(path).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void BuyingWithEnoughDiamondsTakesThemAndAddsTheWeapon()
+	{
+		PlayerData data = OpenWeaponShop();
+		data.AddCurrency(Enums.eCurrency.Hard, 150, PlayerData.eCurrencyFrom.Gifting);
+		Assert.Equal("200", Label(Grid + "Archer LMG-6E2/Info/Money"));
+
+		Tap(Grid + "Archer LMG-6E2/Button");
+		Tap("UI Root/BuyPage(Clone)/WeaponBuy/Buy");
+
+		Assert.True(data.WeaponInventory.HasItem("Archer LMG-6E2"));
+		Assert.Equal(50, data.HardCurrency);
+		Assert.Null(GameObject.Find("UI Root/BuyPage(Clone)"));
+		Assert.Equal("Archer LMG-6E2", Label("UI Root/ChangeWeaponPage(Clone)/Select/Name"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void BuyingWithoutEnoughCoinsSpendsNothingAndOffersTheShortfall()
+	{
+		PlayerData data = OpenWeaponShop();
+
+		Tap(Grid + "westinwarfighter/Button");
+		Tap("UI Root/BuyPage(Clone)/WeaponBuy/Buy");
+
+		Assert.False(data.WeaponInventory.HasItem("westinwarfighter"));
+		Assert.Equal(PlayerData.StartSoftCurrency, data.SoftCurrency);
+		Assert.Equal("1000", Label("UI Root/BuyPage(Clone)/Coin/Coin"));
+		Assert.Null(GameObject.Find("UI Root/BuyPage(Clone)/WeaponBuy"));
+	}
+
+	[Fact]
+	public void AnOwnedWeaponIsEquippedToTheChosenSlotAndShownInTheWeaponRoom()
+	{
+		PlayerData data = OpenWeaponShop();
+		Tap(Grid + "Cobra AR/Button");
+		Tap("UI Root/BuyPage(Clone)/WeaponBuy/Buy");
+		Tap("UI Root/ChangeWeaponPage(Clone)/Secondary");
+		Assert.Equal("Cobra AR", data.GetWeaponForSlot(PlayerData.eWeaponSlot.Secondary));
+		Assert.Equal("副手", Label(Grid + "Cobra AR/Equip"));
+
+		Tap(Grid + "grantham500/EquipButton");
+		Tap("UI Root/ChangeWeaponPage(Clone)/Primary");
+		Assert.Equal("grantham500", data.GetWeaponForSlot(PlayerData.eWeaponSlot.Primary));
+
+		TopMenu.Instance.MainMenu.gameShop.gameObject.SetActive(false);
+		TopMenu.Instance.weaponPage.gameObject.SetActive(true);
+		Engine.Run(0.2f);
+		Assert.Equal("Grantham 500", Label(Container + "WeaponPage/Primary/Name"));
+		Assert.Equal("Cobra AR", Label(Container + "WeaponPage/Secondary/Name"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	static int BarrelStage(PlayerData data)
+	{
+		return data.WeaponInventory.GetUpgradeForItem("grantham500", RangedWeaponConfig.eUpgradeType.Barrel);
+	}
+
+	static void OpenBarrelUpgrade()
+	{
+		Tap(Grid + "grantham500/Button");
+		Tap(Upgrade + "Attributes/Barrel");
+	}
+
+	[Fact]
+	public void AnUpgradeSpendsCoinsAndRaisesThePartsLevel()
+	{
+		PlayerData data = OpenWeaponShop();
+		OpenBarrelUpgrade();
+		int stage = BarrelStage(data);
+		string value = Label(Upgrade + "Attributes/Barrel/Value");
+		int price = int.Parse(Label(Upgrade + "ButtonPane/SC/Num"));
+
+		Tap(Upgrade + "ButtonPane/SC");
+		Engine.Run(2.5f);
+
+		Assert.Equal(PlayerData.StartSoftCurrency - price, data.SoftCurrency);
+		Assert.Equal(stage + 1, BarrelStage(data));
+		Assert.NotEqual(value, Label(Upgrade + "Attributes/Barrel/Value"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void APartAtItsTopLevelCannotBeUpgraded()
+	{
+		PlayerData data = OpenWeaponShop();
+		data.WeaponInventory.SetUpgradeForItem("grantham500", RangedWeaponConfig.eUpgradeType.Barrel, 2);
+		OpenBarrelUpgrade();
+
+		Assert.NotNull(GameObject.Find(Upgrade + "ButtonPane/Max"));
+		Assert.False(Engine.Tap(Upgrade + "ButtonPane/SC"));
+		Assert.Equal(PlayerData.StartSoftCurrency, data.SoftCurrency);
+		Assert.Equal(2, BarrelStage(data));
+	}
+
+	[Fact]
+	public void AnUnaffordableUpgradeSpendsNothingAndOffersCoins()
+	{
+		PlayerData data = OpenWeaponShop();
+		data.AddCurrency(Enums.eCurrency.Soft, 100 - data.SoftCurrency, PlayerData.eCurrencyFrom.Count);
+		OpenBarrelUpgrade();
+		int stage = BarrelStage(data);
+
+		Tap(Upgrade + "ButtonPane/SC");
+
+		Assert.Equal(100, data.SoftCurrency);
+		Assert.Equal(stage, BarrelStage(data));
+		Assert.NotNull(GameObject.Find("UI Root/BuyPage(Clone)/Coin"));
+	}
+
+	[Fact]
+	public void DeliveriesAreSavedAndReadBack()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", folder);
+		DeliveryManager saved = new DeliveryManager();
+		saved.InitDataTable();
+		saved.AddDelivery("grantham500", "Sight", DateTime.Now.AddHours(-1), 600, PartDeliveryData.ePartDeliveryType.WaitToEquit);
+		saved.AddDelivery("grantham500", "Barrel", DateTime.Now, 600);
+		saved.SaveDeliveryData();
+
+		DeliveryManager read = new DeliveryManager();
+		read.InitDataTable();
+
+		Assert.True(read.CheckArrived());
+		Assert.Single(read.ArrivedPartList);
+		Assert.Equal("Sight", read.ArrivedPartList[0].PartName);
+		double left = read.GetArriveTimeSpan("grantham500", "Barrel", DateTime.Now).TotalSeconds;
+		Assert.InRange(left, 590, 600);
+	}
+}
