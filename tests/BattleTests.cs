@@ -8,6 +8,8 @@ using Xunit;
 
 public class BattleTests
 {
+	const string Hud = "UI Root/HUD/HUDMenu/";
+
 	public BattleTests()
 	{
 		Engine.Reset();
@@ -18,22 +20,187 @@ public class BattleTests
 		Engine.Run(0.5f);
 	}
 
-	[Fact]
-	public void Explore()
+	/// <summary>Loads the mission and begins it as the editor's start object does.</summary>
+	static KTPlayer StartBattle()
 	{
 		_Editor editor = new GameObject("Editor").AddComponent<_Editor>();
 		editor.hudMenu = HUDActionHandler.Instance;
 		editor.mission = "mis_tencent1";
 		Engine.Run(0.3f);
-		KTPlayer player = Main.Instance.Player;
-		Console.WriteLine("player " + player + " active " + Main.Instance.MissionManager.IsMissionActive + " cam " + player.playerCamera.transform.position + " fwd " + player.playerCamera.transform.forward);
-		Unit unit = Main.Instance.MissionManager.EnemyManager.SpawnUnit("Rifleman", new Vector3(0.4f, 6f, 0f), Quaternion.Euler(0, 180, 0), null);
+		return Main.Instance.Player;
+	}
+
+	/// <summary>A unit of the data at a fire node of the environment, then moved to the place; a held
+	/// one's mind is off, so it stays there and doesn't fire.</summary>
+	static Unit Spawn(string name, Vector3 at, bool held = false)
+	{
+		FireNode node = UnityEngine.Object.FindObjectOfType<FireNode>();
+		Unit unit = Main.Instance.MissionManager.EnemyManager.SpawnUnit(name, node.Position, Quaternion.Euler(0, 180, 0), node);
+		unit.fireNode = node;
+		unit.transform.position = at;
+		unit.enabled = !held;
+		return unit;
+	}
+
+	static void Tap(string path)
+	{
+		Assert.True(Engine.Tap(path));
+	}
+
+	[Fact]
+	public void AShotThroughTheSightDamagesTheEnemyInTheMiddleOfTheViewAndAHeadShotKills()
+	{
+		KTPlayer player = StartBattle();
+		player.ActiveWeapon.ConfigData.Sway = 0f;
+		Spawn("Rifleman", new Vector3(30f, 0f, 30f));
+		Tap(Hud + "Sight");
+		Engine.Run(0.5f);
+		Assert.True(player.control.EnableSight);
+		Assert.True(player.scopeReticle.IsVisible);
+
+		Unit unit = Spawn("Rifleman", new Vector3(0f, 6.2f, 0f));
+		Tap(Hud + "Shoot");
+		Assert.Equal(50f - player.ActiveWeapon.ConfigData.Damage, unit.health);
+		Assert.False(unit.isDead);
+		Assert.Equal(4, player.ActiveWeapon.Ammo);
+
+		Tap(Hud + "Shoot");
+		Assert.Equal(4, player.ActiveWeapon.Ammo);
+
+		Engine.Run(1.5f);
+		unit.transform.position = new Vector3(0f, 5.9f, 0f);
+		Tap(Hud + "Shoot");
+		Assert.True(unit.isDead);
+		Assert.Equal(1, Main.Instance.MissionManager.MissionResults.NumHeadShotKills);
+		Assert.NotNull(GameObject.Find("HitWord(Clone)"));
+		Assert.True(Main.Instance.MissionManager.IsMissionActive);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void KillingTheLastEnemyPlaysTheBulletCameraWhichThenEndsTheMissionWon()
+	{
+		KTPlayer player = StartBattle();
+		Unit unit = Spawn("Rifleman", new Vector3(0.4f, 6f, 30f));
+		Tap(Hud + "Shoot");
+		Assert.True(unit.isDead);
+		Assert.NotNull(player.playerCamera.GetComponent<BulletCameraNew>());
+		Assert.True(player.control.IsBulletTime);
+		Assert.False(GameObject.Find("HUDMenu"));
+		Engine.Run(1f);
+		Assert.NotNull(GameObject.Find("Movie_UI"));
+		Assert.True(Time.timeScale < 0.1f);
+
+		Engine.Run(10f);
+		MissionManager mission = Main.Instance.MissionManager;
+		Assert.False(mission.IsMissionActive);
+		Assert.True(mission.MissionResults.Success);
+		Assert.NotNull(GameObject.Find("OverMenu(Clone)"));
+		Assert.Null(GameObject.Find("Movie_UI"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AnEmptyMagazineReloadsForTheWeaponsReloadTimeAndAFullOneDoesNot()
+	{
+		KTPlayer player = StartBattle();
+		Weapon.RangedWeapon weapon = player.ActiveWeapon;
+		Tap(Hud + "Reload");
+		Assert.False(weapon.IsReloading);
+
+		weapon.Ammo = 0;
+		Tap(Hud + "Shoot");
+		Assert.True(weapon.IsReloading);
+		Assert.NotNull(GameObject.Find("TimeAround(Clone)"));
+		Engine.Run(weapon.ConfigData.ReloadMagazine - 0.2f);
+		Assert.Equal(0, weapon.Ammo);
+		Engine.Run(0.4f);
+		Assert.False(weapon.IsReloading);
+		Assert.Equal(weapon.ConfigData.MagazineCapacity, weapon.Ammo);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void EnemyRocketsLowerThePlayersHealthAndAtNoneTheMissionFails()
+	{
+		KTPlayer player = StartBattle();
+		Unit rocketMan = Spawn("RocketMan", new Vector3(0f, 0f, 40f), true);
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject rocket = new GameObject("Rocket");
+			rocket.transform.position = rocketMan.transform.position;
+			RPGBullet bullet = rocket.AddComponent<RPGBullet>();
+			bullet.Init(player.currentNode.transform.TransformPoint(0, 1.5f, 0));
+			bullet.setPlayer(player.currentNode, rocketMan);
+			Engine.Run(4f);
+			Assert.Equal(100f - 20f * (i + 1), player.health);
+		}
+		MissionManager mission = Main.Instance.MissionManager;
+		Assert.False(mission.IsMissionActive);
+		Assert.False(mission.MissionResults.Success);
+		Assert.Equal(MissionResults.ReasonType.PlayerDie, mission.MissionResults.FailReason);
+		Assert.NotNull(GameObject.Find("OverMenu(Clone)"));
+		Assert.False(GameObject.Find("HUDMenu"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheHealthToolIsSpentToHealThePlayerAndWithNoneLeftItDoesNothing()
+	{
+		KTPlayer player = StartBattle();
+		PlayerData data = Main.Instance.PlayerData;
+		int tools = data.GetToolCurrency(Enums.eTool.ToolSlow);
+		player.health = 30f;
+		Tap(Hud + "Tools/ButtonSpeed");
+		Assert.Equal(player.healthMax, player.health);
+		Assert.Equal(tools - 1, data.GetToolCurrency(Enums.eTool.ToolSlow));
+		Assert.Equal(1, Main.Instance.MissionManager.CurrentUseHealthCount);
+
+		data.AddToolCurrency(Enums.eTool.ToolSlow, -(tools - 1));
+		player.health = 30f;
+		Tap(Hud + "Tools/ButtonSpeed");
 		Engine.Run(0.1f);
-		Console.WriteLine("unit " + unit.health + " at " + unit.transform.position);
-		Assert.True(Engine.Tap("UI Root/HUD/HUDMenu/Shoot"));
-		Engine.Run(0.1f);
-		Console.WriteLine("unit " + unit.health + " dead " + unit.isDead + " ammo " + player.ActiveWeapon.Ammo + " heads " + Main.Instance.MissionManager.MissionResults.NumHeadShotKills);
-		Console.WriteLine(string.Join("\n", Engine.Errors));
-		Console.WriteLine(Engine.Dump("UI Root/HUD"));
+		Assert.Equal(30f, player.health);
+		Assert.Equal(0, data.GetToolCurrency(Enums.eTool.ToolSlow));
+		Assert.Equal(1, Main.Instance.MissionManager.CurrentUseHealthCount);
+		Assert.Equal("+", GameObject.Find(Hud + "Tools/ButtonSpeed/Count").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void AGrenadeIsSpentAndExplodesOnTheUnitsAroundWhereTheViewPoints()
+	{
+		KTPlayer player = StartBattle();
+		PlayerData data = Main.Instance.PlayerData;
+		int tools = data.GetToolCurrency(Enums.eTool.ToolTelephoto);
+		Unit near = Spawn("Rifleman", new Vector3(0.4f, 6f, 3.8f), true);
+		Unit far = Spawn("Rifleman", new Vector3(30f, 0f, 30f), true);
+		Tap(Hud + "Tools/ButtonTelephoto");
+		Assert.Equal(tools - 1, data.GetToolCurrency(Enums.eTool.ToolTelephoto));
+		Assert.Equal(1, Main.Instance.MissionManager.CurrentUseGrenadeCount);
+		Assert.True(player.control.isGrenades);
+
+		Engine.Run(4f);
+		Assert.True(near.isDead);
+		Assert.False(far.isDead);
+		Assert.False(player.control.isGrenades);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ARocketIsSpentFiredAtTheMiddleOfTheViewAndExplodesOnArrival()
+	{
+		KTPlayer player = StartBattle();
+		PlayerData data = Main.Instance.PlayerData;
+		int tools = data.GetToolCurrency(Enums.eTool.ToolBullet);
+		Unit near = Spawn("Rifleman", new Vector3(0.4f, 6f, 3.8f), true);
+		Unit far = Spawn("Rifleman", new Vector3(30f, 0f, 30f), true);
+		Tap(Hud + "Tools/ButtonLastHit");
+		Assert.Equal(tools - 1, data.GetToolCurrency(Enums.eTool.ToolBullet));
+		Assert.Equal(1, Main.Instance.MissionManager.CurrentUseRPGCount);
+
+		Engine.Run(3f);
+		Assert.True(near.isDead);
+		Assert.False(far.isDead);
+		Assert.Empty(Engine.Errors);
 	}
 }

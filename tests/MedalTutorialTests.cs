@@ -17,6 +17,7 @@ public class MedalTutorialTests
 	static string Boot()
 	{
 		string data = TestGame.Boot();
+		TopMenu.Instance.PageList = new List<int> { 0 };
 		Engine.Errors.Clear();
 		return data;
 	}

@@ -100,6 +100,8 @@ namespace UnityEngine.Internal
 		/// <summary>Runs one frame of the given length of unscaled time.</summary>
 		public static void Step(float seconds)
 		{
+			// A load asked for between frames (by a tap, as from the last frame's input) happens first.
+			if (s_pendingLoad != null && s_pendingLoad.m_allowActivation) LoadLevelNow();
 			s_frameCount++;
 			s_unscaledDeltaTime = seconds;
 			s_realtime += seconds;
