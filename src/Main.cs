@@ -87,6 +87,7 @@ public class Main : SingletonMonoBehaviour<Main>
 			DontDestroyOnLoad(uiRoot);
 			UIRoot = uiRoot.GetComponent<UIRoot>();
 			TopMenu = uiRoot.GetComponentInChildren<TopMenu>();
+			StartTeach();
 		}
 	}
 
@@ -162,5 +163,22 @@ public class Main : SingletonMonoBehaviour<Main>
 		}
 		PeaceTime = false;
 		MissionManager.FinishMission();
+	}
+
+	/// <summary>
+	/// Picks the tutorial up where the player is: a new player gets the phone call, and a player
+	/// whose second mission opened the second weapon gets the weapon shop lesson.
+	/// </summary>
+	private void StartTeach()
+	{
+		if (TeachManager.State == TeachManager.TeachState.Phone)
+		{
+			TopMenu.TeachMenu.ShowTeachMenu(TeachManager.TeachState.Phone);
+		}
+		else if (PlayerData.GetTeachWeapon())
+		{
+			TeachManager.State = TeachManager.TeachState.WeaponShopBegin;
+			TopMenu.TeachMenu.teachSniper.gameObject.SetActive(true);
+		}
 	}
 }

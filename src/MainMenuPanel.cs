@@ -32,6 +32,10 @@ public class MainMenuPanel : MonoBehaviour
 
 	public void OnMission()
 	{
+		if (SingletonMonoBehaviour<Main>.Instance.TeachManager.State == TeachManager.TeachState.UIMain)
+		{
+			topMenu.TeachMenu.teachUI.NextButton();
+		}
 		OpenPage(missionPanel.gameObject, 5);
 	}
 

@@ -508,6 +508,11 @@ public class PlayerData
 		SetBool("TeachBegin", value);
 	}
 
+	public bool GetTeachWeapon()
+	{
+		return GetBool("TeachWeapon", false);
+	}
+
 	public void SetTeachWeapon(bool value)
 	{
 		SetBool("TeachWeapon", value);

@@ -20,7 +20,6 @@ public class ShowGirl : MonoBehaviour
 	{
 		m_weapon = weapon;
 		m_shootCount = 0f;
-		Debug.Log("ShowGirl holds " + config.Name);
 	}
 
 	public void SetShootTime(float seconds)

@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Internal;
+using UnitSpace;
+using Xunit;
+
+public class EnemyTests
+{
+	const float kFrame = 1f / 30f;
+
+	public EnemyTests()
+	{
+		Engine.Reset();
+	}
+
+	/// <summary>
+	/// Boots the game and starts the mission in its environment with every spawn node off.
+	/// </summary>
+	static KTPlayer StartMission(string mission)
+	{
+		TestGame.Boot();
+		Main main = Main.Instance;
+		main.MissionManager.CurrentMission = mission;
+		main.MissionManager.LoadCurrentRegion(null, null);
+		main.CreatePlayer(null);
+		main.ShowPlayer();
+		main.StartMission();
+		foreach (SpawnNode node in NavigationPath.Instance.spawnNodes)
+		{
+			node.isActive = false;
+		}
+		return main.Player;
+	}
+
+	/// <summary>
+	/// Turns the named spawn node on and lets the enemy manager bring its unit in, as the tutorial does.
+	/// </summary>
+	static Unit Spawn(string nodeName)
+	{
+		SpawnNode node = NavigationPath.Instance.spawnNodes.Find(n => n.name == nodeName);
+		node.isActive = true;
+		node.delay = 0f;
+		List<Unit> before = new List<Unit>(Unit.All);
+		Main.Instance.MissionManager.EnemyManager.Update();
+		return Unit.All.Find(u => !before.Contains(u));
+	}
+
+	static bool RunUntil(Func<bool> done, float seconds)
+	{
+		for (float t = 0f; t < seconds; t += kFrame)
+		{
+			if (done()) return true;
+			Engine.Step(kFrame);
+		}
+		return done();
+	}
+
+	static string Stack(Unit unit)
+	{
+		return string.Join(",", unit.mind.stack.ConvertAll(e => e.GetName()));
+	}
+
+	static void Hit(Unit unit, float damage)
+	{
+		unit.NotifyHit(new Weapon.Projectile.SimulationResults(), damage, null, new Unit.ProcessHitCollection());
+	}
+
+	[Fact]
+	public void ASoldiersMindStartsMovesAttacksAndBreaksOffWhenHit()
+	{
+		StartMission("mis_tencent1");
+		Unit rifleman = Spawn("SpawnRifleman1");
+		Engine.Step(kFrame);
+		Assert.Equal("WarriorLogicExecutor,MovementExecutor", Stack(rifleman));
+
+		Assert.True(RunUntil(() => rifleman.mind.HasExecutorOfType<AattackRiflemanExecutor>(), 15f));
+		Assert.Equal("Fire1", rifleman.fireNode.name);
+		Assert.Equal(rifleman.fireNode.Position, rifleman.transform.position);
+
+		Hit(rifleman, 10f);
+		Assert.Equal(40f, rifleman.health);
+		Assert.Equal("WarriorLogicExecutor", Stack(rifleman));
+		Assert.True(RunUntil(() => rifleman.mind.HasExecutorOfType<AattackRiflemanExecutor>(), 3f));
+		Assert.Empty(Engine.Errors.FindAll(e => e.Contains("UnitSpace")));
+	}
+
+	[Fact]
+	public void ARiflemansRoundHitsThePlayerForItsDamage()
+	{
+		KTPlayer player = StartMission("mis_tencent1");
+		Spawn("SpawnRifleman1");
+
+		Assert.True(RunUntil(() => player.health < player.healthMax, 20f));
+		Assert.Equal(player.healthMax - 5f, player.health);
+	}
+
+	[Fact]
+	public void AMedicHealsAWoundedComrade()
+	{
+		StartMission("mis_tencent1");
+		Unit rifleman = Spawn("SpawnRifleman1");
+		Assert.True(RunUntil(() => rifleman.mind.HasExecutorOfType<AattackRiflemanExecutor>(), 15f));
+		Hit(rifleman, 30f);
+		Spawn("SpawnMedic");
+
+		// Each care adds 30% of the maximum (15).
+		Assert.True(RunUntil(() => rifleman.health > 20f, 20f));
+		Assert.Equal(0f, (rifleman.health - 20f) % 15f);
+	}
+
+	[Fact]
+	public void ADeadlyHitKillsCountsAndRemovesTheSoldier()
+	{
+		StartMission("mis_tencent1");
+		Unit rifleman = Spawn("SpawnRifleman1");
+		Engine.Step(kFrame);
+
+		Hit(rifleman, 60f);
+		Assert.True(rifleman.isDead);
+		Assert.Equal(1, Main.Instance.MissionManager.MissionResults.NumKills);
+		Assert.Equal("WarriorLogicExecutor", Stack(rifleman));
+		Assert.True(RunUntil(() => !Unit.All.Contains(rifleman), 3f));
+	}
+
+	[Fact]
+	public void AJeepDrivesToItsFireNodeAndItsTurretHitsThePlayer()
+	{
+		KTPlayer player = StartMission("mis_fc2_01");
+		Unit jeep = Spawn("SpawnJeep");
+
+		Assert.True(RunUntil(() => jeep.mind.HasExecutorOfType<AttackJeepExecutor>(), 20f));
+		Assert.Equal("JeepFire", jeep.fireNode.name);
+		Assert.Equal(jeep.fireNode.Position, jeep.transform.position);
+		Assert.True(RunUntil(() => player.health < player.healthMax, 10f));
+		Assert.Equal(player.healthMax - 6f, player.health);
+	}
+
+	[Fact]
+	public void ACarrierUnloadsItsSoldiersWhoThenFight()
+	{
+		StartMission("mis_fc2_01");
+		EnemyCarrierUnit carrier = (EnemyCarrierUnit)Spawn("SpawnCarrier");
+		List<Unit> soldiers = new List<Unit>(carrier.EnemyUnitList);
+		Assert.Equal(4, soldiers.Count);
+
+		Assert.True(RunUntil(() => carrier.IsCarrierEmpty(), 30f));
+		Assert.True(carrier.mind.HasExecutorOfType<AttackEnemyCarrierExcutor>());
+		Assert.True(RunUntil(() => soldiers.TrueForAll(u => u.mind.HasExecutorOfType<WarriorLogicExecutor>()), 3f));
+		foreach (Unit soldier in soldiers)
+		{
+			Assert.Null(soldier.transform.parent);
+			Assert.Equal(0f, soldier.transform.position.y);
+		}
+	}
+
+	[Fact]
+	public void ADestroyedJeepIsReplacedByItsWreck()
+	{
+		StartMission("mis_fc2_01");
+		Unit jeep = Spawn("SpawnJeep");
+		RunUntil(() => false, 1f);
+		Vector3 place = jeep.transform.position;
+
+		Hit(jeep, 1000f);
+		Assert.True(RunUntil(() => !Unit.All.Contains(jeep), 1f));
+		BadVehicleControl wreck = UnityEngine.Object.FindObjectOfType<BadVehicleControl>();
+		Assert.NotNull(wreck);
+		Assert.Equal(place, wreck.transform.position);
+		Assert.Equal(1, Main.Instance.MissionManager.CurrentJeepKill);
+	}
+}
