@@ -57,12 +57,13 @@ public class KTPlayer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Arms the player with the weapons of its slots and heals it; the primary weapon is in hand. The
-	/// sight's overlay is made under the UI root the first time.
+	/// Arms the player with the weapons of its slots and heals it; the primary weapon is in hand and
+	/// the view turns at the saved rate. The sight's overlay is made under the UI root the first time.
 	/// </summary>
 	public void Init()
 	{
 		playerCamera = SingletonMonoBehaviour<KTPlayerCamera>.Instance;
+		playerCamera.TurnRate = SingletonMonoBehaviour<Main>.Instance.PlayerData.GetPlayerTurnRate();
 		if (scopeReticle == null)
 		{
 			GameObject prefab = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset("Prefabs/Menus/ReticleScope_NEW", typeof(GameObject));

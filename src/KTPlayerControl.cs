@@ -6,7 +6,8 @@ using UnitSpace;
 /// <summary>
 /// What the player does, as the HUD asks: raise and lower the sight (a state machine of the views),
 /// zoom, shoot, reload, swap weapons and use the battle tools. A shot that ends the mission (the last
-/// enemy, or a hostage or civilian) plays the bullet camera, which then ends it.
+/// enemy, or a hostage or civilian) plays the bullet camera, which then ends it; a support mission
+/// ends with the air strike when the player has held out till it comes.
 /// </summary>
 public class KTPlayerControl : MonoBehaviour
 {
@@ -18,6 +19,10 @@ public class KTPlayerControl : MonoBehaviour
 	public float grenadeThrowDelay = 0.5f;
 	public float rpgTime = 1f;
 	public float slowGameSpeed = 0.5f;
+	/// <summary>
+	/// Seconds into a support mission when the air strike comes in and ends it.
+	/// </summary>
+	public float airSupportTime = 60f;
 
 	public bool EnableSight;
 	/// <summary>
@@ -35,6 +40,7 @@ public class KTPlayerControl : MonoBehaviour
 	private StateMachine<KTPlayerControl> m_machine;
 	private bool m_enableSlow;
 	private bool m_bulletTime;
+	private bool m_airSupport;
 	private float m_shotCooldown;
 	private float m_rpgLeft;
 
@@ -102,6 +108,7 @@ public class KTPlayerControl : MonoBehaviour
 	public void Begin()
 	{
 		m_bulletTime = false;
+		m_airSupport = SingletonMonoBehaviour<Main>.Instance.MissionManager.CurrentMissionData.Type == MissionData.eType.Support1;
 		m_shotCooldown = 0f;
 		isRPG = isGrenades = false;
 		EnableSpotter = EnablePiercing = EnableSlow = false;
@@ -280,6 +287,15 @@ public class KTPlayerControl : MonoBehaviour
 		rpgManager.ShootRPG();
 	}
 
+	/// <summary>
+	/// The air strike: bombs fall on the enemies ahead, then the mission ends.
+	/// </summary>
+	public void CallAirAttack()
+	{
+		m_bulletTime = true;
+		new GameObject("AirAttack").AddComponent<AirAttackEffect>();
+	}
+
 	public void Notify_SightStatusChanged(bool inSight)
 	{
 		EnableSight = inSight;
@@ -316,6 +332,11 @@ public class KTPlayerControl : MonoBehaviour
 			return;
 		}
 		m_machine.Update();
+		MissionManager mission = SingletonMonoBehaviour<Main>.Instance.MissionManager;
+		if (m_airSupport && !m_bulletTime && mission.IsMissionActive && mission.MissionTime >= airSupportTime)
+		{
+			CallAirAttack();
+		}
 		if (m_shotCooldown > 0f)
 		{
 			m_shotCooldown -= Time.deltaTime;

@@ -71,7 +71,7 @@ public class PlayerData
 	}
 
 	public const int StartSoftCurrency = 2000;
-	public const int StartHardCurrency = 100;
+	public const int StartHardCurrency = 300;
 	public const int StartTools = 3;
 	public const string StartPrimaryWeapon = "R4HCRifle";
 	public const string StartSecondaryWeapon = "grantham500";

@@ -21,11 +21,11 @@ public class BattleTests
 	}
 
 	/// <summary>Loads the mission and begins it as the editor's start object does.</summary>
-	static KTPlayer StartBattle()
+	static KTPlayer StartBattle(string mission = "mis_tencent1")
 	{
 		_Editor editor = new GameObject("Editor").AddComponent<_Editor>();
 		editor.hudMenu = HUDActionHandler.Instance;
-		editor.mission = "mis_tencent1";
+		editor.mission = mission;
 		Engine.Run(0.3f);
 		return Main.Instance.Player;
 	}
@@ -201,6 +201,28 @@ public class BattleTests
 		Engine.Run(3f);
 		Assert.True(near.isDead);
 		Assert.False(far.isDead);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ASupportMissionEndsWithTheAirStrikeWhoseBombsKillTheUnitsBelow()
+	{
+		KTPlayer player = StartBattle("mis_fc2_02");
+		player.control.airSupportTime = 1f;
+		Unit near = Spawn("Rifleman", new Vector3(0f, 0f, 0f), true);
+		Unit far = Spawn("Rifleman", new Vector3(60f, 0f, 60f), true);
+		Engine.Run(1f);
+		Assert.NotNull(GameObject.Find("AirAttack"));
+		Assert.True(player.control.IsBulletTime);
+
+		Engine.Run(10f);
+		Assert.True(near.isDead);
+		Assert.False(far.isDead);
+		Engine.Run(5f);
+		MissionManager mission = Main.Instance.MissionManager;
+		Assert.False(mission.IsMissionActive);
+		Assert.True(mission.MissionResults.Success);
+		Assert.Null(GameObject.Find("AirAttack"));
 		Assert.Empty(Engine.Errors);
 	}
 }

@@ -41,14 +41,14 @@ public class ShopTests
 	public void BuyingWithEnoughDiamondsTakesThemAndAddsTheWeapon()
 	{
 		PlayerData data = OpenWeaponShop();
-		data.AddCurrency(Enums.eCurrency.Hard, 150, PlayerData.eCurrencyFrom.Gifting);
+		int diamonds = data.HardCurrency;
 		Assert.Equal("200", Label(Grid + "Archer LMG-6E2/Info/Money"));
 
 		Tap(Grid + "Archer LMG-6E2/Button");
 		Tap("UI Root/BuyPage(Clone)/WeaponBuy/Buy");
 
 		Assert.True(data.WeaponInventory.HasItem("Archer LMG-6E2"));
-		Assert.Equal(50, data.HardCurrency);
+		Assert.Equal(diamonds - 200, data.HardCurrency);
 		Assert.Null(GameObject.Find("UI Root/BuyPage(Clone)"));
 		Assert.Equal("Archer LMG-6E2", Label("UI Root/ChangeWeaponPage(Clone)/Select/Name"));
 		Assert.Empty(Engine.Errors);

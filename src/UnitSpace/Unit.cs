@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Internal;
 
 namespace UnitSpace
 {
@@ -9,7 +8,7 @@ namespace UnitSpace
 	/// body, navigation and mind. The mind ticks every frame; hits come in through NotifyHit or
 	/// Notify_ProcessHitParams_Hit and blasts through the mind's OnExplosionKilled.
 	/// </summary>
-	public class Unit : ListedMonoBehaviour<Unit>, IDescribed
+	public class Unit : ListedMonoBehaviour<Unit>
 	{
 		/// <summary>
 		/// One unit's part of a shot or blast; applied once.
@@ -66,11 +65,6 @@ namespace UnitSpace
 
 		private bool m_removed;
 
-		public bool IsAirUnit
-		{
-			get { return prop.type == UnitProp.Type.Helicopter || prop.type == UnitProp.Type.Fighter || prop.type == UnitProp.Type.Drone; }
-		}
-
 		/// <summary>
 		/// Sets the unit up from its data at spawnNode (where it stands) and starts its mind: a
 		/// script sequence with tasks replaces the usual logic.
@@ -92,7 +86,7 @@ namespace UnitSpace
 			body.Init(this);
 			bodyRenderer = GetComponentInChildren<Renderer>();
 
-			if (IsAirUnit)
+			if (prop.type == UnitProp.Type.Helicopter || prop.type == UnitProp.Type.Fighter || prop.type == UnitProp.Type.Drone)
 			{
 				unitNav = new AirUnitNavi(this, spawnNode);
 			}
@@ -251,20 +245,6 @@ namespace UnitSpace
 			{
 				bar.UpdataHealthBar();
 			}
-		}
-
-		string IDescribed.Describe()
-		{
-			if (prop == null)
-			{
-				return "";
-			}
-			string text = prop.type + " " + Mathf.CeilToInt(health) + "/" + Mathf.CeilToInt(maxHealth);
-			if (isDead)
-			{
-				return text + " dead";
-			}
-			return text + " " + body.currentAnimation;
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace Weapon
 {
 	/// <summary>
 	/// The weapons the player owns and, per weapon and part, the upgrade stage fitted and the
-	/// highest stage bought. Everything is kept in PlayerPrefs under the given prefix.
+	/// highest stage bought (-1 is the weapon's stock part). Everything is kept in PlayerPrefs under the given prefix.
 	/// </summary>
 	public class Inventory
 	{
@@ -57,7 +57,7 @@ namespace Weapon
 
 		public int GetUpgradeForItem(string name, RangedWeaponConfig.eUpgradeType type)
 		{
-			return PlayerPrefs.GetInt(Key(name, type, "fit"), 0);
+			return PlayerPrefs.GetInt(Key(name, type, "fit"), -1);
 		}
 
 		public void SetUpgradeForItem(string name, RangedWeaponConfig.eUpgradeType type, int stage)
@@ -76,7 +76,7 @@ namespace Weapon
 
 		public int GetMaxUpgradeStageOwnedForItem(string name, RangedWeaponConfig.eUpgradeType type)
 		{
-			return PlayerPrefs.GetInt(Key(name, type, "owned"), 0);
+			return PlayerPrefs.GetInt(Key(name, type, "owned"), -1);
 		}
 
 		public void SetMaxUpgradeStageOwnedForItem(string name, RangedWeaponConfig.eUpgradeType type, int stage)
