@@ -4,22 +4,26 @@ using UnitSpace;
 
 /// <summary>
 /// Brings the mission's enemies in: each active spawn node of the environment's NavigationPath
-/// spawns its unit once, its delay after Load. Update runs every frame of the mission.
+/// spawns its unit once, its delay after the environment came. Update runs every frame of the
+/// mission.
 /// </summary>
 public class EnemyManager
 {
 	public UnitPool unitPool = new UnitPool();
 
 	private float m_startTime;
+	private NavigationPath m_path;
 	private List<SpawnNode> m_spawned = new List<SpawnNode>();
 
 	/// <summary>
-	/// For the environment just loaded (its NavigationPath there): builds the spawn units' models
-	/// and starts the spawn clock.
+	/// For the environment just loaded (its NavigationPath there): the last mission's units go, the
+	/// spawn units' models are built and the spawn clock starts. Update does it for a new
+	/// environment.
 	/// </summary>
 	public void Load()
 	{
-		m_spawned.Clear();
+		UnLoad();
+		m_path = SingletonMonoBehaviour<NavigationPath>.Instance;
 		m_startTime = Time.time;
 		unitPool.Load();
 	}
@@ -43,6 +47,10 @@ public class EnemyManager
 		if (path == null)
 		{
 			return;
+		}
+		if (path != m_path)
+		{
+			Load();
 		}
 		foreach (SpawnNode node in path.spawnNodes)
 		{

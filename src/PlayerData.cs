@@ -444,7 +444,7 @@ public class PlayerData
 
 	public float GetPlayerTurnRate()
 	{
-		return PlayerPrefs.GetFloat("TurnRate", 1f);
+		return PlayerPrefs.GetFloat("TurnRate", 0.21f);
 	}
 
 	public void SetPlayerTurnRate(float rate)

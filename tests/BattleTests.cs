@@ -48,6 +48,65 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AMissionBegunFromTheLoadingPageAimsByDragsZoomsWithTheSightsSliderAndSwapsWeapons()
+	{
+		TopMenu.Instance.missionPanel.gameObject.SetActive(true);
+		Engine.Run(0.5f);
+		TopMenu.Instance.missionPanel.Start_LoadingMission();
+		Engine.Run(4f);
+		Tap("UI Root/TopMenu/UIRootContainer/LoadingPage/BeginBox");
+		Engine.Run(0.5f);
+		KTPlayer player = Main.Instance.Player;
+		Assert.True(Main.Instance.MissionManager.IsMissionActive);
+		Assert.NotNull(GameObject.Find("HUDMenu"));
+		Assert.False(TopMenu.Instance.LoadingPage.activeSelf);
+		Assert.Equal(player.currentNode.transform.position, player.transform.position);
+
+		float yaw = player.playerCamera.transform.eulerAngles.y;
+		Assert.True(Engine.Drag(Hud + "TouchArea", 50f, 0f));
+		Assert.Equal(yaw + 50f * player.playerCamera.TurnRate, player.playerCamera.transform.eulerAngles.y, 2);
+
+		Tap(Hud + "Sight");
+		Engine.Run(0.5f);
+		float fov = Camera.main.fieldOfView;
+		Assert.True(Engine.Drag("UI Root/ReticleScope_NEW(Clone)/Zoom/Slider", 200f, 0f));
+		Assert.Equal(player.ActiveWeapon.Sight.MaxPower, player.ActiveWeapon.Sight.Power);
+		Assert.True(Camera.main.fieldOfView < fov);
+
+		Tap(Hud + "Swap");
+		Engine.Run(0.5f);
+		Assert.Same(player.secondaryWeapon, player.ActiveWeapon);
+		Assert.True(player.control.EnableSight);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PauseStopsTheGameResumeGoesOnAndQuitEndsTheMissionForTheMenu()
+	{
+		KTPlayer player = StartBattle();
+		Engine.Key(KeyCode.Escape);
+		Engine.Run(0.1f);
+		Assert.NotNull(GameObject.Find("UI Root/HUD/PausePane"));
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(player.playerCamera.enabled);
+
+		Tap("UI Root/HUD/PausePane/Resume");
+		Engine.Run(0.1f);
+		Assert.Null(GameObject.Find("UI Root/HUD/PausePane"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(player.playerCamera.enabled);
+
+		Tap(Hud + "Pause");
+		Tap("UI Root/HUD/PausePane/Quit");
+		Assert.False(Main.Instance.MissionManager.IsMissionActive);
+		Assert.Empty(Engine.Errors);
+		Engine.Step(1f / 30f);
+		Assert.Null(Main.Instance.Player);
+		Assert.NotNull(GameObject.Find("UI Root/TopMenu/UIRootContainer/MainMenu"));
+		Assert.Null(GameObject.Find("Player"));
+	}
+
+	[Fact]
 	public void AShotThroughTheSightDamagesTheEnemyInTheMiddleOfTheViewAndAHeadShotKills()
 	{
 		KTPlayer player = StartBattle();

@@ -100,8 +100,13 @@ namespace UnityEngine.Internal
 		/// <summary>Runs one frame of the given length of unscaled time.</summary>
 		public static void Step(float seconds)
 		{
-			// A load asked for between frames (by a tap, as from the last frame's input) happens first.
-			if (s_pendingLoad != null && s_pendingLoad.m_allowActivation) LoadLevelNow();
+			// A load asked for between frames (by a tap, as from the last frame's input) happens first,
+			// after the destroys asked for with it, as they end that input's frame.
+			if (s_pendingLoad != null && s_pendingLoad.m_allowActivation)
+			{
+				DestroyDue();
+				LoadLevelNow();
+			}
 			s_frameCount++;
 			s_unscaledDeltaTime = seconds;
 			s_realtime += seconds;
@@ -129,13 +134,18 @@ namespace UnityEngine.Internal
 			foreach (MonoBehaviour mb in s_tracked.ToArray()) RunInvokesAndCoroutines(mb, true);
 
 			Input.EndFrame();
+			DestroyDue();
+			if (s_pendingLoad != null && s_pendingLoad.m_allowActivation) LoadLevelNow();
+		}
+
+		static void DestroyDue()
+		{
 			foreach (PendingDestroy d in s_destroy.ToArray())
 				if (d.at <= s_time)
 				{
 					s_destroy.Remove(d);
 					Object.DestroyImmediate(d.target);
 				}
-			if (s_pendingLoad != null && s_pendingLoad.m_allowActivation) LoadLevelNow();
 		}
 
 		static bool Live(MonoBehaviour mb) { return !mb.m_destroyed && mb.gameObject.activeInHierarchy; }
