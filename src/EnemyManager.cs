@@ -29,10 +29,11 @@ public class EnemyManager
 	}
 
 	/// <summary>
-	/// After the mission: its units and the built models go.
+	/// After the mission: its units and the built models go; the next Update loads again.
 	/// </summary>
 	public void UnLoad()
 	{
+		m_path = null;
 		m_spawned.Clear();
 		foreach (Unit unit in new List<Unit>(Unit.All))
 		{
@@ -83,6 +84,36 @@ public class EnemyManager
 		}
 		unit.Init(data, node, sequence);
 		return unit;
+	}
+
+	/// <summary>
+	/// No enemy stands and none is still to come: every spawn node of the environment, active or
+	/// not yet, has brought its unit in.
+	/// </summary>
+	public bool IsCleared
+	{
+		get
+		{
+			NavigationPath path = SingletonMonoBehaviour<NavigationPath>.Instance;
+			if (path != null)
+			{
+				foreach (SpawnNode node in path.spawnNodes)
+				{
+					if (node != null && !m_spawned.Contains(node))
+					{
+						return false;
+					}
+				}
+			}
+			foreach (Unit unit in Unit.All)
+			{
+				if (!unit.isDead && unit.prop != null && !unit.prop.IsFriend)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
 	}
 
 	/// <summary>

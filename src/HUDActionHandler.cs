@@ -20,14 +20,26 @@ public class HUDActionHandler : SingletonMonoBehaviour<HUDActionHandler>
 	public UILabel ammoLabel;
 
 	/// <summary>
-	/// Shows or hides the HUD.
+	/// Shows or hides the HUD's buttons, its info and the view's touch control. The HUD object
+	/// itself stays as it is, so the tutorial can bring single parts of a hidden HUD back.
 	/// </summary>
 	public static void Show(bool show)
 	{
-		if (Instance != null)
+		if (Instance == null)
 		{
-			Instance.gameObject.SetActive(show);
+			return;
 		}
+		UIButton[] buttons = { Instance.shootButton, Instance.sightButton, Instance.reloadButton, Instance.swapButton, Instance.PauseButton };
+		foreach (UIButton button in buttons)
+		{
+			button.gameObject.SetActive(show);
+		}
+		GameObject[] parts = { Instance.InfoButtonContainer, Instance.ContralMark, Instance.ButtonSpeed, Instance.ButtonTelephoto, Instance.ButtonBullet };
+		foreach (GameObject part in parts)
+		{
+			part.SetActive(show);
+		}
+		Instance.GetComponent<HUDViewTouchControl>().enabled = show;
 	}
 
 	private KTPlayerControl Control
@@ -40,8 +52,15 @@ public class HUDActionHandler : SingletonMonoBehaviour<HUDActionHandler>
 		Control.Shoot();
 	}
 
+	/// <summary>
+	/// Raises or lowers the sight; in the tutorial's sight step the press also moves the tutorial on.
+	/// </summary>
 	public void OnSight()
 	{
+		if (SingletonMonoBehaviour<Main>.Instance.TeachManager.State == TeachManager.TeachState.SightTelescope)
+		{
+			TeachMenu.Instance.NextButton();
+		}
 		Control.ToggleSight();
 	}
 

@@ -137,7 +137,11 @@ public class KTPlayerCamera : SingletonMonoBehaviour<KTPlayerCamera>, ISightedOb
 		return transform.position;
 	}
 
-	void Update()
+	/// <summary>
+	/// Steps a field of view transition; the player's control calls it every frame, so a zoom goes
+	/// on while the view is disabled (the tutorial holds the view on its target).
+	/// </summary>
+	public void UpdateFov()
 	{
 		if (!fovTimer.IsDone())
 		{

@@ -238,7 +238,7 @@ public class KTPlayerControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A hostage or civilian killed, or no enemy left standing.
+	/// A hostage or civilian killed, or no enemy left standing or still to come.
 	/// </summary>
 	private bool IsMissionEndingKill(List<Unit.ProcessHitParams> kills)
 	{
@@ -249,14 +249,7 @@ public class KTPlayerControl : MonoBehaviour
 				return true;
 			}
 		}
-		foreach (Unit unit in Unit.All)
-		{
-			if (!unit.isDead && unit.prop != null && !unit.prop.IsFriend)
-			{
-				return false;
-			}
-		}
-		return true;
+		return SingletonMonoBehaviour<Main>.Instance.MissionManager.EnemyManager.IsCleared;
 	}
 
 	/// <summary>
@@ -331,6 +324,7 @@ public class KTPlayerControl : MonoBehaviour
 		{
 			return;
 		}
+		SingletonMonoBehaviour<KTPlayerCamera>.Instance.UpdateFov();
 		m_machine.Update();
 		MissionManager mission = SingletonMonoBehaviour<Main>.Instance.MissionManager;
 		if (m_airSupport && !m_bulletTime && mission.IsMissionActive && mission.MissionTime >= airSupportTime)

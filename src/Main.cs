@@ -52,6 +52,22 @@ public class Main : SingletonMonoBehaviour<Main>
 	}
 
 	/// <summary>
+	/// In a mission the enemies come in; when the last one falls without a closing scene (a blast
+	/// killed it, not a shot that plays the bullet camera), the mission ends here.
+	/// </summary>
+	void Update()
+	{
+		if (MissionManager.IsMissionActive)
+		{
+			MissionManager.EnemyManager.Update();
+			if (MissionManager.EnemyManager.IsCleared && Player != null && !Player.control.IsBulletTime)
+			{
+				EndMission();
+			}
+		}
+	}
+
+	/// <summary>
 	/// The objects of the main scene, kept across level loads: the sounds, the billing SDK and its
 	/// receiver, the video ads, and the UI. Each is made only when it isn't there, so a level load brings back what was destroyed.
 	/// </summary>
@@ -148,7 +164,7 @@ public class Main : SingletonMonoBehaviour<Main>
 	}
 
 	/// <summary>
-	/// Ends the mission being played, once: the HUD goes and the end screen comes.
+	/// Ends the mission being played, once: the HUD goes, the end screen comes and the enemies go.
 	/// </summary>
 	public void EndMission()
 	{
@@ -162,12 +178,23 @@ public class Main : SingletonMonoBehaviour<Main>
 			Player.control.EnableSlow = false;
 		}
 		PeaceTime = false;
-		MissionManager.FinishMission();
+		if (TeachManager.State == TeachManager.TeachState.TeachOneOver || TeachManager.State == TeachManager.TeachState.TeachTwoOver)
+		{
+			// A tutorial battle ends on the tutorial's talk: its Next leaves the battle, Replay plays it again.
+			MissionManager.IsMissionActive = false;
+			TopMenu.TeachMenu.teachTalkPane.gameObject.SetActive(true);
+		}
+		else
+		{
+			MissionManager.FinishMission();
+		}
+		MissionManager.EnemyManager.UnLoad();
 	}
 
 	/// <summary>
 	/// Picks the tutorial up where the player is: a new player gets the phone call, and a player
-	/// whose second mission opened the second weapon gets the weapon shop lesson.
+	/// whose second mission opened the second weapon gets the weapon shop lesson; one back from the
+	/// first battle gets the menu lesson.
 	/// </summary>
 	private void StartTeach()
 	{
@@ -179,6 +206,10 @@ public class Main : SingletonMonoBehaviour<Main>
 		{
 			TeachManager.State = TeachManager.TeachState.WeaponShopBegin;
 			TopMenu.TeachMenu.teachSniper.gameObject.SetActive(true);
+		}
+		else if (PlayerData.GetTeachUI())
+		{
+			TopMenu.TeachMenu.teachUI.gameObject.SetActive(true);
 		}
 	}
 }

@@ -35,6 +35,10 @@ public class MainMenuPanel : MonoBehaviour
 		if (SingletonMonoBehaviour<Main>.Instance.TeachManager.State == TeachManager.TeachState.UIMain)
 		{
 			topMenu.TeachMenu.teachUI.NextButton();
+			// The lesson picks the weapon first; the weapon page's start then opens the missions.
+			PlayerData.Instance.LastIsMission = true;
+			OpenPage(topMenu.weaponPage.gameObject, 6);
+			return;
 		}
 		OpenPage(missionPanel.gameObject, 5);
 	}

@@ -36,6 +36,7 @@ public class MissionManager
 	public bool IsMissionOver;
 	public MissionResults MissionResults = new MissionResults();
 	public EnemyManager EnemyManager = new EnemyManager();
+	public SupportManager SupportManager = new SupportManager();
 
 	public int CurrentJeepKill;
 	public int CurrentHelicopterKill;
@@ -122,7 +123,8 @@ public class MissionManager
 	}
 
 	/// <summary>
-	/// Replaces the loaded environment with the current mission's, Environments/EnvironmentName.
+	/// Replaces the loaded environment with the current mission's, Environments/EnvironmentName,
+	/// with a support mission's paths.
 	/// It loads at once: onProgress hears 1 and then onLoaded is called.
 	/// </summary>
 	public void LoadCurrentRegion(Action<float> onProgress, Action onLoaded)
@@ -134,6 +136,7 @@ public class MissionManager
 		CurrentEnvironment = CurrentMissionData.EnvironmentName;
 		GameObject prefab = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset("Environments/" + CurrentEnvironment, typeof(GameObject));
 		m_environment = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		SupportManager.LoadSupportPath();
 		if (onProgress != null)
 		{
 			onProgress(1f);
@@ -179,9 +182,10 @@ public class MissionManager
 	}
 
 	/// <summary>
-	/// Ends the mission being played; it succeeds unless a FailReason was set. Fills in the results,
-	/// adds the stars earned to the mission's saved ones and shows the end screen (OverMenu) with
-	/// them; OverMenu grants the rewards.
+	/// Ends the mission being played; it succeeds when no FailReason was set and every enemy is down,
+	/// or a support mission was held till its air strike ended it (a quit does neither). Fills in
+	/// the results, adds the stars earned to the mission's saved ones and shows the end screen
+	/// (OverMenu) with them; OverMenu grants the rewards.
 	/// </summary>
 	public OverMenu FinishMission()
 	{
@@ -189,7 +193,8 @@ public class MissionManager
 		m_endTime = Time.time;
 		IsMissionActive = false;
 		IsMissionOver = true;
-		MissionResults.Success = MissionResults.FailReason == MissionResults.ReasonType.None;
+		MissionResults.Success = MissionResults.FailReason == MissionResults.ReasonType.None
+			&& (EnemyManager.IsCleared || SupportManager.isSupport && SingletonMonoBehaviour<Main>.Instance.Player.control.IsBulletTime);
 		MissionResults.XP = MissionResults.Success ? (uint)data.RewardExperience : 0;
 
 		bool[] oldStars = SingletonMonoBehaviour<Main>.Instance.PlayerData.GetMissionStar(data.Name);

@@ -523,6 +523,11 @@ public class PlayerData
 		SetBool("TeachSniper", value);
 	}
 
+	public bool GetTeachUI()
+	{
+		return GetBool("TeachUI", false);
+	}
+
 	public void SetTeachUI(bool value)
 	{
 		SetBool("TeachUI", value);

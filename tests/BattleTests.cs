@@ -20,13 +20,20 @@ public class BattleTests
 		Engine.Run(0.5f);
 	}
 
-	/// <summary>Loads the mission and begins it as the editor's start object does.</summary>
-	static KTPlayer StartBattle(string mission = "mis_tencent1")
+	/// <summary>Loads the mission and begins it as the editor's start object does; unless spawning,
+	/// the environment's spawn nodes are held (still to come) and what they brought goes.</summary>
+	static KTPlayer StartBattle(string mission = "mis_tencent1", bool spawning = false)
 	{
 		_Editor editor = new GameObject("Editor").AddComponent<_Editor>();
 		editor.hudMenu = HUDActionHandler.Instance;
 		editor.mission = mission;
 		Engine.Run(0.3f);
+		if (!spawning)
+		{
+			NavigationPath.Instance.spawnNodes.ForEach(node => node.isActive = false);
+			Main.Instance.MissionManager.EnemyManager.UnLoad();
+			Engine.Run(0.1f);
+		}
 		return Main.Instance.Player;
 	}
 
@@ -99,6 +106,8 @@ public class BattleTests
 		Tap(Hud + "Pause");
 		Tap("UI Root/HUD/PausePane/Quit");
 		Assert.False(Main.Instance.MissionManager.IsMissionActive);
+		Assert.False(Main.Instance.MissionManager.MissionResults.Success);
+		Assert.Equal(new[] { false, false, false }, Main.Instance.PlayerData.GetMissionStar("mis_tencent1"));
 		Assert.Empty(Engine.Errors);
 		Engine.Step(1f / 30f);
 		Assert.Null(Main.Instance.Player);
@@ -141,11 +150,12 @@ public class BattleTests
 	{
 		KTPlayer player = StartBattle();
 		Unit unit = Spawn("Rifleman", new Vector3(0.4f, 6f, 30f));
+		NavigationPath.Instance.spawnNodes.Clear();
 		Tap(Hud + "Shoot");
 		Assert.True(unit.isDead);
 		Assert.NotNull(player.playerCamera.GetComponent<BulletCameraNew>());
 		Assert.True(player.control.IsBulletTime);
-		Assert.False(GameObject.Find("HUDMenu"));
+		Assert.False(GameObject.Find(Hud + "Shoot"));
 		Engine.Run(1f);
 		Assert.NotNull(GameObject.Find("Movie_UI"));
 		Assert.True(Time.timeScale < 0.1f);
@@ -156,6 +166,20 @@ public class BattleTests
 		Assert.True(mission.MissionResults.Success);
 		Assert.NotNull(GameObject.Find("OverMenu(Clone)"));
 		Assert.Null(GameObject.Find("Movie_UI"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheEnvironmentsSpawnNodesBringTheirEnemiesInOnTimeWhoWalkAndShootThePlayer()
+	{
+		KTPlayer player = StartBattle("mis_tencent1", true);
+		Unit first = Assert.Single(Unit.All);
+		Vector3 start = first.transform.position;
+		Engine.Run(7f);
+		Assert.Equal(5, Unit.All.Count);
+		Assert.NotEqual(start, first.transform.position);
+		Engine.Run(10f);
+		Assert.True(player.health < player.healthMax);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -199,7 +223,7 @@ public class BattleTests
 		Assert.False(mission.MissionResults.Success);
 		Assert.Equal(MissionResults.ReasonType.PlayerDie, mission.MissionResults.FailReason);
 		Assert.NotNull(GameObject.Find("OverMenu(Clone)"));
-		Assert.False(GameObject.Find("HUDMenu"));
+		Assert.False(GameObject.Find(Hud + "Shoot"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -264,9 +288,24 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ARocketKillingTheLastEnemyEndsTheMissionWon()
+	{
+		StartBattle();
+		Unit unit = Spawn("Rifleman", new Vector3(0.4f, 6f, 3.8f), true);
+		NavigationPath.Instance.spawnNodes.Clear();
+		Tap(Hud + "Tools/ButtonLastHit");
+		Engine.Run(3f);
+		Assert.True(unit.isDead);
+		Assert.False(Main.Instance.MissionManager.IsMissionActive);
+		Assert.True(Main.Instance.MissionManager.MissionResults.Success);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void ASupportMissionEndsWithTheAirStrikeWhoseBombsKillTheUnitsBelow()
 	{
 		KTPlayer player = StartBattle("mis_fc2_02");
+		Assert.NotNull(GameObject.Find("Frontier(Clone)/Navigation/SupportPath0(Clone)"));
 		player.control.airSupportTime = 1f;
 		Unit near = Spawn("Rifleman", new Vector3(0f, 0f, 0f), true);
 		Unit far = Spawn("Rifleman", new Vector3(60f, 0f, 60f), true);

@@ -155,6 +155,18 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void AVehicleThatOutlivesABlastShowsItsHealthBar()
+	{
+		StartMission("mis_fc2_01");
+		Unit tank = Spawn("SpawnTank");
+		SingletonMonoBehaviour<ExplodersGroup>.Instance.BombCheckAround(tank.transform.position, 0f, 5f, Exploder.BombFrom.RPG);
+		RunUntil(() => false, 0.2f);
+		Assert.Equal(tank.maxHealth - tank.prop.RPGDamage, tank.health);
+		Assert.NotNull(GameObject.Find("EnemyHealthBar(Clone)"));
+		Assert.DoesNotContain(Engine.Errors, e => e.Contains("EnemyHealthBar"));
+	}
+
+	[Fact]
 	public void ADestroyedJeepIsReplacedByItsWreck()
 	{
 		StartMission("mis_fc2_01");

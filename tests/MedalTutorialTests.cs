@@ -140,6 +140,29 @@ public class MedalTutorialTests
 	}
 
 	[Fact]
+	public void TheFirstBattleEndsOnTheTalkWhoseNextStartsTheMenuLesson()
+	{
+		Boot();
+		Engine.Run(7f);
+		Assert.True(Engine.Tap("UI Root/TeachMenu/Phone/Answer"));
+		Engine.Run(4f);
+		Assert.Equal(TeachManager.TeachState.SightTalk, Main.Instance.TeachManager.State);
+
+		// The last kill's closing scene ends the mission in the tutorial's last step.
+		Main.Instance.TeachManager.State = TeachManager.TeachState.TeachOneOver;
+		Main.Instance.EndMission();
+		Engine.Run(0.1f);
+		Assert.Equal("干得漂亮！迎接真正的挑战吧", Text("UI Root/TeachMenu/Talk/Label"));
+		Assert.Null(UnityEngine.Object.FindObjectOfType<OverMenu>());
+		Assert.Empty(Engine.Errors);
+
+		Assert.True(Engine.Tap("UI Root/TeachMenu/Talk/Next"));
+		Engine.Run(1f);
+		Assert.Equal(TeachManager.TeachState.UITalk, Main.Instance.TeachManager.State);
+		Assert.Equal("恭喜您通过全部考验", Text("UI Root/TeachMenu/Talk/Label"));
+	}
+
+	[Fact]
 	public void AFinishedTutorialStaysFinished()
 	{
 		string data = Boot();
