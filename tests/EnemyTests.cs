@@ -92,7 +92,7 @@ public class EnemyTests
 		Spawn("SpawnRifleman1");
 
 		Assert.True(RunUntil(() => player.health < player.healthMax, 20f));
-		Assert.Equal(player.healthMax - 5f, player.health);
+		Assert.Equal(player.healthMax - 2f, player.health);
 	}
 
 	[Fact]
