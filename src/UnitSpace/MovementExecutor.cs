@@ -34,11 +34,6 @@ namespace UnitSpace
 			return "MovementExecutor";
 		}
 
-		public override Color GetColor()
-		{
-			return Color.yellow;
-		}
-
 		public override void OnStart()
 		{
 			UnitNavi nav = _mind.unit.unitNav;

@@ -33,11 +33,6 @@ namespace UnitSpace
 			return "WarriorLogicExecutor";
 		}
 
-		public override Color GetColor()
-		{
-			return Color.white;
-		}
-
 		private Unit unit
 		{
 			get { return _mind.unit; }

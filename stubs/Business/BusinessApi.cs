@@ -1,6 +1,5 @@
 // Stand-in for the business SDK (store purchases, banners and interstitial ads): no purchase is
-// ever paid here, and no ad is shown. Only ConfirmPurchase, which the store would call on a paid
-// purchase, grants one; nothing but a test calls it.
+// ever paid here, and no ad is shown.
 using System;
 using UnityEngine;
 
@@ -42,12 +41,6 @@ public class BusinessApi : MonoBehaviour
 	{
 		lastRequested = productId;
 		Debug.Log("purchase " + productId + ": not paid");
-	}
-
-	/// <summary>What the store does on a paid purchase: the game's receiving object is told the product.</summary>
-	public void ConfirmPurchase(string receiver, string callback, string productId)
-	{
-		GameObject.Find(receiver).SendMessage(callback, productId);
 	}
 }
 

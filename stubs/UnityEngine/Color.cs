@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Color and Color32: RGBA values, nothing is drawn.
+// Stand-in for UnityEngine's Color: RGBA values, nothing is drawn.
 using System;
 using System.Globalization;
 
@@ -25,22 +25,5 @@ namespace UnityEngine
         {
             return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
         }
-    }
-
-    public struct Color32
-    {
-        public byte r, g, b, a;
-
-        public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-
-        public static implicit operator Color32(Color c)
-        {
-            return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-        }
-        public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-
-        static byte ToByte(float f) { return (byte)Mathf.RoundToInt(Mathf.Clamp01(f) * 255f); }
-
-        public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
     }
 }

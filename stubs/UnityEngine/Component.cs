@@ -16,31 +16,14 @@ namespace UnityEngine
 		public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
 		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 
-		public Renderer renderer { get { return m_gameObject.renderer; } }
-		public Rigidbody rigidbody { get { return m_gameObject.rigidbody; } }
-		public Collider collider { get { return m_gameObject.collider; } }
 		public Camera camera { get { return m_gameObject.camera; } }
 		public Animation animation { get { return m_gameObject.animation; } }
-		public AudioSource audio { get { return m_gameObject.audio; } }
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
-		public Component GetComponentInChildren(Type type) { return m_gameObject.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type) { return m_gameObject.GetComponentsInChildren(type); }
 		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
-		public bool CompareTag(string t) { return m_gameObject.CompareTag(t); }
-
-		public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { m_gameObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { m_gameObject.BroadcastMessage(methodName, value); }
 
 		internal override void DestroyNow() { Engine.DestroyComponent(this); }
 	}
@@ -59,8 +42,6 @@ namespace UnityEngine
 				Engine.EnabledChanged(this);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return m_enabled && m_gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -83,40 +64,13 @@ namespace UnityEngine
 
 		public void CancelInvoke(string methodName) { m_invokes.RemoveAll(i => i.method == methodName); }
 
-		public bool IsInvoking(string methodName) { return m_invokes.Exists(i => i.method == methodName); }
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			Coroutine c = new Coroutine(this, routine, null);
+			Coroutine c = new Coroutine(routine);
 			m_coroutines.Add(c);
 			Engine.Track(this);
 			c.Advance();
 			return c;
-		}
-
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			System.Reflection.MethodInfo[] methods = Messages.Find(GetType(), methodName);
-			if (methods.Length == 0) throw new ArgumentException("Coroutine '" + methodName + "' couldn't be started");
-			object[] args = methods[0].GetParameters().Length == 1 ? new[] { value } : null;
-			IEnumerator routine = (IEnumerator)methods[0].Invoke(this, args);
-			Coroutine c = StartCoroutine(routine);
-			c.m_method = methodName;
-			return c;
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in m_coroutines) if (c.m_method == methodName) c.m_done = true;
-			m_coroutines.RemoveAll(c => c.m_done);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in m_coroutines) if (c.m_root == routine) c.m_done = true;
-			m_coroutines.RemoveAll(c => c.m_done);
 		}
 
 		public void StopCoroutine(Coroutine routine)
@@ -143,8 +97,6 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool m_done;
@@ -158,19 +110,13 @@ namespace UnityEngine
 	/// <summary>A running coroutine: a stack of enumerators and what the top one waits for.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal readonly MonoBehaviour m_owner;
-		internal readonly IEnumerator m_root;
 		readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
-		internal string m_method;
 		internal bool m_done;
 		object m_waitingOn;
 		float m_resumeAt;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal Coroutine(IEnumerator routine)
 		{
-			m_owner = owner;
-			m_root = routine;
-			m_method = method;
 			m_stack.Push(routine);
 		}
 

@@ -50,7 +50,6 @@ namespace UnityEngine.Internal
 		static string s_pendingLevel;
 
 		internal static float s_time, s_deltaTime, s_realtime, s_unscaledDeltaTime, s_timeScale = 1f;
-		internal static int s_frameCount;
 
 		/// <summary>Errors and exceptions logged by the game since the last Reset.</summary>
 		public static readonly List<string> Errors = new List<string>();
@@ -81,7 +80,6 @@ namespace UnityEngine.Internal
 			s_pendingLoad = null;
 			s_time = s_deltaTime = s_realtime = s_unscaledDeltaTime = 0f;
 			s_timeScale = 1f;
-			s_frameCount = 0;
 			Errors.Clear();
 			QuitRequested = false;
 			LoadedLevel = "";
@@ -107,7 +105,6 @@ namespace UnityEngine.Internal
 				DestroyDue();
 				LoadLevelNow();
 			}
-			s_frameCount++;
 			s_unscaledDeltaTime = seconds;
 			s_realtime += seconds;
 			s_deltaTime = seconds * s_timeScale;

@@ -52,10 +52,8 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public void SetActive(bool value)
 		{
@@ -64,8 +62,6 @@ namespace UnityEngine
 			m_activeSelf = value;
 			if (before != activeInHierarchy) Engine.ActivationChanged(this, !before);
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -93,13 +89,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components)
-				if (c.GetType().Name == type && !c.m_destroyed) return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>() { return GetComponents(typeof(T)).ConvertAll(c => (T)(object)c).ToArray(); }
 
 		internal List<Component> GetComponents(Type type)
@@ -108,8 +97,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-
-		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 
 		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
@@ -125,10 +112,6 @@ namespace UnityEngine
 		{
 			return Collect(typeof(T), includeInactive).ConvertAll(c => (T)(object)c).ToArray();
 		}
-
-		public Component[] GetComponentsInChildren(Type type) { return Collect(type, false).ToArray(); }
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Collect(type, includeInactive).ToArray(); }
 
 		public T GetComponentInParent<T>()
 		{
@@ -155,12 +138,6 @@ namespace UnityEngine
 				child.gameObject.Collect(type, includeInactive, found);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
@@ -170,13 +147,8 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+		/// <summary>Sends the message to every active object of the subtree.</summary>
+		public void BroadcastMessage(string methodName, object value = null)
 		{
 			foreach (GameObject go in Engine.Subtree(this, false))
 				go.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
@@ -198,15 +170,6 @@ namespace UnityEngine
 			}
 			foreach (GameObject go in Engine.AllSceneObjects(false))
 				if (go.name == name) return go;
-			return null;
-		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.AllSceneObjects(false))
-				if (go.tag == tag) return go;
 			return null;
 		}
 

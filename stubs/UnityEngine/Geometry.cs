@@ -10,16 +10,7 @@ namespace UnityEngine
 
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
-        public float xMin { get { return x; } }
-        public float yMin { get { return y; } }
-        public float xMax { get { return x + width; } }
-        public float yMax { get { return y + height; } }
         public Vector2 center { get { return new Vector2(x + width * 0.5f, y + height * 0.5f); } }
-
-        public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
 
         public override string ToString()
         {
@@ -38,12 +29,6 @@ namespace UnityEngine
         public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
         public Vector3 min { get { return m_Center - m_Extents; } }
         public Vector3 max { get { return m_Center + m_Extents; } }
-
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
 
         public bool Intersects(Bounds other)
         {
@@ -75,8 +60,6 @@ namespace UnityEngine
 
         public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
         public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-
-        public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
 
         public override string ToString() { return "Origin: " + m_Origin + ", Dir: " + m_Direction; }
     }

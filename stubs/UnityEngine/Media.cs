@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 1f;
 		public float depth;
@@ -74,24 +73,12 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return m_playing != null; } }
 
-		public bool IsPlaying(string name) { return m_playing == name; }
-
-		public bool Play() { return Play(FirstClip()); }
-
 		public bool Play(string animation)
 		{
 			if (string.IsNullOrEmpty(animation)) return false;
 			m_playing = animation;
 			m_left = Length(animation);
 			return true;
-		}
-
-		public void Stop() { m_playing = null; }
-
-		string FirstClip()
-		{
-			string first = clips.Split(';')[0];
-			return first.Split(':')[0].Trim();
 		}
 
 		internal float Length(string animation)
@@ -198,12 +185,9 @@ namespace UnityEngine
 
 	public class Texture : Object { }
 
-	public class Texture2D : Texture { }
-
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 		public int renderQueue = 2000;
 	}
 
@@ -212,8 +196,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Material[] materials = new Material[] { new Material() };
 		public Vector3 size = Vector3.one;
-
-		public Material material { get { return materials[0]; } set { materials[0] = value; } }
 
 		/// <summary>The renderer's box in its object's space, a unit box unless set.</summary>
 		internal Bounds localBounds { get { return new Bounds(Vector3.zero, size); } }

@@ -9,8 +9,6 @@ namespace UnityEngine
 
 	public struct OffMeshLinkData
 	{
-		public bool valid;
-		public bool activated;
 		public Vector3 startPos;
 		public Vector3 endPos;
 		public OffMeshLink offMeshLink;
@@ -33,7 +31,6 @@ namespace UnityEngine
 
 		public Vector3 destination { get { return m_destination; } set { SetDestination(value); } }
 		public bool pathPending { get { return false; } }
-		public bool hasPath { get { return m_hasPath; } }
 		public Vector3 steeringTarget { get { return m_destination; } }
 		public OffMeshLinkData nextOffMeshLinkData { get { return default(OffMeshLinkData); } }
 

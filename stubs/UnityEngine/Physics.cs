@@ -88,9 +88,6 @@ namespace UnityEngine
 		public Vector3 normal;
 		public float distance;
 		public Collider collider;
-
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.GetComponent<Rigidbody>() : null; } }
 	}
 
 	public struct ContactPoint
@@ -105,7 +102,6 @@ namespace UnityEngine
 		public ContactPoint[] contacts;
 
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public class Rigidbody : Component, IEngineTick
@@ -145,11 +141,6 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
 			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-		{
-			return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)

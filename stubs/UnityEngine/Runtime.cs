@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return Engine.s_deltaTime; } }
 		public static float unscaledDeltaTime { get { return Engine.s_unscaledDeltaTime; } }
 		public static float realtimeSinceStartup { get { return Engine.s_realtime; } }
-		public static int frameCount { get { return Engine.s_frameCount; } }
 
 		public static float timeScale
 		{
@@ -29,8 +28,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random s_random = new System.Random();
-
-		public static int seed { set { s_random = new System.Random(value); } }
 
 		public static float value { get { return (float)s_random.NextDouble(); } }
 
@@ -58,8 +55,6 @@ namespace UnityEngine
 		public static void Log(object message) { Console.Error.WriteLine(message); }
 
 		public static void Log(object message, Object context) { Console.Error.WriteLine(message); }
-
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 
 		public static void LogError(object message)
 		{
@@ -206,18 +201,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
 
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-
-		public static void DeleteKey(string key)
-		{
-			Values.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
 
 		static void Set(string key, string value)
 		{

@@ -70,12 +70,6 @@ namespace UnityEngine
 			foreach (Transform child in m_children.ToArray()) child.SetParent(null, true);
 		}
 
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true;
-			return false;
-		}
-
 		/// <summary>Finds a child by name or by path ("A/B"), inactive ones too.</summary>
 		public Transform Find(string path)
 		{
@@ -153,8 +147,6 @@ namespace UnityEngine
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 
 		public void Translate(Vector3 translation, Space relativeTo)
@@ -163,8 +155,6 @@ namespace UnityEngine
 		}
 
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
 		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
@@ -176,8 +166,6 @@ namespace UnityEngine
 		}
 
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-
-		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
 
 		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
 
@@ -195,8 +183,6 @@ namespace UnityEngine
 		}
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 
