@@ -14,7 +14,7 @@ public class StartTests
 	[Fact]
 	public void PlayerBootBringsUpMainAndKeepsItAcrossALevelLoad()
 	{
-		Player.Boot();
+		TestGame.Boot();
 		Engine.Run(1f);
 
 		Main main = Main.Instance;
