@@ -9,9 +9,7 @@ public class MissionTests
 {
 	public MissionTests()
 	{
-		Engine.Reset();
-		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
-		Player.Boot();
+		TestGame.Boot();
 		Main.Instance.TeachManager.State = TeachManager.TeachState.End;
 		TopMenu.Instance.PageList = new List<int> { 0 };
 		Engine.Run(0.5f);
