@@ -1,14 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// The weapon room scene: knows which shop menu is shown in it.
+/// The weapon room scene, told which shop menu is shown in it; nothing here depends on that.
 /// </summary>
 public class GunRoomManager : SingletonMonoBehaviour<GunRoomManager>
 {
-	public ShopMenu.ShopUIController.eShopMenu CurrentMenu;
-
 	public void EnterMenu(ShopMenu.ShopUIController.eShopMenu menu)
 	{
-		CurrentMenu = menu;
 	}
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AlviNia;
 
 /// <summary>
 /// The player's saved progress and economy. Every value lives in PlayerPrefs, so it survives a

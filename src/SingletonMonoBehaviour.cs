@@ -13,12 +13,8 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 		{
 			if (s_instance == null)
 			{
-				s_instance = null;
-				foreach (T found in Resources.FindObjectsOfTypeAll<T>())
-				{
-					s_instance = found;
-					break;
-				}
+				T[] found = Resources.FindObjectsOfTypeAll<T>();
+				s_instance = found.Length > 0 ? found[0] : null;
 			}
 			return s_instance;
 		}

@@ -3,6 +3,5 @@
 /// </summary>
 public enum SoundDuckingSetting
 {
-	DoNotDuck,
-	Duck
+	DoNotDuck
 }

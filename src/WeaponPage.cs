@@ -11,7 +11,6 @@ public class WeaponPage : MonoBehaviour
 	/// </summary>
 	public void BuyWeapon(string weaponName)
 	{
-		Debug.Log("WeaponPage bought " + weaponName);
 		if (gameObject.activeSelf)
 		{
 			gameObject.SetActive(false);

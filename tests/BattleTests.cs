@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.Internal;
 using UnitSpace;
@@ -12,11 +9,8 @@ public class BattleTests
 
 	public BattleTests()
 	{
-		Engine.Reset();
-		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
-		Player.Boot();
+		TestGame.BootToMenu();
 		Main.Instance.TeachManager.State = TeachManager.TeachState.End;
-		TopMenu.Instance.PageList = new List<int> { 0 };
 		Engine.Run(0.5f);
 	}
 
@@ -52,6 +46,14 @@ public class BattleTests
 	static void Tap(string path)
 	{
 		Assert.True(Engine.Tap(path));
+	}
+
+	/// <summary>Taps the tool's HUD button; that spends one of the player's tools of the kind.</summary>
+	static void UseTool(string button, Enums.eTool tool)
+	{
+		int tools = Main.Instance.PlayerData.GetToolCurrency(tool);
+		Tap(Hud + "Tools/" + button);
+		Assert.Equal(tools - 1, Main.Instance.PlayerData.GetToolCurrency(tool));
 	}
 
 	[Fact]
@@ -232,14 +234,12 @@ public class BattleTests
 	{
 		KTPlayer player = StartBattle();
 		PlayerData data = Main.Instance.PlayerData;
-		int tools = data.GetToolCurrency(Enums.eTool.ToolSlow);
 		player.health = 30f;
-		Tap(Hud + "Tools/ButtonSpeed");
+		UseTool("ButtonSpeed", Enums.eTool.ToolSlow);
 		Assert.Equal(player.healthMax, player.health);
-		Assert.Equal(tools - 1, data.GetToolCurrency(Enums.eTool.ToolSlow));
 		Assert.Equal(1, Main.Instance.MissionManager.CurrentUseHealthCount);
 
-		data.AddToolCurrency(Enums.eTool.ToolSlow, -(tools - 1));
+		data.AddToolCurrency(Enums.eTool.ToolSlow, -data.GetToolCurrency(Enums.eTool.ToolSlow));
 		player.health = 30f;
 		Tap(Hud + "Tools/ButtonSpeed");
 		Engine.Run(0.1f);
@@ -253,12 +253,9 @@ public class BattleTests
 	public void AGrenadeIsSpentAndExplodesOnTheUnitsAroundWhereTheViewPoints()
 	{
 		KTPlayer player = StartBattle();
-		PlayerData data = Main.Instance.PlayerData;
-		int tools = data.GetToolCurrency(Enums.eTool.ToolTelephoto);
 		Unit near = Spawn("Rifleman", new Vector3(0.4f, 6f, 3.8f), true);
 		Unit far = Spawn("Rifleman", new Vector3(30f, 0f, 30f), true);
-		Tap(Hud + "Tools/ButtonTelephoto");
-		Assert.Equal(tools - 1, data.GetToolCurrency(Enums.eTool.ToolTelephoto));
+		UseTool("ButtonTelephoto", Enums.eTool.ToolTelephoto);
 		Assert.Equal(1, Main.Instance.MissionManager.CurrentUseGrenadeCount);
 		Assert.True(player.control.isGrenades);
 
@@ -272,13 +269,10 @@ public class BattleTests
 	[Fact]
 	public void ARocketIsSpentFiredAtTheMiddleOfTheViewAndExplodesOnArrival()
 	{
-		KTPlayer player = StartBattle();
-		PlayerData data = Main.Instance.PlayerData;
-		int tools = data.GetToolCurrency(Enums.eTool.ToolBullet);
+		StartBattle();
 		Unit near = Spawn("Rifleman", new Vector3(0.4f, 6f, 3.8f), true);
 		Unit far = Spawn("Rifleman", new Vector3(30f, 0f, 30f), true);
-		Tap(Hud + "Tools/ButtonLastHit");
-		Assert.Equal(tools - 1, data.GetToolCurrency(Enums.eTool.ToolBullet));
+		UseTool("ButtonLastHit", Enums.eTool.ToolBullet);
 		Assert.Equal(1, Main.Instance.MissionManager.CurrentUseRPGCount);
 
 		Engine.Run(3f);

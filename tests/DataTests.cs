@@ -10,7 +10,6 @@ public class DataTests
 {
 	public DataTests()
 	{
-		Engine.Reset();
 		TestGame.Boot();
 	}
 

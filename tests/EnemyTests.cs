@@ -50,7 +50,10 @@ public class EnemyTests
 	{
 		for (float t = 0f; t < seconds; t += kFrame)
 		{
-			if (done()) return true;
+			if (done())
+			{
+				return true;
+			}
 			Engine.Step(kFrame);
 		}
 		return done();
@@ -160,7 +163,7 @@ public class EnemyTests
 		StartMission("mis_fc2_01");
 		Unit tank = Spawn("SpawnTank");
 		SingletonMonoBehaviour<ExplodersGroup>.Instance.BombCheckAround(tank.transform.position, 0f, 5f, Exploder.BombFrom.RPG);
-		RunUntil(() => false, 0.2f);
+		Engine.Run(0.2f);
 		Assert.Equal(tank.maxHealth - tank.prop.RPGDamage, tank.health);
 		Assert.NotNull(GameObject.Find("EnemyHealthBar(Clone)"));
 		Assert.DoesNotContain(Engine.Errors, e => e.Contains("EnemyHealthBar"));
@@ -171,7 +174,7 @@ public class EnemyTests
 	{
 		StartMission("mis_fc2_01");
 		Unit jeep = Spawn("SpawnJeep");
-		RunUntil(() => false, 1f);
+		Engine.Run(1f);
 		Vector3 place = jeep.transform.position;
 
 		Hit(jeep, 1000f);

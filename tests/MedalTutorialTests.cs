@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Internal;
 using Xunit;
@@ -13,15 +12,6 @@ public class MedalTutorialTests
 		Engine.Reset();
 	}
 
-	/// <summary>A new player at the main menu, the page stack as TopMenu.Start would make it.</summary>
-	static string Boot()
-	{
-		string data = TestGame.Boot();
-		TopMenu.Instance.PageList = new List<int> { 0 };
-		Engine.Errors.Clear();
-		return data;
-	}
-
 	static string Text(string path)
 	{
 		return Engine.Get(path).GetComponent<UILabel>().text;
@@ -30,7 +20,7 @@ public class MedalTutorialTests
 	[Fact]
 	public void AReachedMedalShowsItsProgressAndItsGiftIsGrantedOnce()
 	{
-		Boot();
+		TestGame.BootToMenu();
 		PlayerData player = Main.Instance.PlayerData;
 		player.AddMadelCurrency(MadelDataManager.MadelType.Active, 1);
 		Main.Instance.MadelDataManager.LoadData();
@@ -63,7 +53,7 @@ public class MedalTutorialTests
 	[Fact]
 	public void TheLotteryDrawsFreeOnceADay()
 	{
-		Boot();
+		TestGame.BootToMenu();
 		PlayerData player = Main.Instance.PlayerData;
 		const string page = "UI Root/LotteryPage(Clone)/";
 		LotteryPage.Creat();
@@ -101,7 +91,7 @@ public class MedalTutorialTests
 	[Fact]
 	public void TheTurntableStopsOnAPrizeSlotAndRefusesASpinWhileTurning()
 	{
-		Boot();
+		TestGame.BootToMenu();
 		const string page = "UI Root/TurnTablePage(Clone)/";
 		TurnTablePage.Create();
 		Engine.Run(0.1f);
@@ -124,7 +114,7 @@ public class MedalTutorialTests
 	[Fact]
 	public void TheUpgradeLessonEndsOnBackAndNotOnAnotherButton()
 	{
-		Boot();
+		TestGame.BootToMenu();
 		Assert.Equal(TeachManager.TeachState.Phone, Main.Instance.TeachManager.State);
 		Main.Instance.TeachManager.State = TeachManager.TeachState.UIUpGradeEndBack;
 
@@ -142,7 +132,7 @@ public class MedalTutorialTests
 	[Fact]
 	public void TheFirstBattleEndsOnTheTalkWhoseNextStartsTheMenuLesson()
 	{
-		Boot();
+		TestGame.BootToMenu();
 		Engine.Run(7f);
 		Assert.True(Engine.Tap("UI Root/TeachMenu/Phone/Answer"));
 		Engine.Run(4f);
@@ -165,7 +155,7 @@ public class MedalTutorialTests
 	[Fact]
 	public void AFinishedTutorialStaysFinished()
 	{
-		string data = Boot();
+		string data = TestGame.BootToMenu();
 		Main.Instance.TeachManager.State = TeachManager.TeachState.UIUpGradeEndBack;
 		Assert.True(Engine.Tap("UI Root/TopMenu/TopBack/Set"));
 		Engine.Run(0.2f);

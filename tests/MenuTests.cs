@@ -18,8 +18,7 @@ public class MenuTests
 	[Fact]
 	public void PagesOpenOnTheStackAndBackReturns()
 	{
-		TestGame.Boot();
-		TopMenu.Instance.PageList = new List<int> { 0 };
+		TestGame.BootToMenu();
 
 		Assert.True(Engine.Tap(Container + "MainMenu/Mission"));
 		Engine.Run(0.2f);
@@ -37,8 +36,7 @@ public class MenuTests
 	[Fact]
 	public void EscapeOnTheMainMenuOpensTheExitMenu()
 	{
-		TestGame.Boot();
-		TopMenu.Instance.PageList = new List<int> { 0 };
+		TestGame.BootToMenu();
 		Engine.Key(KeyCode.Escape);
 		Engine.Run(0.2f);
 		Assert.NotNull(GameObject.Find("UI Root/ExitMenu(Clone)"));

@@ -9,9 +9,8 @@ public class MissionTests
 {
 	public MissionTests()
 	{
-		TestGame.Boot();
+		TestGame.BootToMenu();
 		Main.Instance.TeachManager.State = TeachManager.TeachState.End;
-		TopMenu.Instance.PageList = new List<int> { 0 };
 		Engine.Run(0.5f);
 	}
 

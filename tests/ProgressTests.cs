@@ -5,10 +5,16 @@ using Xunit;
 
 public class ProgressTests
 {
+	readonly string folder;
+
+	public ProgressTests()
+	{
+		folder = TestGame.Boot();
+	}
+
 	[Fact]
 	public void EnergyIsSpentAndRegeneratesOnePointPerIntervalUpToTheCap()
 	{
-		TestGame.Boot();
 		PlayerData data = PlayerData.Instance;
 		int full = EnergyManage.maxEnergy;
 		Assert.Equal(full, data.GetCurrentEnergy());
@@ -32,7 +38,6 @@ public class ProgressTests
 	[Fact]
 	public void CurrenciesToolsAndWeaponsSurviveARestart()
 	{
-		string folder = TestGame.Boot();
 		PlayerData data = PlayerData.Instance;
 		int diamonds = data.GetCurrency(Enums.eCurrency.Hard);
 		int grenades = data.GetToolCurrency(Enums.eTool.ToolTelephoto);
@@ -52,7 +57,6 @@ public class ProgressTests
 	[Fact]
 	public void AnAbilityUpgradeSpendsDiamondsAndIsRefusedWhenTheyAreShort()
 	{
-		TestGame.Boot();
 		PlayerData data = PlayerData.Instance;
 		Assert.True(Engine.Tap("UI Root/TopMenu/TopBack/LevelPane"));
 		Engine.Run(0.3f);
@@ -74,7 +78,6 @@ public class ProgressTests
 	[Fact]
 	public void PurchasesAskTheStoreWhichAnswersUnpaid()
 	{
-		TestGame.Boot();
 		PlayerData data = PlayerData.Instance;
 		int diamonds = data.HardCurrency;
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Internal;
@@ -24,9 +23,7 @@ public class ShopTests
 
 	static PlayerData OpenWeaponShop()
 	{
-		TestGame.Boot();
-		TopMenu.Instance.PageList = new List<int> { 0 };
-		Engine.Errors.Clear();
+		TestGame.BootToMenu();
 		Tap(Container + "MainMenu/WeaponShop");
 		Engine.Run(0.3f);
 		return PlayerData.Instance;
@@ -150,9 +147,7 @@ public class ShopTests
 	[Fact]
 	public void DeliveriesAreSavedAndReadBack()
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(folder);
-		Environment.SetEnvironmentVariable("GAME_DATA_PATH", folder);
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
 		DeliveryManager saved = new DeliveryManager();
 		saved.InitDataTable();
 		saved.AddDelivery("grantham500", "Sight", DateTime.Now.AddHours(-1), 600, PartDeliveryData.ePartDeliveryType.WaitToEquit);

@@ -9,8 +9,8 @@ namespace UnitSpace
 	/// </summary>
 	public class JumpOffCarrier : Executor
 	{
-		protected EnemyCarrierUnit _carrier;
-		protected int _groundIndex;
+		private EnemyCarrierUnit _carrier;
+		private int _groundIndex;
 		protected Vector3 _from;
 		protected Vector3 _to;
 		private NavigationNode _node;
@@ -59,6 +59,9 @@ namespace UnitSpace
 			return point;
 		}
 
+		/// <summary>
+		/// Seconds the move from _from to _to takes (both are set when it is asked).
+		/// </summary>
 		protected virtual float MoveTime()
 		{
 			return _mind.unit.body.clipLength;

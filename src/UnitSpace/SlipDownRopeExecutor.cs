@@ -38,7 +38,7 @@ namespace UnitSpace
 
 		protected override float MoveTime()
 		{
-			return Vector3.Distance(_mind.unit.transform.position, LandingPoint()) / kSlideSpeed;
+			return Vector3.Distance(_from, _to) / kSlideSpeed;
 		}
 	}
 }

@@ -9,32 +9,32 @@ namespace Weapon
 	/// </summary>
 	public class Inventory
 	{
-		private readonly string _prefix;
-		private readonly List<string> _items = new List<string>();
+		private readonly string m_prefix;
+		private readonly List<string> m_items = new List<string>();
 
 		public Inventory(string prefix)
 		{
-			_prefix = prefix;
-			string saved = PlayerPrefs.GetString(_prefix, "");
+			m_prefix = prefix;
+			string saved = PlayerPrefs.GetString(m_prefix, "");
 			if (saved.Length > 0)
 			{
-				_items.AddRange(saved.Split('|'));
+				m_items.AddRange(saved.Split('|'));
 			}
 		}
 
 		public int NumItems
 		{
-			get { return _items.Count; }
+			get { return m_items.Count; }
 		}
 
 		public string GetItemName(int index)
 		{
-			return _items[index];
+			return m_items[index];
 		}
 
 		public bool HasItem(string name)
 		{
-			return _items.Contains(name);
+			return m_items.Contains(name);
 		}
 
 		public void AddItem(string name)
@@ -43,13 +43,13 @@ namespace Weapon
 			{
 				return;
 			}
-			_items.Add(name);
+			m_items.Add(name);
 			Save();
 		}
 
 		public void RemoveItem(string name)
 		{
-			if (_items.Remove(name))
+			if (m_items.Remove(name))
 			{
 				Save();
 			}
@@ -68,7 +68,7 @@ namespace Weapon
 		/// <summary>Fits the stage of one part on every weapon owned.</summary>
 		public void SetAllUpgradeForItem(RangedWeaponConfig.eUpgradeType type, int stage)
 		{
-			foreach (string name in _items)
+			foreach (string name in m_items)
 			{
 				SetUpgradeForItem(name, type, stage);
 			}
@@ -87,17 +87,17 @@ namespace Weapon
 		/// <summary>The weapon's auto upgrade, an ItemSlotSaveData.AutoUpgradeStatus.</summary>
 		public void SetAutoUpgrade(string name, int status)
 		{
-			PlayerPrefs.SetInt(_prefix + "." + name + ".auto", status);
+			PlayerPrefs.SetInt(m_prefix + "." + name + ".auto", status);
 		}
 
 		private string Key(string name, RangedWeaponConfig.eUpgradeType type, string what)
 		{
-			return _prefix + "." + name + "." + type + "." + what;
+			return m_prefix + "." + name + "." + type + "." + what;
 		}
 
 		private void Save()
 		{
-			PlayerPrefs.SetString(_prefix, string.Join("|", _items.ToArray()));
+			PlayerPrefs.SetString(m_prefix, string.Join("|", m_items.ToArray()));
 		}
 	}
 }

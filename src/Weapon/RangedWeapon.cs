@@ -37,28 +37,13 @@ namespace Weapon
 		/// </summary>
 		public static RangedWeapon Create(string weaponName, Transform holder)
 		{
-			ConfigDataManager config = SingletonMonoBehaviour<ConfigDataManager>.Instance;
-			RangedWeaponConfigTable table = config.GetRangedWeaponConfigTable(weaponName);
-			RangedWeaponConfig data = table.CalcCombinedBaseData();
-			Inventory inventory = PlayerData.Instance.WeaponInventory;
-			if (inventory.HasItem(weaponName))
-			{
-				for (RangedWeaponConfig.eUpgradeType type = RangedWeaponConfig.eUpgradeType.Sight; type < RangedWeaponConfig.eUpgradeType.MaxUpgradeType; type++)
-				{
-					RangedWeaponUpgradeSet set = table.GetUpgradeSet(type);
-					RangedWeaponConfig upgrade = set != null ? set.GetUpgrade(inventory.GetUpgradeForItem(weaponName, type)) : null;
-					if (upgrade != null)
-					{
-						data.Combine(upgrade);
-					}
-				}
-			}
+			RangedWeaponConfig data = GetWeaponData.GetWeaponCurrentConfig(weaponName);
 			data.Damage *= PlayerUpGradeManager.GetCurrentPartTimes(PlayerUpGradeManager.Type.Damage);
 			data.SightMaxPower *= PlayerUpGradeManager.GetCurrentPartTimes(PlayerUpGradeManager.Type.SightPower);
 			data.MagazineCapacity = Mathf.RoundToInt(data.MagazineCapacity * PlayerUpGradeManager.GetCurrentPartTimes(PlayerUpGradeManager.Type.Magazine));
 			data.Sway /= PlayerUpGradeManager.GetCurrentPartTimes(PlayerUpGradeManager.Type.Sway);
 
-			RangedWeaponAssetData asset = config.GetWeaponAssetData(data.AssetKey);
+			RangedWeaponAssetData asset = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetWeaponAssetData(data.AssetKey);
 			Object model = asset != null ? Resources.Load(asset.ModelPath, typeof(GameObject)) : null;
 			GameObject go = model != null ? (GameObject)Instantiate(model) : new GameObject();
 			go.name = weaponName;

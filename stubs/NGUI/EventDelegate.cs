@@ -13,6 +13,8 @@ public class EventDelegate : IPrefabValue
 {
 	public delegate void Callback();
 
+	const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
 	public MonoBehaviour target;
 	public string methodName;
 	/// <summary>The one parameter's source: a component and the name of its field or property; none when null.</summary>
@@ -57,9 +59,8 @@ public class EventDelegate : IPrefabValue
 
 	object ParameterValue()
 	{
-		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-		FieldInfo f = parameterObject.GetType().GetField(parameterMember, flags);
-		return f != null ? f.GetValue(parameterObject) : parameterObject.GetType().GetProperty(parameterMember, flags).GetValue(parameterObject);
+		FieldInfo f = parameterObject.GetType().GetField(parameterMember, Members);
+		return f != null ? f.GetValue(parameterObject) : parameterObject.GetType().GetProperty(parameterMember, Members).GetValue(parameterObject);
 	}
 
 	public static void Execute(List<EventDelegate> list)
@@ -81,9 +82,8 @@ public class EventDelegate : IPrefabValue
 			string arg = text.Substring(open + 1, text.Length - open - 2);
 			int dot = arg.LastIndexOf('.');
 			parameterMember = arg.Substring(dot + 1);
-			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			parameterObject = Array.Find(find(arg.Substring(0, dot)).GetComponents<Component>(),
-				c => c.GetType().GetField(parameterMember, flags) != null || c.GetType().GetProperty(parameterMember, flags) != null);
+				c => c.GetType().GetField(parameterMember, Members) != null || c.GetType().GetProperty(parameterMember, Members) != null);
 			if (parameterObject == null) throw new FormatException("no component with " + parameterMember + " at " + arg);
 			text = text.Substring(0, open);
 		}

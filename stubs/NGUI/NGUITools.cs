@@ -55,8 +55,12 @@ public static class NGUITools
 		if (w != null) return w.worldCorners;
 		UIPanel p = go.GetComponent<UIPanel>();
 		if (p != null) return p.worldCorners;
-		Transform t = go.transform;
-		float x = Screen.width * 0.5f, y = Screen.height * 0.5f;
-		return new[] { t.TransformPoint(-x, -y, 0f), t.TransformPoint(-x, y, 0f), t.TransformPoint(x, y, 0f), t.TransformPoint(x, -y, 0f) };
+		return Corners(go.transform, 0f, 0f, Screen.width * 0.5f, Screen.height * 0.5f);
+	}
+
+	/// <summary>The world corners, in that order, of the rectangle centred on (x, y) in the transform's space.</summary>
+	internal static Vector3[] Corners(Transform t, float x, float y, float halfWidth, float halfHeight)
+	{
+		return new[] { t.TransformPoint(x - halfWidth, y - halfHeight, 0f), t.TransformPoint(x - halfWidth, y + halfHeight, 0f), t.TransformPoint(x + halfWidth, y + halfHeight, 0f), t.TransformPoint(x + halfWidth, y - halfHeight, 0f) };
 	}
 }

@@ -1,5 +1,5 @@
 // Stands in for NGUI's UIAnchor: puts its object at a side or corner of the container's rectangle
-// (a widget's, a panel's view, else the screen), plus pixelOffset; by default once, then turns itself off.
+// (a widget's, a panel's view, else the screen), once, then turns itself off.
 using UnityEngine;
 
 public class UIAnchor : MonoBehaviour
@@ -8,8 +8,6 @@ public class UIAnchor : MonoBehaviour
 
 	public GameObject container;
 	public Side side = Side.Center;
-	public Vector2 pixelOffset;
-	public bool runOnlyOnce = true;
 
 	void Update()
 	{
@@ -19,7 +17,6 @@ public class UIAnchor : MonoBehaviour
 		float fy = side == Side.BottomLeft || side == Side.Bottom || side == Side.BottomRight ? 0f
 			: side == Side.TopLeft || side == Side.Top || side == Side.TopRight ? 1f : 0.5f;
 		transform.position = new Vector3(Mathf.Lerp(c[0].x, c[2].x, fx), Mathf.Lerp(c[0].y, c[2].y, fy), transform.position.z);
-		transform.localPosition += new Vector3(pixelOffset.x, pixelOffset.y, 0f);
-		if (runOnlyOnce) enabled = false;
+		enabled = false;
 	}
 }

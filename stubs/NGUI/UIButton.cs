@@ -39,13 +39,6 @@ public class UIButton : UIButtonColor
 			Collider c = GetComponent<Collider>();
 			return c == null || c.enabled;
 		}
-		set
-		{
-			Collider c = GetComponent<Collider>();
-			if (c != null) c.enabled = value;
-			else enabled = value;
-			SetState(value ? State.Normal : State.Disabled, false);
-		}
 	}
 
 	public override void SetState(State state, bool immediate)

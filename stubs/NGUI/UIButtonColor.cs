@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
 {
-	public enum State { Normal, Hover, Pressed, Disabled }
+	public enum State { Normal, Pressed, Disabled }
 
 	public Color hover = new Color(0.9f, 0.8f, 0.6f);
 	public Color pressed = new Color(0.7f, 0.65f, 0.5f);
@@ -33,9 +33,9 @@ public class UIButtonColor : MonoBehaviour
 		}
 	}
 
-	public State state { get { return m_state; } set { SetState(value, false); } }
+	public State state { get { return m_state; } }
 
-	public virtual bool isEnabled { get { return enabled; } set { enabled = value; } }
+	public virtual bool isEnabled { get { return enabled; } }
 
 	/// <summary>Takes the widget's colour as the normal one before any state changes it.</summary>
 	void Awake()
@@ -56,7 +56,6 @@ public class UIButtonColor : MonoBehaviour
 		if (w == null) return;
 		switch (m_state)
 		{
-			case State.Hover: w.color = hover; break;
 			case State.Pressed: w.color = pressed; break;
 			case State.Disabled: w.color = disabledColor; break;
 			default: w.color = defaultColor; break;

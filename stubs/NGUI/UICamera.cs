@@ -3,14 +3,8 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-	static Vector2? s_lastTouchPosition;
-
-	/// <summary>The screen position of the touch being handled (the engine's touch), unless set.</summary>
-	public static Vector2 lastTouchPosition
-	{
-		get { return s_lastTouchPosition ?? Input.touchPosition; }
-		set { s_lastTouchPosition = value; }
-	}
+	/// <summary>The screen position of the touch being handled (the engine's touch).</summary>
+	public static Vector2 lastTouchPosition { get { return Input.touchPosition; } }
 
 	/// <summary>The camera of the first UICamera in the scene.</summary>
 	public static Camera currentCamera

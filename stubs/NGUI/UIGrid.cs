@@ -1,5 +1,5 @@
 // Stands in for NGUI's UIGrid: lays its active children out in cells, left to right (or top to
-// bottom) from its origin, maxPerLine to a line. It lays them out in the first Update after it is
+// bottom) from its origin, all on one line. It lays them out in the first Update after it is
 // enabled and then turns itself off; repositionNow turns it on again.
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,8 +11,6 @@ public class UIGrid : MonoBehaviour
 	public Arrangement arrangement = Arrangement.Horizontal;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	/// <summary>Cells to a line before the next line starts; 0 keeps them all on one line.</summary>
-	public int maxPerLine;
 
 	public bool repositionNow
 	{
@@ -46,26 +44,14 @@ public class UIGrid : MonoBehaviour
 
 	public void Reposition()
 	{
-		int x = 0, y = 0;
+		int i = 0;
 		foreach (Transform t in GetChildList())
 		{
 			Vector3 p = t.localPosition;
-			if (arrangement == Arrangement.Horizontal)
-			{
-				p.x = cellWidth * x;
-				p.y = -cellHeight * y;
-			}
-			else
-			{
-				p.x = cellWidth * y;
-				p.y = -cellHeight * x;
-			}
+			p.x = arrangement == Arrangement.Horizontal ? cellWidth * i : 0f;
+			p.y = arrangement == Arrangement.Horizontal ? 0f : -cellHeight * i;
 			t.localPosition = p;
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
+			i++;
 		}
 	}
 }

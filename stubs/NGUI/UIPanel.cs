@@ -22,10 +22,8 @@ public class UIPanel : MonoBehaviour
 	{
 		get
 		{
-			Vector2 size = GetViewSize() * 0.5f;
-			float x = baseClipRegion.x + clipOffset.x, y = baseClipRegion.y + clipOffset.y;
-			Transform t = transform;
-			return new[] { t.TransformPoint(x - size.x, y - size.y, 0f), t.TransformPoint(x - size.x, y + size.y, 0f), t.TransformPoint(x + size.x, y + size.y, 0f), t.TransformPoint(x + size.x, y - size.y, 0f) };
+			Vector2 half = GetViewSize() * 0.5f;
+			return NGUITools.Corners(transform, baseClipRegion.x + clipOffset.x, baseClipRegion.y + clipOffset.y, half.x, half.y);
 		}
 	}
 }

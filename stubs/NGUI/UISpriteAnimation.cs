@@ -1,12 +1,11 @@
 // Stands in for NGUI's UISpriteAnimation: while enabled it shows the sprites named in frames on its
-// object's sprite, framesPerSecond of them a second, once or looped. (NGUI takes the names from the
+// object's sprite, framesPerSecond of them a second, looped. (NGUI takes the names from the
 // atlas by a prefix; there is no atlas here, so the prefab lists them.)
 using UnityEngine;
 
 public class UISpriteAnimation : MonoBehaviour
 {
 	public int framesPerSecond = 30;
-	public bool loop = true;
 	public string[] frames = new string[0];
 	float m_time;
 	int m_index;
@@ -26,15 +25,7 @@ public class UISpriteAnimation : MonoBehaviour
 		while (m_time >= frame)
 		{
 			m_time -= frame;
-			if (++m_index >= frames.Length)
-			{
-				if (!loop)
-				{
-					enabled = false;
-					return;
-				}
-				m_index = 0;
-			}
+			m_index = (m_index + 1) % frames.Length;
 		}
 		sprite.spriteName = frames[m_index];
 	}

@@ -1,53 +1,26 @@
 // Stands in for NGUI's UITweener and its TweenAlpha, TweenPosition, TweenRotation and TweenScale:
 // while enabled a tween moves a value from `from` to `to` over `duration` seconds of game time
-// (through animationCurve), once, looped or back and forth; at the end of a one-off run it turns
-// itself off and calls onFinished and eventReceiver's callWhenFinished.
+// (through animationCurve), once; at the end it turns itself off and calls onFinished.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
-
-	public Style style = Style.Once;
 	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
-	public GameObject eventReceiver;
+	/// <summary>NGUI sends this message to an eventReceiver; the game sets none, so it is only held.</summary>
 	public string callWhenFinished;
 	float m_factor;
 	float m_direction = 1f;
 
 	void Update()
 	{
-		m_factor += (duration > 0f ? Time.deltaTime / duration : 1f) * m_direction;
-		bool finished = false;
-		if (style == Style.Loop)
-		{
-			if (m_factor > 1f) m_factor -= Mathf.Floor(m_factor);
-			else if (m_factor < 0f) m_factor += Mathf.Ceil(-m_factor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (m_factor > 1f)
-			{
-				m_factor = 2f - m_factor;
-				m_direction = -m_direction;
-			}
-			else if (m_factor < 0f)
-			{
-				m_factor = -m_factor;
-				m_direction = -m_direction;
-			}
-		}
-		else finished = m_direction > 0f ? m_factor >= 1f : m_factor <= 0f;
-		m_factor = Mathf.Clamp01(m_factor);
+		m_factor = Mathf.Clamp01(m_factor + (duration > 0f ? Time.deltaTime / duration : 1f) * m_direction);
 		Sample(m_factor);
-		if (!finished) return;
+		if (m_direction > 0f ? m_factor < 1f : m_factor > 0f) return;
 		enabled = false;
 		EventDelegate.Execute(onFinished);
-		if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-			eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public void Play() { Play(true); }

@@ -1,15 +1,13 @@
 // Stands in for NGUI's UIWidget: a rectangle of the UI centred on its object (one UI unit a pixel)
 // with colour, alpha, size and depth, whose edges can be anchored to another object's rectangle.
 using System;
-using System.Globalization;
 using UnityEngine;
-using UnityEngine.Internal;
 
 public class UIWidget : MonoBehaviour
 {
 	/// <summary>An edge tied to the target's rectangle: relative 0 is its left (bottom) edge, 1 its right (top), plus absolute units.</summary>
 	[Serializable]
-	public class AnchorPoint : IPrefabValue
+	public class AnchorPoint
 	{
 		public Transform target;
 		public float relative;
@@ -23,14 +21,6 @@ public class UIWidget : MonoBehaviour
 		{
 			this.relative = relative;
 			this.absolute = Mathf.FloorToInt(absolute + 0.5f);
-		}
-
-		/// <summary>In a prefab: "path:relative:absolute".</summary>
-		void IPrefabValue.Read(string text, Func<string, GameObject> find)
-		{
-			string[] parts = text.Split(':');
-			target = find(parts[0]).transform;
-			Set(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
 		}
 	}
 
@@ -68,31 +58,25 @@ public class UIWidget : MonoBehaviour
 	/// <summary>Bottom left, top left, top right, bottom right.</summary>
 	internal Vector3[] worldCorners
 	{
-		get
-		{
-			float w = width * 0.5f, h = height * 0.5f;
-			return new[] { transform.TransformPoint(-w, -h, 0f), transform.TransformPoint(-w, h, 0f), transform.TransformPoint(w, h, 0f), transform.TransformPoint(w, -h, 0f) };
-		}
+		get { return NGUITools.Corners(transform, 0f, 0f, width * 0.5f, height * 0.5f); }
 	}
 
 	void Update()
 	{
-		if (leftAnchor.target != null && rightAnchor.target != null)
-		{
-			float l = Edge(leftAnchor, 0), r = Edge(rightAnchor, 0);
-			width = Mathf.RoundToInt(r - l);
-			Vector3 p = transform.localPosition;
-			p.x = (l + r) * 0.5f;
-			transform.localPosition = p;
-		}
-		if (bottomAnchor.target != null && topAnchor.target != null)
-		{
-			float b = Edge(bottomAnchor, 1), t = Edge(topAnchor, 1);
-			height = Mathf.RoundToInt(t - b);
-			Vector3 p = transform.localPosition;
-			p.y = (b + t) * 0.5f;
-			transform.localPosition = p;
-		}
+		Stretch(leftAnchor, rightAnchor, 0);
+		Stretch(bottomAnchor, topAnchor, 1);
+	}
+
+	/// <summary>Spans the widget between two anchored edges along the axis (0 x, 1 y), when both have a target.</summary>
+	void Stretch(AnchorPoint low, AnchorPoint high, int axis)
+	{
+		if (low.target == null || high.target == null) return;
+		float a = Edge(low, axis), b = Edge(high, axis);
+		if (axis == 0) width = Mathf.RoundToInt(b - a);
+		else height = Mathf.RoundToInt(b - a);
+		Vector3 p = transform.localPosition;
+		p[axis] = (a + b) * 0.5f;
+		transform.localPosition = p;
 	}
 
 	/// <summary>Where the anchored edge lies along the axis, in the parent's space.</summary>

@@ -1,20 +1,12 @@
-// Stand-in for the Umeng analytics SDK: records each event and logs it; there are no online
+// Stand-in for the Umeng analytics SDK: logs each event; there are no online
 // parameters, so GetConfigParamForKey gives an empty string.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Umeng
 {
 	public static class Analytics
 	{
-		/// <summary>Every event recorded since the start, "name: detail".</summary>
-		public static readonly List<string> Recorded = new List<string>();
-
-		internal static void Record(string entry)
-		{
-			Recorded.Add(entry);
-			Debug.Log("[umeng] " + entry);
-		}
+		internal static void Record(string entry) { Debug.Log("[umeng] " + entry); }
 
 		public static void StartWithAppKeyAndChannelId(string appKey, string channelId) { Record("Start: " + channelId); }
 

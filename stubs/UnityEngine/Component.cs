@@ -14,10 +14,8 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject.transform; } }
 		public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 
 		public Camera camera { get { return m_gameObject.camera; } }
-		public Animation animation { get { return m_gameObject.animation; } }
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }

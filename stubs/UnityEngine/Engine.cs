@@ -19,7 +19,7 @@ namespace UnityEngine.Internal
 		string Describe();
 	}
 
-	/// <summary>A serialized value that a prefab attribute sets from text naming objects by path (an NGUI event delegate, an anchor).</summary>
+	/// <summary>A serialized value that a prefab attribute sets from text naming objects by path (an NGUI event delegate).</summary>
 	internal interface IPrefabValue
 	{
 		void Read(string text, Func<string, GameObject> find);
@@ -57,9 +57,6 @@ namespace UnityEngine.Internal
 		/// <summary>Set when Application.Quit is called.</summary>
 		public static bool QuitRequested { get; private set; }
 
-		/// <summary>The name or index of the level last loaded.</summary>
-		public static string LoadedLevel { get; private set; } = "";
-
 		/// <summary>Starts the game: loadStart creates the start objects, again at each level load.</summary>
 		public static void Boot(Action loadStart)
 		{
@@ -82,7 +79,6 @@ namespace UnityEngine.Internal
 			s_timeScale = 1f;
 			Errors.Clear();
 			QuitRequested = false;
-			LoadedLevel = "";
 			Input.Clear();
 			Resources.ClearCache();
 			PlayerPrefs.Unload();
@@ -321,10 +317,9 @@ namespace UnityEngine.Internal
 			foreach (GameObject root in s_roots.ToArray())
 				if (!root.m_keepOnLoad) DestroyGameObject(root);
 			s_destroy.RemoveAll(d => d.target == null);
-			LoadedLevel = s_pendingLevel;
 			s_loadStart?.Invoke();
 			int index;
-			int.TryParse(LoadedLevel, out index);
+			int.TryParse(s_pendingLevel, out index);
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
 				if (Live(mb)) Messages.Send(mb, "OnLevelWasLoaded", index);
 			op.m_done = true;

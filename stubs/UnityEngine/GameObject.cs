@@ -10,27 +10,24 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> m_components = new List<Component>();
 		internal bool m_activeSelf = true;
-		internal bool m_template;
 		internal bool m_keepOnLoad;
 		internal bool m_inScene;
 
 		public GameObject() : this("New Game Object") { }
 
-		public GameObject(string name) : this(name, false)
-		{
-			Engine.AddToScene(this);
-		}
+		public GameObject(string name) : this(name, true) { }
 
 		public GameObject(string name, params Type[] components) : this(name)
 		{
 			foreach (Type t in components) AddComponent(t);
 		}
 
-		internal GameObject(string name, bool template)
+		/// <summary>A new object; outside the scene (a prefab's template, a copy being built) unless addToScene.</summary>
+		internal GameObject(string name, bool addToScene)
 		{
 			this.name = name;
-			m_template = template;
 			m_components.Add(new Transform { m_gameObject = this });
+			if (addToScene) Engine.AddToScene(this);
 		}
 
 		public Transform transform { get { return (Transform)m_components[0]; } }
@@ -53,7 +50,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public void SetActive(bool value)
 		{
@@ -126,16 +122,9 @@ namespace UnityEngine
 		List<Component> Collect(Type type, bool includeInactive)
 		{
 			List<Component> found = new List<Component>();
-			Collect(type, includeInactive, found);
+			if (!includeInactive && !m_activeSelf) return found;
+			foreach (GameObject go in Engine.Subtree(this, includeInactive)) found.AddRange(go.GetComponents(type));
 			return found;
-		}
-
-		void Collect(Type type, bool includeInactive, List<Component> found)
-		{
-			if (!includeInactive && !m_activeSelf) return;
-			found.AddRange(GetComponents(type));
-			foreach (Transform child in transform.m_children)
-				child.gameObject.Collect(type, includeInactive, found);
 		}
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -214,18 +203,16 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static object Invoke(MonoBehaviour target, MethodInfo method, object[] args)
+		/// <summary>Calls the method, logging what it throws; a coroutine it returns is started.</summary>
+		internal static void Invoke(MonoBehaviour target, MethodInfo method, object[] args)
 		{
 			try
 			{
-				object result = method.Invoke(target, args);
-				if (result is System.Collections.IEnumerator routine) target.StartCoroutine(routine);
-				return result;
+				if (method.Invoke(target, args) is System.Collections.IEnumerator routine) target.StartCoroutine(routine);
 			}
 			catch (TargetInvocationException e)
 			{
 				Debug.LogException(e.InnerException);
-				return null;
 			}
 		}
 	}

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public float nearClipPlane = 0.3f;
 		public bool orthographic;
 		public float orthographicSize = 1f;
-		public float depth;
 
 		/// <summary>The first enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -67,7 +66,6 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEngineTick
 	{
 		public string clips = "";
-		public WrapMode wrapMode = WrapMode.Once;
 		internal string m_playing;
 		internal float m_left;
 
@@ -93,7 +91,7 @@ namespace UnityEngine
 
 		void IEngineTick.EngineTick(float deltaTime)
 		{
-			if (m_playing == null || wrapMode == WrapMode.Loop) return;
+			if (m_playing == null) return;
 			m_left -= deltaTime;
 			if (m_left <= 0f) m_playing = null;
 		}
@@ -117,8 +115,6 @@ namespace UnityEngine
 
 		public void SetBool(int id, bool value) { m_bools[id] = value; }
 	}
-
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public class AudioClip : Object
 	{
@@ -187,7 +183,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Color color = Color.white;
 		public int renderQueue = 2000;
 	}
 
@@ -195,22 +190,9 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material[] materials = new Material[] { new Material() };
-		public Vector3 size = Vector3.one;
 
-		/// <summary>The renderer's box in its object's space, a unit box unless set.</summary>
-		internal Bounds localBounds { get { return new Bounds(Vector3.zero, size); } }
-
-		public Bounds bounds
-		{
-			get
-			{
-				Bounds b = new Bounds(transform.TransformPoint(Vector3.zero), Vector3.zero);
-				Vector3 e = size * 0.5f;
-				for (int i = 0; i < 8; i++)
-					b.Encapsulate(transform.TransformPoint(new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
-				return b;
-			}
-		}
+		/// <summary>The world box around a unit box at the object.</summary>
+		public Bounds bounds { get { return transform.TransformBounds(new Bounds(Vector3.zero, Vector3.one)); } }
 	}
 
 	public class MeshRenderer : Renderer { }

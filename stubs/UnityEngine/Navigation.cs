@@ -93,7 +93,6 @@ namespace UnityEngine.AI
 	public struct NavMeshHit
 	{
 		public Vector3 position;
-		public bool hit;
 	}
 
 	public static class NavMesh
@@ -110,7 +109,7 @@ namespace UnityEngine.AI
 		/// <summary>Every point is on the mesh: the nearest is the point itself.</summary>
 		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
 		{
-			hit = new NavMeshHit { position = sourcePosition, hit = true };
+			hit = new NavMeshHit { position = sourcePosition };
 			return true;
 		}
 	}

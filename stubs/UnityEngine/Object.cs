@@ -60,15 +60,15 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			return Instantiate(original, null, false, null, null);
+			return Instantiate(original, null, null);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return Instantiate(original, null, false, position, rotation);
+			return Instantiate(original, (Vector3?)position, rotation);
 		}
 
-		static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+		static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -76,10 +76,8 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = Cloner.CloneTree(source, map);
 			copy.name = source.name + "(Clone)";
-			Transform t = copy.transform;
-			if (parent != null) t.SetParent(parent, worldPositionStays);
-			if (position.HasValue) t.position = position.Value;
-			if (rotation.HasValue) t.rotation = rotation.Value;
+			if (position.HasValue) copy.transform.position = position.Value;
+			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
 			Engine.AddToScene(copy);
 			return original is Component ? map[original] : copy;
 		}

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's physics: colliders are boxes (BoxCollider size and centre, other
-// colliders their renderer's bounds or a unit box), Raycast finds the nearest hit in a layer mask,
-// Rigidbody.velocity moves its object, and OnCollisionEnter/OnTriggerEnter fire when boxes start to overlap.
+// colliders a unit box), Raycast finds the nearest hit in a layer mask, Rigidbody.velocity (with
+// gravity) moves its object, and OnCollisionEnter/OnTriggerEnter fire when boxes start to overlap.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Internal;
@@ -15,18 +15,7 @@ namespace UnityEngine
 		/// <summary>The box in the object's local space.</summary>
 		internal virtual Bounds LocalBox { get { return new Bounds(Vector3.zero, Vector3.one); } }
 
-		public Bounds bounds
-		{
-			get
-			{
-				Bounds local = LocalBox;
-				Bounds world = new Bounds(transform.TransformPoint(local.center), Vector3.zero);
-				Vector3 e = local.extents;
-				for (int i = 0; i < 8; i++)
-					world.Encapsulate(transform.TransformPoint(local.center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
-				return world;
-			}
-		}
+		public Bounds bounds { get { return transform.TransformBounds(LocalBox); } }
 
 		/// <summary>Where a ray enters the box, in the box's own space; false when it misses.</summary>
 		internal bool Intersect(Ray ray, float maxDistance, out RaycastHit hit)
@@ -70,17 +59,7 @@ namespace UnityEngine
 		internal override Bounds LocalBox { get { return new Bounds(center, size); } }
 	}
 
-	public class MeshCollider : Collider
-	{
-		internal override Bounds LocalBox
-		{
-			get
-			{
-				Renderer r = GetComponent<Renderer>();
-				return r != null ? r.localBounds : base.LocalBox;
-			}
-		}
-	}
+	public class MeshCollider : Collider { }
 
 	public struct RaycastHit
 	{
@@ -107,19 +86,15 @@ namespace UnityEngine
 	public class Rigidbody : Component, IEngineTick
 	{
 		public Vector3 velocity;
-		public bool isKinematic;
-		public bool useGravity = true;
-
-		public Vector3 angularVelocity;
 
 		public void AddForce(Vector3 force) { velocity += force; }
 
-		public void AddTorque(Vector3 torque) { angularVelocity += torque; }
+		/// <summary>Bodies don't spin here.</summary>
+		public void AddTorque(Vector3 torque) { }
 
 		void IEngineTick.EngineTick(float deltaTime)
 		{
-			if (isKinematic) return;
-			if (useGravity) velocity += Physics.gravity * deltaTime;
+			velocity += Physics.gravity * deltaTime;
 			transform.position += velocity * deltaTime;
 		}
 	}
@@ -207,13 +182,13 @@ namespace UnityEngine
 		{
 			if (self.m_destroyed || other.m_destroyed) return;
 			if (self.isTrigger || other.isTrigger)
-				self.gameObject.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
-			else
 			{
-				Vector3 point = other.bounds.ClosestPoint(self.transform.position);
-				Collision collision = new Collision { collider = other, contacts = new[] { new ContactPoint { point = point, normal = (self.transform.position - point).normalized } } };
-				self.gameObject.SendMessage("OnCollisionEnter", collision, SendMessageOptions.DontRequireReceiver);
+				self.gameObject.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
+				return;
 			}
+			Vector3 point = other.bounds.ClosestPoint(self.transform.position);
+			Collision collision = new Collision { collider = other, contacts = new[] { new ContactPoint { point = point, normal = (self.transform.position - point).normalized } } };
+			self.gameObject.SendMessage("OnCollisionEnter", collision, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

@@ -86,9 +86,6 @@ namespace UnityEngine
 		/// <summary>Where the last touch was, in screen pixels.</summary>
 		public static Vector2 touchPosition { get; private set; }
 
-		/// <summary>The object the last touch began on.</summary>
-		internal static GameObject TouchedObject { get; private set; }
-
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
 
 		internal static void Press(KeyCode key) { s_next.Add(key); }
@@ -103,7 +100,6 @@ namespace UnityEngine
 
 		internal static void BeginTouch(GameObject go)
 		{
-			TouchedObject = go;
 			Camera cam = Camera.main;
 			Vector3 p = cam != null ? cam.WorldToScreenPoint(go.transform.position) : go.transform.position;
 			touchPosition = new Vector2(p.x, p.y);
@@ -115,7 +111,6 @@ namespace UnityEngine
 		{
 			s_down.Clear();
 			s_next.Clear();
-			TouchedObject = null;
 			touchPosition = Vector2.zero;
 		}
 	}

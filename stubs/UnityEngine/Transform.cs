@@ -77,7 +77,6 @@ namespace UnityEngine
 			foreach (string part in path.Split('/'))
 			{
 				if (part.Length == 0) continue;
-				if (part == "..") { t = t.m_parent; if (t == null) return null; continue; }
 				Transform next = null;
 				foreach (Transform c in t.m_children)
 					if (c.gameObject.name == part && !c.gameObject.m_destroyed) { next = c; break; }
@@ -127,7 +126,7 @@ namespace UnityEngine
 		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -147,33 +146,27 @@ namespace UnityEngine
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-		public void Translate(Vector3 translation, Space relativeTo)
+		/// <summary>The world-space box around a box in this object's space.</summary>
+		internal Bounds TransformBounds(Bounds local)
 		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
+			Bounds world = new Bounds(TransformPoint(local.center), Vector3.zero);
+			Vector3 e = local.extents;
+			for (int i = 0; i < 8; i++)
+				world.Encapsulate(TransformPoint(local.center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
+			return world;
 		}
 
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+		/// <summary>Moves along the object's own axes.</summary>
+		public void Translate(Vector3 translation) { position += TransformDirection(translation); }
 
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) m_localRotation = m_localRotation * q;
-			else rotation = q * rotation;
-		}
+		/// <summary>Turns about the object's own axes.</summary>
+		public void Rotate(Vector3 eulers) { m_localRotation = m_localRotation * Quaternion.Euler(eulers); }
 
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			Vector3 worldAxis = relativeTo == Space.Self ? TransformDirection(axis) : axis;
-			rotation = Quaternion.AngleAxis(angle, worldAxis) * rotation;
-		}
+		public void Rotate(Vector3 axis, float angle) { rotation = Quaternion.AngleAxis(angle, TransformDirection(axis)) * rotation; }
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
@@ -182,18 +175,14 @@ namespace UnityEngine
 			rotation = q * rotation;
 		}
 
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+		public void LookAt(Transform target) { LookAt(target.position); }
 
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 dir = worldPosition - position;
-			if (dir.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(dir, worldUp);
+			if (dir.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(dir);
 		}
 
 		internal override void DestroyNow() { Debug.LogError("Destroying the Transform component is not allowed."); }
 	}
-
-	public enum Space { World, Self }
 }

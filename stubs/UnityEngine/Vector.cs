@@ -110,7 +110,6 @@ namespace UnityEngine
         public float x, y, z, w;
 
         public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-        public Vector4(float x, float y, float z) { this.x = x; this.y = y; this.z = z; w = 0f; }
 
         public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
 

@@ -16,15 +16,13 @@ namespace XmlBridge
 		External,
 	}
 
+	/// <summary>Marks a field that a row fills; the importer here reads every such field alike, whatever the access.</summary>
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SchemaAttribute : Attribute
 	{
 		public SchemaAttribute(SchemaAccess access)
 		{
-			Access = access;
 		}
-
-		public SchemaAccess Access { get; private set; }
 	}
 
 	public static class Importer

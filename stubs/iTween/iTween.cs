@@ -29,7 +29,6 @@ public class iTween : MonoBehaviour
 		tween.m_amount = new Vector3(Number(args, "x"), Number(args, "y"), Number(args, "z")) * (rotate ? 360f : 1f);
 		if (args.ContainsKey("time")) tween.m_time = Number(args, "time");
 		tween.m_delay = Number(args, "delay");
-		if (args.ContainsKey("looptype")) tween.m_loop = args["looptype"].ToString();
 		if (args.ContainsKey("loopType")) tween.m_loop = args["loopType"].ToString();
 	}
 
