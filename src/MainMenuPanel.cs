@@ -103,11 +103,12 @@ public class MainMenuPanel : MonoBehaviour
 
 	/// <summary>
 	/// Runs after the weapon room level is asked for: once it has loaded, opens the upgrade menu
-	/// of the shop.
+	/// of the shop, noting the figure the recommendation asks to raise.
 	/// </summary>
 	public IEnumerator EnterShoptest(UIRecommandView.UIRecommandViewData data)
 	{
 		yield return null;
+		ScrShopUIController.ScrUpgradeUI.ScrRequiredInfomation.RequiredType = MissionData.GetRecommendationStatisticType(data.missionData.GetRecommendationType(data.recIdx));
 		ScrShopUIController.EnterShopScene();
 		ScrShopUIController.EnterUpgradeMenu();
 	}

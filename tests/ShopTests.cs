@@ -145,6 +145,19 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void AMissionsRecommendationOpensTheUpgradeScreenOnThePartItAsksFor()
+	{
+		TestGame.BootToMenu();
+		Tap(Container + "MainMenu/Mission");
+		Tap(Container + "MissionPanel/Btn_StartMission");
+		Tap("UI Root/RecommandWeaponUpgradePanel/Bg/Upgrade");
+		Engine.Run(1f);
+
+		Assert.Equal("子弹", Label("UI Root/ShopContainer/UI/UpgradeUI/Required/Panel/Part"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void DeliveriesAreSavedAndReadBack()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
