@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,8 +5,7 @@ public static class ConfigDataUtil
 {
 	/// <summary>
 	/// The rows of the data file at path (Resources, "Data/X"), one object of the file's row class
-	/// each. A missing file logs an error and gives no rows; a malformed one throws a
-	/// FormatException naming the path.
+	/// each. A missing file logs an error and gives no rows.
 	/// </summary>
 	public static List<object> LoadAndImportData(ResourceManager resourceManager, string path)
 	{
@@ -17,13 +15,6 @@ public static class ConfigDataUtil
 			Debug.LogError("No data at " + path);
 			return new List<object>();
 		}
-		try
-		{
-			return XmlBridge.Importer.Import(asset.text);
-		}
-		catch (FormatException e)
-		{
-			throw new FormatException(path + ": " + e.Message, e);
-		}
+		return XmlBridge.Importer.Import(asset.text);
 	}
 }

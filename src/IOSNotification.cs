@@ -19,15 +19,9 @@ public class IOSNotification : MonoBehaviour {
     }
 
     public static void NotificationMessage(string message, System.DateTime newDate, bool isRepeatDay) {
-        LocalNotification notification = new LocalNotification();
-        notification.alertBody = message;
-        notification.fireDate = newDate;
-        notification.repeatInterval = isRepeatDay ? CalendarUnit.Day : CalendarUnit.None;
-        NotificationServices.ScheduleLocalNotification(notification);
     }
 
 
     private void CleanNotification() {
-        NotificationServices.CancelAllLocalNotifications();
     }
 }

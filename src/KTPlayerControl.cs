@@ -188,7 +188,7 @@ public class KTPlayerControl : MonoBehaviour
 
 		Transform view = player.playerCamera.transform;
 		Weapon.Projectile.SimulationResults[] results;
-		Weapon.Projectile.Simulate(EnablePiercing ? Weapon.ProjectileData.PiercingData : Weapon.ProjectileData.DefaultData, view.position, view.forward, out results);
+		Weapon.Projectile.Simulate(Weapon.ProjectileData.DefaultData, view.position, view.forward, out results);
 		Unit.ProcessHitCollection collection = new Unit.ProcessHitCollection();
 		Vector3 end = results[0].hit.point;
 		List<Unit.ProcessHitParams> kills = new List<Unit.ProcessHitParams>();

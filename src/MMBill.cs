@@ -48,7 +48,7 @@ public class MMBill : MonoBehaviour {
     }
 
     public static void BuyMMProduct(string p_id) {
-        BusinessApi.Instance.PurchaseProduct(p_id);
+
     }
 
     public void AddDiamond(string pay_code) {

@@ -6,7 +6,6 @@ using Enums = AlviNia.Enums;
 using Strings = AlviNia.Strings;
 using eCurrency = AlviNia.Enums.eCurrency;
 
-
 /// <summary>
 /// Upgrade screen for six abilities. UpGradeButton index i maps to PlayerUpGradeManager.Type in
 /// enum order: 0 Energy, 1 Diamond, 2 Sway, 3 SightPower, 4 Magazine, 5 Damage.

@@ -30,7 +30,7 @@ public class VipPage : MonoBehaviour
 
 	public void BuyVip() 
 	{
-		MMBill.BuyMMProduct("VIP");
+
 	}
 
 	/// <summary>

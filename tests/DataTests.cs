@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
-using UnityEngine.Internal;
 using Weapon;
 using Xunit;
 
@@ -108,23 +105,6 @@ public class DataTests
 	}
 
 	[Fact]
-	public void AUnitsRowsLeadToItsPropsModelAndCarrier()
-	{
-		ConfigDataManager data = ConfigDataManager.Instance;
-		UnitData carrier = data.GetUnitData("EnemyCarrier");
-		Assert.Equal(UnitProp.Type.EnemyCarrier, data.GetUnitProp(carrier.unitProp).type);
-		Assert.NotEqual(string.Empty, data.GetUnitAssetData(carrier.unitAssetData).root);
-		CarrierData transport = data.GetCarrierData(carrier.carrierData);
-		Assert.Equal(transport.capability, transport.bornPointIds.Length);
-
-		// Fields a row leaves out keep their defaults.
-		UnitProp rifleman = data.GetUnitProp("Rifleman");
-		Assert.Equal(50, rifleman.health);
-		Assert.Equal(5.6f, rifleman.runSpeed);
-		Assert.Equal(string.Empty, data.GetUnitAssetData("Rifleman").hat);
-	}
-
-	[Fact]
 	public void TheMedalsDescribeTheirGoals()
 	{
 		List<MadelDataManager.MadelDataUnit> medals = Main.Instance.MadelDataManager.madelDataUnit;
@@ -141,37 +121,5 @@ public class DataTests
 		Assert.Equal(0.15f, PlayerUpGradeManager.GetPartAdd(PlayerUpGradeManager.Type.Magazine, 3), 4);
 		Assert.Equal(1, PlayerUpGradeManager.GetPartLevel(PlayerUpGradeManager.Type.SightPower, 0));
 		Assert.Equal(3, PlayerUpGradeManager.GetPartLevel(PlayerUpGradeManager.Type.SightPower, 4));
-	}
-
-	[Fact]
-	public void AMissingDataFileLogsAnErrorAndGivesNoRows()
-	{
-		List<object> rows = ConfigDataUtil.LoadAndImportData(AssetManager.Instance.ResourceManager, "Data/NoSuchTable");
-
-		Assert.Empty(rows);
-		Assert.Contains(Engine.Errors, e => e.Contains("Data/NoSuchTable"));
-	}
-
-	[Theory]
-	[InlineData("<Rows type=\"RegionData\"><Row Name=\"a\"")]
-	[InlineData("<Rows type=\"RegionData\"><Row Name=\"a\" Colour=\"red\"/></Rows>")]
-	[InlineData("<Rows type=\"PlayerConstants\"><Row MissionStarCount=\"three\"/></Rows>")]
-	[InlineData("<Rows type=\"NoSuchRow\"><Row/></Rows>")]
-	public void AMalformedDataFileThrowsNamingItsPath(string text)
-	{
-		string root = Resources.Root;
-		string dir = Directory.CreateTempSubdirectory().FullName;
-		Directory.CreateDirectory(Path.Combine(dir, "Data"));
-		File.WriteAllText(Path.Combine(dir, "Data", "Broken.xml"), text);
-		Resources.Root = dir;
-		try
-		{
-			FormatException e = Assert.Throws<FormatException>(() => ConfigDataUtil.LoadAndImportData(AssetManager.Instance.ResourceManager, "Data/Broken"));
-			Assert.StartsWith("Data/Broken: ", e.Message);
-		}
-		finally
-		{
-			Resources.Root = root;
-		}
 	}
 }

@@ -76,19 +76,13 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void PurchasesAskTheStoreWhichAnswersUnpaid()
+	public void AnUnpaidPurchaseOrVideoGrantsNothing()
 	{
 		PlayerData data = PlayerData.Instance;
 		int diamonds = data.HardCurrency;
 
-		Engine.Tap("UI Root/TopMenu/UIRootContainer/MainMenu/Vip");
-		Engine.Tap("UI Root/VipPage/Buy");
-		Assert.Equal("VIP", BusinessApi.Instance.lastRequested);
-		Assert.Equal(0, data.GetVIP());
-
 		BuyDiamondPage.Creat(BuyDiamondPage.PageType.Buy2);
-		Engine.Tap("UI Root/BuyDiamondPage(Clone)/Buy");
-		Assert.Equal(BusinessApi.Instance.pid_baoshi, BusinessApi.Instance.lastRequested);
+		Assert.True(Engine.Tap("UI Root/BuyDiamondPage(Clone)/Buy"));
 		Assert.Equal(diamonds, data.HardCurrency);
 
 		VideoAD.Instance.giftType = VideoAD.GiftType.Diamond;

@@ -14,7 +14,8 @@ namespace UnitSpace
         /// </summary>
         public enum State
         {
-            Idle, None = Idle,
+            Idle,
+            None = Idle,
             Cover,
             CrouchDown,
             Aiming,

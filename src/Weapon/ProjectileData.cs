@@ -7,11 +7,6 @@ namespace Weapon
 	{
 		public static readonly ProjectileData DefaultData = new ProjectileData();
 
-		/// <summary>
-		/// A piercing shot: goes on through every unit on its line.
-		/// </summary>
-		public static readonly ProjectileData PiercingData = new ProjectileData { MaxHits = int.MaxValue };
-
 		public float MaxDistance = 2000f;
 		public int MaxHits = 1;
 	}

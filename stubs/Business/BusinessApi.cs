@@ -19,9 +19,6 @@ public class BusinessApi : MonoBehaviour
 	public bool showBanner;
 	public bool showInterstitial;
 
-	/// <summary>The product of the last purchase asked for; it stays unpaid.</summary>
-	public string lastRequested;
-
 	static BusinessApi s_instance;
 
 	/// <summary>The SDK's object, "BusinessApi", made on first use.</summary>
@@ -39,7 +36,6 @@ public class BusinessApi : MonoBehaviour
 	/// <summary>Asks the store for a purchase; the stand-in's store answers unpaid, so nothing is granted.</summary>
 	public void PurchaseProduct(string productId)
 	{
-		lastRequested = productId;
 		Debug.Log("purchase " + productId + ": not paid");
 	}
 }

@@ -50,11 +50,9 @@ namespace UnityEngine
 
 		public static void print(object message) { Debug.Log(message); }
 
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		public void Invoke(string methodName, float time)
 		{
-			m_invokes.Add(new Engine.PendingInvoke { method = methodName, at = Time.time + time, repeat = repeatRate });
+			m_invokes.Add(new Engine.PendingInvoke { method = methodName, at = Time.time + time });
 			Engine.Track(this);
 		}
 
@@ -69,13 +67,6 @@ namespace UnityEngine
 			Engine.Track(this);
 			c.Advance();
 			return c;
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine == null) return;
-			routine.m_done = true;
-			m_coroutines.Remove(routine);
 		}
 
 		public void StopAllCoroutines()

@@ -31,7 +31,6 @@ namespace UnityEngine.Internal
 		{
 			public string method;
 			public float at;
-			public float repeat;
 		}
 
 		class PendingDestroy
@@ -152,8 +151,7 @@ namespace UnityEngine.Internal
 				foreach (PendingInvoke inv in mb.m_invokes.ToArray())
 				{
 					if (inv.at > s_time || !mb.m_invokes.Contains(inv)) continue;
-					if (inv.repeat > 0f) inv.at += inv.repeat;
-					else mb.m_invokes.Remove(inv);
+					mb.m_invokes.Remove(inv);
 					if (!Messages.Send(mb, inv.method, null)) Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + inv.method + " couldn't be called.");
 				}
 			}

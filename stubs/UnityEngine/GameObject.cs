@@ -136,13 +136,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
 
-		/// <summary>Sends the message to every active object of the subtree.</summary>
-		public void BroadcastMessage(string methodName, object value = null)
-		{
-			foreach (GameObject go in Engine.Subtree(this, false))
-				go.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-
 		/// <summary>Finds an active object by name, or by path from a root ("A/B/C", or "/A/B").</summary>
 		public static GameObject Find(string name)
 		{

@@ -201,9 +201,7 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		internal readonly Dictionary<int, Vector3> m_positions = new Dictionary<int, Vector3>();
-
-		public void SetPosition(int index, Vector3 position) { m_positions[index] = position; }
+		public void SetPosition(int index, Vector3 position) { }
 	}
 
 	public class TrailRenderer : Renderer { }
