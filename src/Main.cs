@@ -157,10 +157,15 @@ public class Main : SingletonMonoBehaviour<Main>
 		Player.SetVisible(true);
 	}
 
+	/// <summary>
+	/// Starts the mission with the player afresh (a replay too): healed, full magazines, and the
+	/// view no longer held by the last mission's bullet camera.
+	/// </summary>
 	public void StartMission()
 	{
 		MissionManager.StartMission();
-		Player.control.Begin();
+		DestroyImmediate(Player.playerCamera.GetComponent<BulletCameraNew>());
+		Player.Init();
 	}
 
 	/// <summary>

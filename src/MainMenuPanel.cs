@@ -40,6 +40,7 @@ public class MainMenuPanel : MonoBehaviour
 			OpenPage(topMenu.weaponPage.gameObject, 6);
 			return;
 		}
+		UIPageData.SetLastPage(UIPageData.Page.Mission);
 		OpenPage(missionPanel.gameObject, 5);
 	}
 
@@ -49,6 +50,7 @@ public class MainMenuPanel : MonoBehaviour
 		{
 			return;
 		}
+		UIPageData.SetLastPage(UIPageData.Page.Kill);
 		OpenPage(killPanel, 4);
 	}
 

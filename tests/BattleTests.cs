@@ -186,6 +186,41 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void NextAfterAMissionFromTheMissionsPageReturnsToThatPage()
+	{
+		Tap("UI Root/TopMenu/UIRootContainer/MainMenu/Mission");
+		StartBattle();
+		NavigationPath.Instance.spawnNodes.Clear();
+		Main.Instance.EndMission();
+		Engine.Run(3f);
+		Tap("UI Root/OverMenu(Clone)/SuccessMenu/Next");
+		Engine.Run(1f);
+		Assert.NotNull(GameObject.Find("UI Root/TopMenu/UIRootContainer/MissionPanel"));
+		Assert.Null(GameObject.Find("UI Root/TopMenu/UIRootContainer/MainMenu"));
+	}
+
+	[Fact]
+	public void AReplayAfterALossStartsWithFullHealthAndMagazineAndCanBeLostAgain()
+	{
+		KTPlayer player = StartBattle();
+		player.ActiveWeapon.Ammo = 1;
+		player.TakeDamage(new KTPlayer.HitSummary { damage = 150f }, 0f);
+		Assert.False(Main.Instance.MissionManager.MissionResults.Success);
+		Engine.Run(0.5f);
+		Tap("UI Root/OverMenu(Clone)/FailedMenu/Replay");
+		Tap("UI Root/TopMenu/UIRootContainer/Begin/Start");
+		Engine.Run(0.5f);
+
+		Assert.True(Main.Instance.MissionManager.IsMissionActive);
+		Assert.Equal(player.healthMax, player.health);
+		Assert.Equal(player.ActiveWeapon.ConfigData.MagazineCapacity, player.ActiveWeapon.Ammo);
+		player.TakeDamage(new KTPlayer.HitSummary { damage = 150f }, 0f);
+		Assert.False(Main.Instance.MissionManager.IsMissionActive);
+		Assert.Equal(MissionResults.ReasonType.PlayerDie, Main.Instance.MissionManager.MissionResults.FailReason);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void AnEmptyMagazineReloadsForTheWeaponsReloadTimeAndAFullOneDoesNot()
 	{
 		KTPlayer player = StartBattle();

@@ -41,4 +41,17 @@ public class MenuTests
 		Engine.Run(0.2f);
 		Assert.NotNull(GameObject.Find("UI Root/ExitMenu(Clone)"));
 	}
+
+	[Fact]
+	public void TheSettingsMenusTurnSpeedSliderTakesADragAndSavesTheRate()
+	{
+		TestGame.BootToMenu();
+		Assert.True(Engine.Tap("UI Root/TopMenu/TopBack/Set"));
+		Engine.Run(0.2f);
+		float rate = Main.Instance.PlayerData.GetPlayerTurnRate();
+
+		Assert.True(Engine.Drag("UI Root/SetMenu(Clone)/Bar", 100f, 0f));
+		Assert.True(Main.Instance.PlayerData.GetPlayerTurnRate() > rate);
+		Assert.Equal(Main.Instance.PlayerData.GetPlayerTurnRate(), KTPlayerCamera.Instance.TurnRate);
+	}
 }

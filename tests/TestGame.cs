@@ -18,10 +18,11 @@ static class TestGame
 		return Restart(NewFolder(), true);
 	}
 
-	/// <summary>Starts again from nothing but the saved state in the folder.</summary>
+	/// <summary>Starts again from nothing but the saved state in the folder, as a new process.</summary>
 	public static string Restart(string data, bool toMenu = false)
 	{
 		Engine.Reset();
+		UIPageData.SetLastPage(UIPageData.Page.Main);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", data);
 		Player.Boot();
 		if (toMenu)
