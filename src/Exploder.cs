@@ -109,6 +109,7 @@ public class Exploder : MonoBehaviour {
 			Destroy (gameObject , 0);
 			}
 			if(m_isBarrel) SingletonMonoBehaviour<Main>.Instance.MissionManager.MissionResults.NumShotBarrel++;
+			if(m_isBarrel) SingletonMonoBehaviour<Main>.Instance.PlayerData.AddMadelCurrency(MadelDataManager.MadelType.ShootBarrel, 1);
 		}
 	}
 

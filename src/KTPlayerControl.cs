@@ -154,6 +154,7 @@ public class KTPlayerControl : MonoBehaviour
 			m_machine.SetState((int)eState.ePlayerState_FirstTransitionToThird);
 		}
 		TimeRound.CreatTimeRound(weapon.ConfigData.ReloadMagazine);
+		SingletonMonoBehaviour<Main>.Instance.PlayerData.AddMadelCurrency(MadelDataManager.MadelType.Reload, 1);
 	}
 
 	public void SwapWeapon()
@@ -202,6 +203,11 @@ public class KTPlayerControl : MonoBehaviour
 			Unit unit = result.hit.collider.GetComponentInParent<Unit>();
 			if (unit == null)
 			{
+				Exploder exploder = result.hit.collider.GetComponent<Exploder>();
+				if (exploder != null)
+				{
+					exploder.Bomb();
+				}
 				break;
 			}
 			if (unit.isDead || result.shotResult == null || collection.animalHealthDict.ContainsKey(unit))
@@ -213,6 +219,10 @@ public class KTPlayerControl : MonoBehaviour
 			if (unit.isDead)
 			{
 				kills.Add(prms);
+				if (!unit.prop.IsFriend && (weapon.ConfigData.WeaponType == RangedWeaponConfig.eWeaponType.Rifle || weapon.ConfigData.WeaponType == RangedWeaponConfig.eWeaponType.Saw))
+				{
+					SingletonMonoBehaviour<Main>.Instance.PlayerData.AddMadelCurrency(weapon.ConfigData.WeaponType == RangedWeaponConfig.eWeaponType.Rifle ? MadelDataManager.MadelType.KillByRifle : MadelDataManager.MadelType.KillBySaw, 1);
+				}
 			}
 		}
 		BulletTrail.Create(weapon.HotSpots[Weapon.RangedWeaponHotSpots.eType.Muzzle].position, end);

@@ -148,6 +148,44 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AKillByHeadShotAddsToTheKillHeadShotAndRifleMedals()
+	{
+		StartBattle();
+		PlayerData data = Main.Instance.PlayerData;
+		Spawn("Rifleman", new Vector3(30f, 0f, 30f));
+		Unit unit = Spawn("Rifleman", new Vector3(0.4f, 6f, 30f));
+		Tap(Hud + "Shoot");
+		Assert.True(unit.isDead);
+		Assert.Equal(1, Main.Instance.MissionManager.MissionResults.NumHeadShotKills);
+		Assert.Equal(1, data.GetMadelCurrency(MadelDataManager.MadelType.KillEnemy));
+		Assert.Equal(1, data.GetMadelCurrency(MadelDataManager.MadelType.KillHead));
+		Assert.Equal(1, data.GetMadelCurrency(MadelDataManager.MadelType.KillByRifle));
+		Assert.Equal(0, data.GetMadelCurrency(MadelDataManager.MadelType.KillBody));
+		Main.Instance.MadelDataManager.LoadData();
+		Assert.Equal(1f, Main.Instance.MadelDataManager.madelDataUnit.Find(m => m.title == "Head Hunter").currentcount);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AShotBarrelExplodesOnTheUnitsAroundAndCountsForTheStarAndTheMedal()
+	{
+		StartBattle("mis_tencent2");
+		GameObject barrel = GameObject.Find("Training(Clone)/Barrel");
+		barrel.transform.position = new Vector3(0.4f, 7.7f, 10f);
+		Unit near = Spawn("Rifleman", new Vector3(2f, 6f, 12f), true);
+		Tap(Hud + "Shoot");
+		Engine.Run(0.2f);
+		Assert.True(barrel == null);
+		Assert.True(near.isDead);
+		Assert.Equal(1, Main.Instance.MissionManager.MissionResults.NumShotBarrel);
+		PlayerData data = Main.Instance.PlayerData;
+		Assert.Equal(1, data.GetMadelCurrency(MadelDataManager.MadelType.ShootBarrel));
+		Assert.Equal(1, data.GetMadelCurrency(MadelDataManager.MadelType.KillEnemy));
+		Assert.Equal(0, data.GetMadelCurrency(MadelDataManager.MadelType.KillBody));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void KillingTheLastEnemyPlaysTheBulletCameraWhichThenEndsTheMissionWon()
 	{
 		KTPlayer player = StartBattle();

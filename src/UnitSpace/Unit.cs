@@ -220,6 +220,17 @@ namespace UnitSpace
 				{
 					results.NumHeadShotKills++;
 				}
+				PlayerData playerData = Main.Instance.PlayerData;
+				playerData.AddMadelCurrency(MadelDataManager.MadelType.KillEnemy, 1);
+				if (attackState != AttackExecutor.State.Idle)
+				{
+					// It had begun its attack on the player.
+					playerData.AddMadelCurrency(MadelDataManager.MadelType.KillAlertEnemy, 1);
+				}
+				if (!hit.wasExplosion)
+				{
+					playerData.AddMadelCurrency(hit.isHeadShot ? MadelDataManager.MadelType.KillHead : MadelDataManager.MadelType.KillBody, 1);
+				}
 			}
 			mind.OnDeath(hit);
 			for (int i = 0; i < All.Count; i++)
