@@ -19,6 +19,14 @@ public class NavigationPath : SingletonMonoBehaviour<NavigationPath>
 	}
 
 	/// <summary>
+	/// Paths added later (a support mission's) are collected too.
+	/// </summary>
+	void OnTransformChildrenChanged()
+	{
+		Awake();
+	}
+
+	/// <summary>
 	/// Each unit name the spawn nodes bring in, once.
 	/// </summary>
 	public List<string> GetAllSpawnUnitName()

@@ -299,7 +299,7 @@ public class BattleTests
 	public void ASupportMissionEndsWithTheAirStrikeWhoseBombsKillTheUnitsBelow()
 	{
 		KTPlayer player = StartBattle("mis_fc2_02");
-		Assert.NotNull(GameObject.Find("Frontier(Clone)/Navigation/SupportPath0(Clone)"));
+		Assert.NotNull(GameObject.Find("FrontierValley(Clone)/Navigation/SupportPath0(Clone)"));
 		player.control.airSupportTime = 1f;
 		Unit near = Spawn("Rifleman", new Vector3(0f, 0f, 0f), true);
 		Unit far = Spawn("Rifleman", new Vector3(60f, 0f, 60f), true);

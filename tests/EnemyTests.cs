@@ -158,9 +158,44 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void ASupportMissionsPathsBringTheirCarriersToTheirUnloadNodes()
+	{
+		StartMission("mis_fc2_02");
+		Assert.Equal(2, NavigationPath.Instance.spawnNodes.Count);
+		NavigationPath.Instance.spawnNodes.ForEach(n => n.isActive = true);
+
+		// Each carrier drives its path to the path's unload node and unloads there.
+		HashSet<Unit> unloading = new HashSet<Unit>();
+		Assert.True(RunUntil(() =>
+		{
+			foreach (EnemyCarrierUnit carrier in Unit.All.FindAll(u => u is EnemyCarrierUnit))
+			{
+				if (carrier.mind.HasExecutorOfType<AttackEnemyCarrierExcutor>() && carrier.transform.position == carrier.UnloadNodes[0].Position
+					&& carrier.UnloadNodes[0].GetComponentInParent<NavigationZone>() != null)
+				{
+					unloading.Add(carrier);
+				}
+			}
+			return unloading.Count == 2;
+		}, 30f));
+	}
+
+	[Fact]
+	public void TheMGOperatorFiresTheMountedGunAtThePlayer()
+	{
+		KTPlayer player = StartMission("mis_fc2_03");
+		Unit operatorUnit = Spawn("SpawnMGOperator");
+
+		Assert.True(RunUntil(() => player.health < player.healthMax, 20f));
+		Assert.True(operatorUnit.mind.HasExecutorOfType<AttackMGOperatorExecutor>());
+		Assert.True(UnityEngine.Object.FindObjectOfType<MachineGun>().isShooting);
+		Assert.Equal(player.healthMax - operatorUnit.prop.damage, player.health);
+	}
+
+	[Fact]
 	public void AVehicleThatOutlivesABlastShowsItsHealthBar()
 	{
-		StartMission("mis_fc2_01");
+		StartMission("mis_fc2_03");
 		Unit tank = Spawn("SpawnTank");
 		SingletonMonoBehaviour<ExplodersGroup>.Instance.BombCheckAround(tank.transform.position, 0f, 5f, Exploder.BombFrom.RPG);
 		Engine.Run(0.2f);

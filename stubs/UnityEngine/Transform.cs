@@ -45,6 +45,7 @@ namespace UnityEngine
 				if (p.gameObject.m_inScene) Engine.AddToScene(gameObject);
 			}
 			else if (wasActive != gameObject.activeInHierarchy) Engine.ActivationChanged(gameObject, !wasActive);
+			if (p != null) p.gameObject.SendMessage("OnTransformChildrenChanged", null, SendMessageOptions.DontRequireReceiver);
 		}
 
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
