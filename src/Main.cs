@@ -149,11 +149,10 @@ public class Main : SingletonMonoBehaviour<Main>
 	}
 
 	/// <summary>
-	/// The player made for an earlier mission, armed and healed again for this one.
+	/// The player made for an earlier mission shows again; StartMission arms and heals it.
 	/// </summary>
 	public void RestorePlayerVisuals()
 	{
-		Player.Init();
 		Player.SetVisible(true);
 	}
 
