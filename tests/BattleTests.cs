@@ -224,7 +224,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void NextAfterAMissionFromTheMissionsPageReturnsToThatPage()
+	public void NextAfterAMissionFromTheMissionsPageReturnsToThatPageOnTheNextMission()
 	{
 		Tap("UI Root/TopMenu/UIRootContainer/MainMenu/Mission");
 		StartBattle();
@@ -235,6 +235,8 @@ public class BattleTests
 		Engine.Run(1f);
 		Assert.NotNull(GameObject.Find("UI Root/TopMenu/UIRootContainer/MissionPanel"));
 		Assert.Null(GameObject.Find("UI Root/TopMenu/UIRootContainer/MainMenu"));
+		Assert.Equal(1, Main.Instance.PlayerData.GetLastMissionID());
+		Assert.Equal(1, TopMenu.Instance.missionPanel.scrollView.selectRegionView.selectMissionIdx);
 	}
 
 	[Fact]

@@ -111,23 +111,30 @@ namespace UnityEngine.Internal
 			Physics.DetectContacts();
 
 			MonoBehaviour[] all = s_behaviours.ToArray();
-			foreach (MonoBehaviour mb in all)
-				if (Live(mb) && mb.enabled && !mb.m_started)
-				{
-					mb.m_started = true;
-					Messages.Send(mb, "Start", null);
-				}
+			StartNew();
 			foreach (MonoBehaviour mb in all)
 				if (Live(mb) && mb.enabled && mb.m_started) Messages.Send(mb, "Update", null);
 
 			foreach (MonoBehaviour mb in s_tracked.ToArray()) RunInvokesAndCoroutines(mb, false);
 			foreach (MonoBehaviour mb in all)
 				if (Live(mb) && mb.enabled && mb.m_started) Messages.Send(mb, "LateUpdate", null);
+			// Behaviours made live during this frame start before its end-of-frame coroutines, as the engine does.
+			StartNew();
 			foreach (MonoBehaviour mb in s_tracked.ToArray()) RunInvokesAndCoroutines(mb, true);
 
 			Input.EndFrame();
 			DestroyDue();
 			if (s_pendingLoad != null && s_pendingLoad.m_allowActivation) LoadLevelNow();
+		}
+
+		static void StartNew()
+		{
+			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				if (Live(mb) && mb.enabled && !mb.m_started)
+				{
+					mb.m_started = true;
+					Messages.Send(mb, "Start", null);
+				}
 		}
 
 		static void DestroyDue()
