@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// On a unit: tells which body part a shot hit from the collider it hit. A region map on the
-/// collider's object (or above it) names the part; else an object named Head is the head, and
-/// anything else is the body.
+/// collider's object (or above it) names the part; else an object named for a part (Head, Arm,
+/// Hand, Leg) is that part, and anything else is the body.
 /// </summary>
 public class ShotEvaluator : MonoBehaviour
 {
@@ -12,6 +12,9 @@ public class ShotEvaluator : MonoBehaviour
 	{
 		Body,
 		Head,
+		Arm,
+		Hand,
+		Leg,
 	}
 
 	public class Result
@@ -64,9 +67,8 @@ public class ShotEvaluator : MonoBehaviour
 					return result;
 				}
 			}
-			if (t.name == "Head")
+			if (System.Enum.TryParse(t.name, out result.part))
 			{
-				result.part = ePart.Head;
 				return result;
 			}
 		}

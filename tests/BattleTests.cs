@@ -166,6 +166,30 @@ public class BattleTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	[Theory]
+	[InlineData("Arm", MadelDataManager.MadelType.KillAim)]
+	[InlineData("Hand", MadelDataManager.MadelType.KillHand)]
+	[InlineData("Leg", MadelDataManager.MadelType.KillLeg)]
+	public void AKillByAShotAtAnArmAHandOrALegAddsToThatPartsMedalOnly(string part, MadelDataManager.MadelType madel)
+	{
+		KTPlayer player = StartBattle();
+		player.ActiveWeapon.ConfigData.Sway = 0f;
+		PlayerData data = Main.Instance.PlayerData;
+		Spawn("Rifleman", new Vector3(30f, 0f, 30f));
+		Unit unit = Spawn("Rifleman", new Vector3(0f, 0f, 30f));
+		unit.health = 1f;
+		Vector3 eye = player.playerCamera.transform.position;
+		Vector3 at = System.Array.Find(unit.GetComponentsInChildren<Transform>(), t => t.name == part).position;
+		unit.transform.position += new Vector3(eye.x - at.x, eye.y - at.y, 0f);
+		Tap(Hud + "Shoot");
+		Assert.True(unit.isDead);
+		Assert.Equal(1, data.GetMadelCurrency(madel));
+		foreach (MadelDataManager.MadelType other in new[] { MadelDataManager.MadelType.KillAim, MadelDataManager.MadelType.KillHand, MadelDataManager.MadelType.KillLeg, MadelDataManager.MadelType.KillHead, MadelDataManager.MadelType.KillBody })
+		{
+			Assert.Equal(other == madel ? 1 : 0, data.GetMadelCurrency(other));
+		}
+	}
+
 	[Fact]
 	public void AShotBarrelExplodesOnTheUnitsAroundAndCountsForTheStarAndTheMedal()
 	{

@@ -162,9 +162,9 @@ namespace UnitSpace
 			prms.hitParams.damage = damage;
 			prms.hitParams.point = result.IsHit ? result.hit.point : transform.position;
 			prms.hitParams.direction = result.direction;
-			if (result.shotResult != null && result.shotResult.IsHeadShot)
+			if (result.shotResult != null)
 			{
-				prms.hitParams.bodyPart = EBodyPart.Head;
+				prms.hitParams.bodyPart = (EBodyPart)System.Enum.Parse(typeof(EBodyPart), result.shotResult.part.ToString());
 			}
 			collection.processHitParamsList.Add(prms);
 			collection.animalHealthDict[this] = Mathf.Max(0f, before - damage);
@@ -208,6 +208,15 @@ namespace UnitSpace
 			Die(hit);
 		}
 
+		/// <summary>
+		/// The kill medal of each body part, in EBodyPart's order; armour counts as the body.
+		/// </summary>
+		private static readonly MadelDataManager.MadelType[] PartMadels =
+		{
+			MadelDataManager.MadelType.KillBody, MadelDataManager.MadelType.KillLeg, MadelDataManager.MadelType.KillHead,
+			MadelDataManager.MadelType.KillAim, MadelDataManager.MadelType.KillHand, MadelDataManager.MadelType.KillBody,
+		};
+
 		private void Die(HitParams hit)
 		{
 			health = 0f;
@@ -229,7 +238,7 @@ namespace UnitSpace
 				}
 				if (!hit.wasExplosion)
 				{
-					playerData.AddMadelCurrency(hit.isHeadShot ? MadelDataManager.MadelType.KillHead : MadelDataManager.MadelType.KillBody, 1);
+					playerData.AddMadelCurrency(PartMadels[(int)hit.bodyPart], 1);
 				}
 			}
 			mind.OnDeath(hit);
