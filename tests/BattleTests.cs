@@ -209,6 +209,48 @@ public class BattleTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	[Theory]
+	[InlineData("Hostage", MissionResults.ReasonType.HostageDie, "失败原因：人质死亡")]
+	[InlineData("Civilian", MissionResults.ReasonType.PeopleDie, "失败原因：平民死亡")]
+	public void ShootingAHostageOrACivilianEndsTheMissionFailedWithItsReason(string name, MissionResults.ReasonType reason, string text)
+	{
+		StartBattle("mis_tencent3");
+		Spawn("Rifleman", new Vector3(30f, 0f, 30f));
+		Unit unit = Spawn(name, new Vector3(0.4f, 6f, 30f));
+		Tap(Hud + "Shoot");
+		Assert.True(unit.isDead);
+		Engine.Run(15f);
+		MissionManager mission = Main.Instance.MissionManager;
+		Assert.False(mission.IsMissionActive);
+		Assert.False(mission.MissionResults.Success);
+		Assert.Equal(reason, mission.MissionResults.FailReason);
+		Assert.Equal(text, GameObject.Find("OverMenu(Clone)").GetComponent<OverMenu>().ReasonWord.text);
+	}
+
+	[Fact]
+	public void TheCampsHolderTakesItsHostageAndItsDeathReleasesIt()
+	{
+		StartBattle("mis_tencent3", true);
+		Unit holder = null;
+		for (int frame = 0; frame < 300 && (holder == null || holder.attackState != AttackExecutor.State.TakeHostage); frame++)
+		{
+			Engine.Step(1f / 30f);
+			holder = Unit.All.Find(u => u.data.name == "HostageHolder");
+		}
+		Unit hostage = Unit.All.Find(u => u.data.name == "Hostage");
+		Assert.Equal(AttackExecutor.State.TakeHostage, holder.attackState);
+		Assert.Same(hostage, holder.targetUnit);
+		Assert.True(holder.body.dagger.activeSelf);
+		Assert.False(holder.body.weapon.activeSelf);
+		Assert.Equal(EAnimation.HostageKneel, hostage.body.currentAnimation);
+
+		holder.transform.position = new Vector3(0.4f, 6f, 30f);
+		Tap(Hud + "Shoot");
+		Assert.True(holder.isDead);
+		Assert.False(hostage.isDead);
+		Assert.Equal(EAnimation.HostageRelease, hostage.body.currentAnimation);
+	}
+
 	[Fact]
 	public void KillingTheLastEnemyPlaysTheBulletCameraWhichThenEndsTheMissionWon()
 	{
