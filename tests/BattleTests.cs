@@ -231,13 +231,14 @@ public class BattleTests
 	public void TheCampsHolderTakesItsHostageAndItsDeathReleasesIt()
 	{
 		StartBattle("mis_tencent3", true);
-		Unit holder = null;
-		for (int frame = 0; frame < 300 && (holder == null || holder.attackState != AttackExecutor.State.TakeHostage); frame++)
+		Engine.Run(0.2f);
+		Unit holder = Unit.All.Find(u => u.data.name == "HostageHolder");
+		Unit hostage = Unit.All.Find(u => u.data.name == "Hostage");
+		Assert.False(holder.body.dagger.activeSelf);
+		for (int frame = 0; frame < 300 && holder.attackState != AttackExecutor.State.TakeHostage; frame++)
 		{
 			Engine.Step(1f / 30f);
-			holder = Unit.All.Find(u => u.data.name == "HostageHolder");
 		}
-		Unit hostage = Unit.All.Find(u => u.data.name == "Hostage");
 		Assert.Equal(AttackExecutor.State.TakeHostage, holder.attackState);
 		Assert.Same(hostage, holder.targetUnit);
 		Assert.True(holder.body.dagger.activeSelf);
