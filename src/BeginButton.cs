@@ -72,9 +72,9 @@ public class BeginButton : SingletonMonoBehaviour<BeginButton> {
 		Invoke("BeginEnd",0.2f);
 	}
 	public void BeginEnd(){
-		topMenu.PageList.Clear();
-		topMenu.PageList.Add((int)UIPageData.Page.Play);
-		topMenu.PageList.Add((int)UIPageData.Page.Speed);
+		topMenu.PageList?.Clear();
+		topMenu.PageList?.Add((int)UIPageData.Page.Play);
+		topMenu.PageList?.Add((int)UIPageData.Page.Speed);
 		Main.Instance.MissionManager.IsMissionOver = false;
 		topMenu.TopMenuHide();
 		topMenu.LoadingPage.SetActive (false);

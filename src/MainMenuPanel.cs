@@ -100,7 +100,7 @@ public class MainMenuPanel : MonoBehaviour
 		SoundManager.PlaySFX(SingletonMonoBehaviour<DHSound>.Instance.button_click_normal);
 		gameObject.SetActive(false);
 		page.SetActive(true);
-		topMenu.PageList.Add(pageId);
+		topMenu.PageList?.Add(pageId);
 	}
 
 	/// <summary>

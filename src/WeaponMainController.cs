@@ -448,13 +448,13 @@ public class WeaponMainController : MonoBehaviour
 				GameObject.Find("TeachMenu").GetComponent<TeachMenu>().teachUI.NextButton();
 			}
 			
-			topMenu.PageList.Add((int)TopMenu.MenuIndex.MissionMenu);
+			topMenu.PageList?.Add((int)TopMenu.MenuIndex.MissionMenu);
 
 	        topMenu.MainMenu.missionPanel.gameObject.SetActive(true);
 	        this.gameObject.SetActive(false);
 		}else{
 			
-			topMenu.PageList.Add((int)TopMenu.MenuIndex.ChooseMode);
+			topMenu.PageList?.Add((int)TopMenu.MenuIndex.ChooseMode);
 
 	        topMenu.MainMenu.killPanel.gameObject.SetActive(true);
 	        this.gameObject.SetActive(false);
