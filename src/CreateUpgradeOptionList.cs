@@ -182,9 +182,9 @@ public class CreateUpgradeOptionList : MonoBehaviour
 			GameObject lightLevelStarGrid = upgradeButton.transform.FindChild("LightStarGrid").gameObject;
 			UIGrid lightLevelGrid = lightLevelStarGrid.GetComponent<UIGrid>();
 			
-			// Spreads the stars over 70% of the width; a set with only one upgrade divides by zero
-			// here.
-			float starSpaceSize = (widget.width - widget.width*0.3f)/(numUpgrades-1);
+			// Spreads the stars over 70% of the width; a set with only one upgrade is spaced as one
+			// with two.
+			float starSpaceSize = (widget.width - widget.width*0.3f)/Mathf.Max(numUpgrades-1, 1);
 			int starSize = (int)(starSpaceSize*0.8f);
 			
 			darkLevelGrid.cellWidth = starSpaceSize;

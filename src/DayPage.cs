@@ -6,7 +6,7 @@ public static class DayPage
 {
 	public static void CheckDayGift()
 	{
-		if (PlayerData.Instance.GetLotterylastDay() != System.DateTime.Now.Day)
+		if (PlayerData.Instance.GetLotterylastDay() != (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay))
 		{
 			LotteryPage.Creat();
 		}

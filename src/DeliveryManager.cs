@@ -69,8 +69,14 @@ public class DeliveryManager
 		}
 		else
 		{
-			ReadDeliveryData(fs);
-			fs.Close();
+			try
+			{
+				ReadDeliveryData(fs);
+			}
+			finally
+			{
+				fs.Close();
+			}
 		}
 	}
 

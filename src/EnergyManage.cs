@@ -39,16 +39,16 @@ public class EnergyManage : MonoBehaviour
 						mPlayerData.SetLastAddEnergySec (lastaddtime);
 				}
 
-				// At most one point is added per call even if several intervals have passed.
+				// One point is added for each whole interval that has passed, up to the cap.
 				if (curEnergy < maxEnergy && (currenttimesec - lastaddtime) > everySec) {
 
-						int addEnergy = 1;
+						int addEnergy = (int)System.Math.Min ((currenttimesec - lastaddtime) / everySec, maxEnergy - curEnergy);
 						curEnergy += addEnergy;
 
 						mPlayerData.SetCurrentEnergy (curEnergy);
 						// Advances from the old timestamp rather than now, so leftover seconds
 						// carry into the next interval.
-						mPlayerData.SetLastAddEnergySec (lastaddtime + everySec);
+						mPlayerData.SetLastAddEnergySec (lastaddtime + addEnergy * everySec);
 				}
 
 		}

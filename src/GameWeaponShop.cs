@@ -39,8 +39,8 @@ public class GameWeaponShop : MonoBehaviour
 	/// </summary>
 	private void SortWeaponNameList()
 	{
-		// This is the shared list from the config manager, and matched names are removed from it,
-		// so the source list is emptied as it sorts.
+		// The config manager hands out a copy of its list, and matched names are removed from that
+		// copy, so it is emptied as it sorts.
 		List<string> rangedWeaponNames = SingletonMonoBehaviour<ConfigDataManager>.Instance.RangedWeaponNames;
 		List<int> list = new List<int>();
 		List<int> list2 = new List<int>();
@@ -66,9 +66,8 @@ public class GameWeaponShop : MonoBehaviour
 				Weapon.RangedWeaponConfigTable rangedWeaponConfigTable2 = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(rangedWeaponNames[k]);
 				RangedWeaponConfig baseConfigData2 = rangedWeaponConfigTable2.GetBaseConfigData();
 				// Weapons with the same price are matched in their config order, one per sorted
-				// entry. The match only checks the price, not the currency type, so a hard weapon
-				// whose soft cost is equal can be taken here.
-				if (baseConfigData2.SoftCurrencyCost == list[j])
+				// entry; hard-currency weapons are left for the second pass.
+				if (baseConfigData2.SoftCurrencyCost == list[j] && !GetWeaponData.GetWeaponCostIsHard(rangedWeaponNames[k]))
 				{
 					this.rangedWeaponNames.Add(rangedWeaponNames[k]);
 					rangedWeaponNames.Remove(rangedWeaponNames[k]);

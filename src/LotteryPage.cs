@@ -47,7 +47,7 @@ public class LotteryPage : MonoBehaviour {
 
         PlayerData player = Main.Instance.PlayerData;
         int lastDay = player.GetLotterylastDay();
-        if (lastDay != System.DateTime.Now.Day) {
+        if (lastDay != (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay)) {
             //免费抽取
             lotteryType = LotteryType.Free;
         }
@@ -172,7 +172,7 @@ public class LotteryPage : MonoBehaviour {
         GiftSprite.spriteName = spriteName;
         GiftLable.text = giftname + " X " + count[giftId];
         GetGiftPanel.SetActive(true);
-        PlayerData.Instance.SetLotterylastDay(System.DateTime.Now.Day);
+        PlayerData.Instance.SetLotterylastDay((int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay));
         lotteryType = LotteryType.Pay;
     }
 

@@ -105,8 +105,8 @@ public class PlayerUpGrade : MonoBehaviour
             {
                 needDiamondCount = PlayerUpGradeManager.GetDiamond(PlayerUpGradeManager.Type.Damage, UpGradeButton[selectID].level + 1);
             }
-            // needDiamondCount keeps its last value when the bar is full, so LevelUpButton still
-            // compares against the previous cost at level 10.
+            // needDiamondCount keeps its last value when the bar is full; LevelUpButton does not
+            // use it at level 10.
             diamondText.text = string.Empty + needDiamondCount;
         }
         if (selectID == 0)
@@ -139,13 +139,17 @@ public class PlayerUpGrade : MonoBehaviour
     }
 
     /// <summary>
-    /// Paying happens before AddLevel, so gems are taken even when AddLevel refuses at level 10.
+    /// Paying happens before AddLevel; an ability already at level 10 is neither paid for nor raised.
     /// </summary>
     public void LevelUpButton()
     {
         if (SingletonMonoBehaviour<Main>.Instance.TeachManager.State == TeachManager.TeachState.UIUpGradeEnd)
         {
             GameObject.Find("TeachMenu").GetComponent<TeachMenu>().teachUI.NextButton();
+        }
+        if (UpGradeButton[selectID].level >= 10)
+        {
+            return;
         }
         if (PlayerData.Instance.GetCurrency(eCurrency.Hard) >= needDiamondCount)
         {

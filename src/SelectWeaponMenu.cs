@@ -875,9 +875,8 @@ public class SelectWeaponMenu : MonoBehaviour
             {
                 if (primaryWeaponConfig.WeaponType == RangedWeaponConfig.eWeaponType.Saw)
                 {
-                    // This compares against the backup's config, which is assumed to exist
-                    // whenever the primary is of the other kind.
-                    if (m_selectedWeapon.ConfigData.GetBaseConfigData().WeaponClassOrStage >= secondaryWeaponConfig.WeaponClassOrStage)
+                    // An empty backup slot takes the weapon; otherwise it competes with the backup.
+                    if (secondaryWeaponConfig == null || m_selectedWeapon.ConfigData.GetBaseConfigData().WeaponClassOrStage >= secondaryWeaponConfig.WeaponClassOrStage)
                     {
                         EquiptAsBackup();
                     }
@@ -910,7 +909,7 @@ public class SelectWeaponMenu : MonoBehaviour
                 else if (primaryWeaponConfig.WeaponType == RangedWeaponConfig.eWeaponType.Rifle)
                 {
 
-                    if (m_selectedWeapon.ConfigData.GetBaseConfigData().WeaponClassOrStage >= secondaryWeaponConfig.WeaponClassOrStage)
+                    if (secondaryWeaponConfig == null || m_selectedWeapon.ConfigData.GetBaseConfigData().WeaponClassOrStage >= secondaryWeaponConfig.WeaponClassOrStage)
                     {
                         EquiptAsBackup();
                     }
@@ -1093,7 +1092,7 @@ public class SelectWeaponMenu : MonoBehaviour
             //fullzoom
             child = Attributes.FindChildByName("fullzoom");
             child.transform.localPosition = new Vector3(-rootSize.x / 2 + columnWidth * 5 / 2, child.transform.localPosition.y, child.transform.localPosition.z);
-            child.GetComponent<UIWidget>().SetDimensions((int)(columnWidth / 1.05f), (int)(attrHeight / 1.05f));
+            child.GetComponent<UIWidget>().SetDimensions((int)(columnWidth / 1.05f), (int)(attrHeight / 1.02f));
 
             //magsize
             child = Attributes.FindChildByName("magsize");
@@ -1133,9 +1132,10 @@ public class SelectWeaponMenu : MonoBehaviour
     void OnEnable()
     {
         Umeng.Analytics.PageBegin("武器库");
+        SingletonMonoBehaviour<BusinessApi>.Instance.showBanner = true;
     }
     /// <summary>
-    /// The banner is hidden when the screen closes, because Start turns it on.
+    /// The banner is hidden when the screen closes, because Start and OnEnable turn it on.
     /// </summary>
     void OnDisable()
     {

@@ -53,8 +53,9 @@ public class TurnSpeedSet : MonoBehaviour
 	}
 
 	public void ButtonCancel(){
-		// Only the saved rate is restored here; the camera keeps the last value set by the slider.
+		// Both the saved rate and the camera's rate go back to the one in effect on opening.
 		SingletonMonoBehaviour<Main>.Instance.PlayerData.SetPlayerTurnRate(LastTurnRate);
+		SingletonMonoBehaviour<KTPlayerCamera>.Instance.TurnRate = LastTurnRate;
 		Destroy(gameObject);
 	}
 

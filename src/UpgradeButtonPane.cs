@@ -126,10 +126,9 @@ public class UpgradeButtonPane : MonoBehaviour
         RangedWeaponUpgradeSet upgrade_set = ScrUpgradeController.WeaponTable.GetUpgradeSet(ScrUpgradeController.UpgradeType);
         int current_upgrade = PlayerData.Instance.WeaponInventory.GetUpgradeForItem(ScrUpgradeController.WeaponName, ScrUpgradeController.UpgradeType);
         int last_item_ownership = PlayerData.Instance.WeaponInventory.GetMaxUpgradeStageOwnedForItem(ScrUpgradeController.WeaponName, ScrUpgradeController.UpgradeType);
-        // The owned maximum becomes current + 1 while the equipped stage becomes previous owned
-        // maximum + 1; these agree only while equipped and owned stages are equal.
-        PlayerData.Instance.WeaponInventory.SetMaxUpgradeStageOwnedForItem(ScrUpgradeController.WeaponName, ScrUpgradeController.UpgradeType, (current_upgrade + 1));
-        PlayerData.Instance.WeaponInventory.SetUpgradeForItem(ScrUpgradeController.WeaponName, ScrUpgradeController.UpgradeType, (last_item_ownership + 1));
+        // The paid stage, current + 1, is equipped; the owned maximum never drops below it.
+        PlayerData.Instance.WeaponInventory.SetMaxUpgradeStageOwnedForItem(ScrUpgradeController.WeaponName, ScrUpgradeController.UpgradeType, Mathf.Max(last_item_ownership, current_upgrade + 1));
+        PlayerData.Instance.WeaponInventory.SetUpgradeForItem(ScrUpgradeController.WeaponName, ScrUpgradeController.UpgradeType, (current_upgrade + 1));
         // The damage label is refreshed after the stage change so it shows the next gain.
         InitButtonPane();
         ScrUpgradeController.StartUpgrade();

@@ -73,7 +73,7 @@ public class UpgradeUIController : MonoBehaviour
 	void Start ()
 	{
 		AdaptScreen();
-        // A banner is requested when the menu starts and hidden again in OnDisable.
+        // A banner is requested when the menu starts, hidden again in OnDisable and shown in OnEnable.
         SingletonMonoBehaviour<BusinessApi>.Instance.RequestBanner(BusinessApi.BannerSize.Banner,BusinessApi.BannerPosition.BottomLeft);
         SingletonMonoBehaviour<BusinessApi>.Instance.showBanner = true;
 	}
@@ -266,9 +266,9 @@ public class UpgradeUIController : MonoBehaviour
 	{
 		SoundManager.playSoundZR(SingletonMonoBehaviour<DHSound>.Instance.button_click_select);
 		
-		// A purchase is only allowed when the highest owned stage is also the equipped one. If a
-		// lower stage is equipped, the click only refreshes the option buttons.
-		if(m_upgradeOwned <= m_curUpgradeSet.MaxUpgradeStagePossible)
+		// A purchase is only allowed below the top stage, when the highest owned stage is also the
+		// equipped one. Otherwise the click only refreshes the option buttons.
+		if(m_upgradeOwned < m_curUpgradeSet.MaxUpgradeStagePossible)
 		{
 			if(m_upgradeEquiped == m_upgradeOwned)
 			{
@@ -1099,6 +1099,7 @@ public class UpgradeUIController : MonoBehaviour
 	{
 		// The page name must match the one passed to PageEnd so Umeng pairs the two calls.
 		Umeng.Analytics.PageBegin("武器升级");
+        SingletonMonoBehaviour<BusinessApi>.Instance.showBanner = true;
 	}
 	
 	void OnDisable()

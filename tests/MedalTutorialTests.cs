@@ -65,7 +65,7 @@ public class MedalTutorialTests
 		Engine.Run(0.1f);
 		Assert.Equal(gems + 50, player.GetCurrency(Enums.eCurrency.Hard));
 		Assert.Equal("宝石 X 50", Text(page + "GetGift/Label"));
-		Assert.Equal(DateTime.Now.Day, player.GetLotterylastDay());
+		Assert.Equal((int)(DateTime.Now.Ticks / TimeSpan.TicksPerDay), player.GetLotterylastDay());
 		Assert.Equal("抽取1次", Text(page + "Draw/Label"));
 
 		Assert.True(Engine.Tap(page + "GetGift/OK"));
@@ -84,7 +84,7 @@ public class MedalTutorialTests
 		Assert.True(Engine.Tap(page + "Draw"));
 		Engine.Run(0.1f);
 		Assert.NotNull(Engine.Get(page + "GetGift"));
-		Assert.Equal(DateTime.Now.Day, player.GetLotterylastDay());
+		Assert.Equal((int)(DateTime.Now.Ticks / TimeSpan.TicksPerDay), player.GetLotterylastDay());
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -54,4 +54,18 @@ public class MenuTests
 		Assert.True(Main.Instance.PlayerData.GetPlayerTurnRate() > rate);
 		Assert.Equal(Main.Instance.PlayerData.GetPlayerTurnRate(), KTPlayerCamera.Instance.TurnRate);
 	}
+
+	[Fact]
+	public void CancelInTheSettingsMenuPutsTheTurnRateBack()
+	{
+		TestGame.BootToMenu();
+		Assert.True(Engine.Tap("UI Root/TopMenu/TopBack/Set"));
+		Engine.Run(0.2f);
+		float rate = Main.Instance.PlayerData.GetPlayerTurnRate();
+
+		Assert.True(Engine.Drag("UI Root/SetMenu(Clone)/Bar", 100f, 0f));
+		Assert.True(Engine.Tap("UI Root/SetMenu(Clone)/Cancel"));
+		Assert.Equal(rate, Main.Instance.PlayerData.GetPlayerTurnRate());
+		Assert.Equal(rate, KTPlayerCamera.Instance.TurnRate);
+	}
 }

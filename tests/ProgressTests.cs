@@ -29,6 +29,11 @@ public class ProgressTests
 		EnergyManage.CheckEnergy();
 		Assert.Equal(full - 4, data.GetCurrentEnergy());
 
+		data.SetCurrentEnergy(full - 2);
+		data.SetLastAddEnergySec(now - 300);
+		Assert.Equal(0, EnergyManage.GetMaxTime());
+		Assert.Equal(full, data.GetCurrentEnergy());
+
 		data.SetCurrentEnergy(full);
 		data.SetLastAddEnergySec(now - 600);
 		EnergyManage.CheckEnergy();
@@ -73,6 +78,22 @@ public class ProgressTests
 		Assert.Equal(1, data.GetPlayerPartLevel(PlayerUpGradeManager.Type.Sway));
 		Assert.Equal(0, data.HardCurrency);
 		Assert.NotNull(GameObject.Find("BuyDiamondPage(Clone)"));
+	}
+
+	[Fact]
+	public void AnAbilityAtLevelTenIsNotRaisedWhenLevelUpIsPressedAsThePageOpens()
+	{
+		PlayerData data = PlayerData.Instance;
+		data.SetPlayerPartLevel(PlayerUpGradeManager.Type.Diamond, 10);
+		int diamonds = data.HardCurrency;
+		Assert.True(Engine.Tap("UI Root/TopMenu/TopBack/LevelPane"));
+		Engine.Run(0.05f);
+		Engine.Errors.Clear();
+
+		Assert.True(Engine.Tap("UI Root/TopMenu/UIRootContainer/PlayerUpGradePage/PlayerUpGrade/Info/Show/LevelUp"));
+		Assert.Equal(10, data.GetPlayerPartLevel(PlayerUpGradeManager.Type.Diamond));
+		Assert.Equal(diamonds, data.HardCurrency);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

@@ -66,6 +66,18 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void AFreeWeaponListedAfterADiamondWeaponStaysInTheShop()
+	{
+		TestGame.BootToMenu();
+		SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfig("Cobra AR").SoftCurrencyCost = 0;
+		Tap(Container + "MainMenu/WeaponShop");
+		Engine.Run(0.3f);
+
+		Assert.NotNull(GameObject.Find(Grid + "Cobra AR"));
+		Assert.NotNull(GameObject.Find(Grid + "ZedlerBlitzkrieg"));
+	}
+
+	[Fact]
 	public void AnOwnedWeaponIsEquippedToTheChosenSlotAndShownInTheWeaponRoom()
 	{
 		PlayerData data = OpenWeaponShop();
@@ -130,6 +142,20 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void AnUpgradeOverALowerFittedStageFitsThePaidStageAndKeepsTheOwnedOnes()
+	{
+		PlayerData data = OpenWeaponShop();
+		data.WeaponInventory.SetMaxUpgradeStageOwnedForItem("grantham500", RangedWeaponConfig.eUpgradeType.Barrel, 1);
+		OpenBarrelUpgrade();
+
+		Tap(Upgrade + "ButtonPane/SC");
+		Engine.Run(2.5f);
+
+		Assert.Equal(0, BarrelStage(data));
+		Assert.Equal(1, data.WeaponInventory.GetMaxUpgradeStageOwnedForItem("grantham500", RangedWeaponConfig.eUpgradeType.Barrel));
+	}
+
+	[Fact]
 	public void AnUnaffordableUpgradeSpendsNothingAndOffersCoins()
 	{
 		PlayerData data = OpenWeaponShop();
@@ -154,6 +180,25 @@ public class ShopTests
 		Engine.Run(1f);
 
 		Assert.Equal("子弹", Label("UI Root/ShopContainer/UI/UpgradeUI/Required/Panel/Part"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AWeaponBoughtInTheGunRoomFillsAnEmptyBackupBesideAPrimaryOfTheOtherKind()
+	{
+		TestGame.BootToMenu();
+		Tap(Container + "MainMenu/Mission");
+		Tap(Container + "MissionPanel/Btn_StartMission");
+		Tap("UI Root/RecommandWeaponUpgradePanel/Bg/Upgrade");
+		Engine.Run(1f);
+		PlayerData.Instance.SetWeaponForSlot("", PlayerData.eWeaponSlot.Secondary);
+		Tap("UI Root/ShopContainer/UI/UpgradeUI/Weapons");
+		Tap("UI Root/ShopContainer/UI/SelectWeaponUI/Types/Saw");
+
+		Tap("UI Root/ShopContainer/UI/SelectWeaponUI/Operation/BuyWithSC");
+
+		Assert.Equal("1_Archer LMG-6E1", PlayerData.Instance.GetWeaponForSlot(PlayerData.eWeaponSlot.Secondary));
+		Assert.Equal(PlayerData.StartPrimaryWeapon, PlayerData.Instance.GetWeaponForSlot(PlayerData.eWeaponSlot.Primary));
 		Assert.Empty(Engine.Errors);
 	}
 
