@@ -62,9 +62,8 @@ public class AirAttackUnit : MonoBehaviour
 								}
 						}
 						GameObject boom = SingletonMonoBehaviour<ResourcePool>.Instance.Activate (pfEffect);
-						// Index 0 is read here without the length check done above, so a collision
-						// with no contacts would throw.
-						boom.transform.position = collisionInfo.contacts [0].point;
+						// With no contact point the blast is placed at the bomb itself.
+						boom.transform.position = collisionInfo.contacts.Length > 0 ? collisionInfo.contacts [0].point : gameObject.transform.position;
 						SingletonMonoBehaviour<ExplodersGroup>.Instance.BombCheckAround (boom.transform.position, 10, 30, Exploder.BombFrom.Normal, Exploder.BombType.Normal);
 						Destroy (boom, 3f);
 						Destroy (gameObject);

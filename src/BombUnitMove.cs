@@ -16,6 +16,7 @@ public class BombUnitMove : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		if(Time.timeScale == 0) return;
 		beginVectory_y -= 10 *Time.deltaTime/Time.timeScale;
 		transform.position = transform.position + new Vector3(Vectory_x*Time.deltaTime/Time.timeScale,beginVectory_y*Time.deltaTime/Time.timeScale,Vectory_z*Time.deltaTime/Time.timeScale);
 		

@@ -266,7 +266,8 @@ public class BulletCameraNew : MonoBehaviour
 	{
 		// Time.deltaTime is scaled by the slow-motion game speed, so dividing by timeScale
 		// recovers real seconds; every phase timer below runs on this real time, not on game time.
-		// If timeScale ever reached zero this would divide by zero.
+		// While the game is paused (timeScale zero) the camera waits, as that would divide by zero.
+		if (Time.timeScale == 0) return;
 		float deltaTime = Time.deltaTime / Time.timeScale;
 
 		m_realTimeAccum += deltaTime;

@@ -49,7 +49,7 @@ public class HitWord : MonoBehaviour {
     }
 
     void Update() {
-        realtime += Time.deltaTime/Time.timeScale;
+        realtime += RealtimeTime.deltaTime;
         if (realtime > 2f) {
             Destroy(gameObject);
         }

@@ -68,7 +68,8 @@ public class TeachPhone : MonoBehaviour
 
 
         // Once the black backdrop starts fading, this queues another Invoke every frame. Repeats
-        // are harmless because StartTeachMission only acts once, before LoadingPage is active.
+        // are harmless because StartTeachMission only acts while LoadingPage is hidden, and
+        // OnRegionLoaded cancels those still pending before it hides LoadingPage.
         if ( BlackBack.gameObject.GetComponent<UISprite>().color.a <= 0.999f )
         {
             Invoke( "StartTeachMission", 1.0f );
@@ -116,6 +117,7 @@ public class TeachPhone : MonoBehaviour
             } );
         }
         teachMenu.topMenu.MainMenu.missionPanel.gameObject.SetActive( false );
+        CancelInvoke( "StartTeachMission" );
         // Hides the phone scene before the mission begins; the call to ShowTeachMenu then starts
         // the SightTalk step.
         gameObject.SetActive( false );

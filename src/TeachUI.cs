@@ -133,6 +133,7 @@ public class TeachUI: MonoBehaviour
             // This unpauses the pause started at the UIToolBullet step, so the battle goes on
             // after the last tool tip.
             PauseManager.Instance.Unpause();
+            teachMenu.HUDMenu.PauseButton.gameObject.SetActive(true);
 
             Main.Instance.PlayerData.SetTeachUI(false);
             Main.Instance.TeachManager.State = TeachManager.TeachState.End;

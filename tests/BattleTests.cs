@@ -277,6 +277,23 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void APauseDuringTheBulletCameraHoldsItAndAfterResumeItEndsTheMissionWon()
+	{
+		StartBattle();
+		Spawn("Rifleman", new Vector3(0.4f, 6f, 30f));
+		NavigationPath.Instance.spawnNodes.Clear();
+		Tap(Hud + "Shoot");
+		Engine.Run(1f);
+		Engine.Key(KeyCode.Escape);
+		Engine.Run(0.5f);
+		Tap("UI Root/HUD/PausePane/Resume");
+		Engine.Run(10f);
+		Assert.False(Main.Instance.MissionManager.IsMissionActive);
+		Assert.True(Main.Instance.MissionManager.MissionResults.Success);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void TheEnvironmentsSpawnNodesBringTheirEnemiesInOnTimeWhoWalkAndShootThePlayer()
 	{
 		KTPlayer player = StartBattle("mis_tencent1", true);

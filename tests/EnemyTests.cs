@@ -219,4 +219,26 @@ public class EnemyTests
 		Assert.Equal(place, wreck.transform.position);
 		Assert.Equal(1, Main.Instance.MissionManager.CurrentJeepKill);
 	}
+
+	[Fact]
+	public void AThrownUnitHoldsStillWhileTheGameIsPausedAndLandsAfter()
+	{
+		StartMission("mis_tencent1");
+		Unit rifleman = Spawn("SpawnRifleman1");
+		rifleman.enabled = false;
+		rifleman.unitNav.navMeshAgent.enabled = false;
+		BombUnitMove move = rifleman.gameObject.AddComponent<BombUnitMove>();
+		move.beginVectory_y = 5f;
+		move.Vectory_x = 1f;
+		Engine.Run(0.2f);
+
+		Vector3 at = rifleman.transform.position;
+		PauseManager.Instance.Pause();
+		Engine.Run(0.5f);
+		Assert.Equal(at, rifleman.transform.position);
+		PauseManager.Instance.Unpause();
+		Assert.True(RunUntil(() => move == null, 5f));
+		Assert.True(rifleman.unitNav.navMeshAgent.enabled);
+		Assert.True(rifleman.transform.position.x > at.x);
+	}
 }

@@ -165,4 +165,36 @@ public class MedalTutorialTests
 		TestGame.Boot();
 		Assert.Equal(TeachManager.TeachState.Phone, Main.Instance.TeachManager.State);
 	}
+
+	[Fact]
+	public void TheLastToolTipOfTheMenuLessonLeavesTheBattlePausable()
+	{
+		string data = TestGame.Boot();
+		Main.Instance.PlayerData.SetTeachUI(true);
+		Main.Instance.TeachManager.State = TeachManager.TeachState.End;
+		TestGame.Restart(data, true);
+		Assert.True(Engine.Tap("UI Root/TeachMenu/Talk/Next"));
+		Assert.True(Engine.Tap(Container + "MainMenu/Mission"));
+		Engine.Run(0.5f);
+		Assert.True(Engine.Tap(Container + "WeaponPage/Btn_StartMission"));
+		Engine.Run(0.5f);
+		Assert.True(Engine.Tap("UI Root/TeachMenu/UI/SelectLevel"));
+		Assert.True(Engine.Tap(Container + "MissionPanel/Btn_StartMission"));
+		Assert.True(Engine.Tap("UI Root/RecommandWeaponUpgradePanel/Bg/Play"));
+		Engine.Run(4f);
+		Assert.True(Engine.Tap(Container + "LoadingPage/BeginBox"));
+		Engine.Run(1.5f);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Null(Engine.Get("UI Root/HUD/HUDMenu/Pause"));
+
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.True(Engine.Tap("UI Root/TeachMenu/UI/NextWord"));
+		}
+		Engine.Run(0.5f);
+		Assert.Equal(TeachManager.TeachState.End, Main.Instance.TeachManager.State);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Engine.Tap("UI Root/HUD/HUDMenu/Pause"));
+		Assert.Empty(Engine.Errors);
+	}
 }
