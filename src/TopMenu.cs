@@ -71,8 +71,8 @@ public class TopMenu : SingletonMonoBehaviour<TopMenu>
 	// Use this for initialization
 	void Start ()
     {
-        // Outside the real game a fake UI is created and PageList stays null; Update indexes
-        // PageList, so it would throw in that mode.
+        // Outside the real game a fake UI is created and PageList stays null; Update then leaves
+        // the page title and the Escape key alone.
         if (!UmengGame.IsRealGame())
         {
             FakeUI.Creat();
@@ -125,6 +125,10 @@ public class TopMenu : SingletonMonoBehaviour<TopMenu>
 	void Update ()
     {
         UpdateData();
+        if (PageList == null)
+        {
+            return;
+        }
 
         // The title and the set/back buttons follow the top of the page stack every frame.
         if (PageList[PageList.Count - 1] == 0)
@@ -240,7 +244,7 @@ public class TopMenu : SingletonMonoBehaviour<TopMenu>
             vipMark.gameObject.SetActive(false);
         }
         ///安卓返回键监听；
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && PageList != null)
         {
             // On the root page the Escape key offers to exit; on any other page it goes back one
             // step.
@@ -547,25 +551,25 @@ public class TopMenu : SingletonMonoBehaviour<TopMenu>
         {
             MainMenu.gameObject.SetActive(false);
             MainMenu.missionPanel.gameObject.SetActive(true);
-            MainMenu.topMenu.PageList.Add(5);
+            MainMenu.topMenu.PageList?.Add(5);
         }
         else if (UIPageData.GetLastPage() == UIPageData.Page.Kill)
         {
             MainMenu.gameObject.SetActive(false);
             MainMenu.killPanel.gameObject.SetActive(true);
-            MainMenu.topMenu.PageList.Add(4);
+            MainMenu.topMenu.PageList?.Add(4);
         }
         else if (UIPageData.GetLastPage() == UIPageData.Page.WeaponUpData)
         {
             MainMenu.gameObject.SetActive(false);
             MainMenu.gameShop.gameObject.SetActive(true);
-            PageList.Add(1);
+            PageList?.Add(1);
         }
         else if (UIPageData.GetLastPage() == UIPageData.Page.WeaponGirlPage)
         {
             MainMenu.gameObject.SetActive(false);
             weaponPage.gameObject.SetActive(true);
-            MainMenu.topMenu.PageList.Add(6);
+            MainMenu.topMenu.PageList?.Add(6);
         }
     }
 

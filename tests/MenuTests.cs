@@ -11,8 +11,21 @@ public class MenuTests
 	public void OutsideTheRealGameTheMenuShowsTheFakeUI()
 	{
 		TestGame.Boot();
+		Engine.Key(KeyCode.Escape);
+		Engine.Run(0.2f);
 		Assert.NotNull(GameObject.Find("UI Root/FakeUI(Clone)"));
+		Assert.Null(GameObject.Find("UI Root/ExitMenu(Clone)"));
 		Assert.Null(TopMenu.Instance.PageList);
+		Assert.Empty(Engine.Errors);
+
+		// Back from a mission the menu reopens the missions page.
+		Engine.Reset();
+		UIPageData.SetLastPage(UIPageData.Page.Mission);
+		Player.Boot();
+		Engine.Run(0.2f);
+		Assert.NotNull(GameObject.Find(Container + "MissionPanel"));
+		Assert.Null(TopMenu.Instance.PageList);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
