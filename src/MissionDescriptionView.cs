@@ -100,9 +100,11 @@ public class MissionDescriptionView : MonoBehaviour
     public void OnChangeWeapon()
     {
 		// Set as much better weapon based on the recommandation as we can.
+		m_targetWeaponType = MissionData.GetRecommendationWeaponType(m_missionData.GetRecommendationType(_selectedRecommandIdx));
 		int bestClass = -1;
-		// Stays empty when no owned weapon matches m_targetWeaponType; config class values start
-		// at -1 so any matching weapon, even class 0, wins the first comparison.
+		// Stays empty when no owned weapon matches m_targetWeaponType, and then the slots stay as
+		// they are; config class values start at -1 so any matching weapon, even class 0, wins the
+		// first comparison.
 		string bestWeaponName = string.Empty;
 		for (int i = 0; i < PlayerData.Instance.WeaponInventory.NumItems; ++i)
 		{
@@ -118,7 +120,8 @@ public class MissionDescriptionView : MonoBehaviour
 		}
 		// The best match always goes into the primary slot, whatever slot the recommendation was
 		// met by before.
-		PlayerData.Instance.SetWeaponForSlot(bestWeaponName, PlayerData.eWeaponSlot.Primary);
+		if (bestWeaponName != string.Empty)
+			PlayerData.Instance.SetWeaponForSlot(bestWeaponName, PlayerData.eWeaponSlot.Primary);
         
         // The selected view is rebuilt before UpdateTipView because the tip reads the view's
         // recData; with stale data the tip would still show the old badge.
@@ -149,6 +152,7 @@ public class MissionDescriptionView : MonoBehaviour
 
 		var sp = GetWeaponCurrentConfig(PlayerData.Instance.GetWeaponForSlot(PlayerData.eWeaponSlot.Primary));
 		var ss = GetWeaponCurrentConfig(PlayerData.Instance.GetWeaponForSlot(PlayerData.eWeaponSlot.Secondary));
+		m_targetWeaponType = MissionData.GetRecommendationWeaponType(m_missionData.GetRecommendationType(_selectedRecommandIdx));
 		
 		// Shop slot 0 is chosen only when the primary weapon already has the target type; any
 		// other case falls to slot 1.
@@ -584,22 +588,22 @@ public class MissionDescriptionView : MonoBehaviour
                     }
                     else if (primarySet != null && secondarySet != null)
                     {
-						// Battery life is inverted like sway, so the same greater-or-equal test
-						// applies.
-						primarySubBadgeType = GetBadgeType(index, 1 - primaryConfig.BatteryLife);
-						secondarySubBadgeType = GetBadgeType(index, 1 - secondaryConfig.BatteryLife);
+						// A longer battery life is better, so the same greater-or-equal test
+						// applies as is.
+						primarySubBadgeType = GetBadgeType(index, primaryConfig.BatteryLife);
+						secondarySubBadgeType = GetBadgeType(index, secondaryConfig.BatteryLife);
                     }
                     else if (primarySet != null)
                     {
 						// When only one weapon has an infrared set, both sub-badges use that
 						// weapon's value.
-						primarySubBadgeType = GetBadgeType(index, 1 - primaryConfig.BatteryLife);
-						secondarySubBadgeType = GetBadgeType(index, 1 - primaryConfig.BatteryLife);
+						primarySubBadgeType = GetBadgeType(index, primaryConfig.BatteryLife);
+						secondarySubBadgeType = GetBadgeType(index, primaryConfig.BatteryLife);
                     }
                     else
                     {
-						primarySubBadgeType = GetBadgeType(index, 1 - secondaryConfig.BatteryLife);
-						secondarySubBadgeType = GetBadgeType(index, 1 - secondaryConfig.BatteryLife);
+						primarySubBadgeType = GetBadgeType(index, secondaryConfig.BatteryLife);
+						secondarySubBadgeType = GetBadgeType(index, secondaryConfig.BatteryLife);
                     }
                     break;
         }
@@ -608,7 +612,7 @@ public class MissionDescriptionView : MonoBehaviour
 		bool needChangeWeapon = false;
 		RangedWeaponConfig.eWeaponType weaponType = MissionData.GetRecommendationWeaponType(recType);
 		// The target type is overwritten on each call, so after UpdateRecommandView it holds the
-		// type of the last shown recommendation, not of the selected one.
+		// type of the last shown recommendation; the tip's buttons set it again from the selected one.
 		m_targetWeaponType = weaponType;
 		
 		MissionData.eRecommendationPriority priority = m_missionData.GetRecommendationPriority(index);

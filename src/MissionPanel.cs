@@ -295,6 +295,7 @@ public class MissionPanel : MonoBehaviour
         // The two second wait lets the loading page show before the region loads.
         yield return new WaitForSeconds(2.0f);
         
+        m_playerCreated = false;
         m_eState = eState.LoadingMission;
         
         goHuntButton.enabled = false;

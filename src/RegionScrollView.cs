@@ -200,13 +200,14 @@ public class RegionScrollView : MonoBehaviour
 		// The previous arrow is hidden on the first chapter and the next arrow on the last.
 		_missionPanelCustom.missionNextBtn.gameObject.SetActive(_currentMapIdx != childList.Count - 1);
 
-		// Unlock is checked by page index, and the notice shows the one-based chapter number:
-		// index 2 displays as chapter 3.
-		if( ! PlayerData.Instance.IsRegionUnlocked( _currentMapIdx) )
+		// Unlock is checked by the page's region, and the notice shows its one-based chapter
+		// number: region index 2 displays as chapter 3.
+		int regionIdx = SingletonMonoBehaviour<Main>.Instance.MissionManager.GetRegionIndex(_regions[_currentMapIdx].region.Data.Name);
+		if( ! PlayerData.Instance.IsRegionUnlocked( regionIdx) )
 		{
 			_missionPanelCustom.containerLockTip.gameObject.SetActive(true);
 			MissionUnlockPanel.Data unlockData = new MissionUnlockPanel.Data();
-			unlockData.regionNum = _currentMapIdx + 1;
+			unlockData.regionNum = regionIdx + 1;
 			_missionPanelCustom.containerLockTip.Init(unlockData);
 			_missionPanelCustom.touchHand.SetActive(true);
 		}

@@ -99,7 +99,7 @@ public class SubRegionView : MonoBehaviour
 		this.scrollView.transform.localPosition = Vector3.zero;
 		// Scrolls so the chosen mission is at the top, but no further than the last three: with 10
 		// missions, index 8 scrolls to row 7.
-		int tempIdx = idx + 3 >= _missions.Count ? _missions.Count - 3 : idx;
+		int tempIdx = idx + 3 >= _missions.Count ? Mathf.Max(_missions.Count - 3, 0) : idx;
 		scrollView.MoveRelative(new Vector3(0f, tempIdx * grid.cellHeight, 0f));
 
 		Transform task = grid.GetChild(idx);
@@ -191,7 +191,7 @@ public class SubRegionView : MonoBehaviour
 					}
 
 					GameObject go = null;
-					if( i >= childList.Count )
+					if( _missions.Count >= childList.Count )
 					{
 						go = NGUITools.AddChild(grid.gameObject, subMissionViewPrefab);
 						childList.Add(go.transform);

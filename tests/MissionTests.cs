@@ -116,6 +116,51 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void WithTheFirstRegionHiddenTheOnlyPageShowsTheSecondRegionsLock()
+	{
+		Main.Instance.MissionManager.RegionDict["tencent"].Data.isHidden = true;
+		MissionPanel panel = OpenMissions();
+
+		Assert.Equal("Frontier", panel.scrollView.selectRegionView.regionNameLabel.text);
+		Assert.True(panel.containerLockTip.gameObject.activeSelf);
+		Assert.Equal("第2章", panel.containerLockTip.lblTitle.text);
+	}
+
+	[Fact]
+	public void TheTipsChangeButtonEquipsTheSelectedRecommendationsTypeOnlyWhenOneIsOwned()
+	{
+		MissionDescriptionView view = OpenMissions().scrollView.selectRegionView.missionDescriptionView;
+		view.Init(ConfigDataManager.Instance.GetMissionData("mis_fc2_01"));
+		Tap(view.recommandView1);
+		Assert.True(view.btnTipChange.gameObject.activeSelf);
+
+		Tap(view.btnTipChange);
+		Assert.Equal("R4HCRifle", Data.GetWeaponForSlot(PlayerData.eWeaponSlot.Primary));
+		Assert.Empty(Engine.Errors);
+
+		Data.WeaponInventory.AddItem("1_Archer LMG-6E1");
+		Tap(view.btnTipChange);
+		Assert.Equal("1_Archer LMG-6E1", Data.GetWeaponForSlot(PlayerData.eWeaponSlot.Primary));
+	}
+
+	[Fact]
+	public void AnInfraredRecommendationIsMetByALongEnoughBattery()
+	{
+		MissionDescriptionView view = OpenMissions().scrollView.selectRegionView.missionDescriptionView;
+		MissionData mission = ConfigDataManager.Instance.GetMissionData("mis_tencent1");
+		mission.RecommendationTypes = new[] { MissionData.eRecommendationType.Rifle_Infrared };
+		mission.RecommendationQualifies = new[] { 15f };
+
+		Data.WeaponInventory.SetUpgradeForItem("R4HCRifle", RangedWeaponConfig.eUpgradeType.Infrared, 0);
+		view.Init(mission);
+		Assert.Equal(UIRecommandView.BadgeType.Yellow, view.recommandView1.recData.badge);
+
+		Data.WeaponInventory.SetUpgradeForItem("R4HCRifle", RangedWeaponConfig.eUpgradeType.Infrared, 1);
+		view.Init(mission);
+		Assert.Equal(UIRecommandView.BadgeType.Green, view.recommandView1.recData.badge);
+	}
+
+	[Fact]
 	public void StartingAMissionSpendsItsEnergyAndWithTooLittleStartsNothing()
 	{
 		MissionPanel panel = OpenMissions();
