@@ -10,11 +10,25 @@ public class MenuTests
 	[Fact]
 	public void OutsideTheRealGameTheMenuShowsTheFakeUI()
 	{
-		TestGame.Boot();
+		string data = TestGame.Boot();
 		Engine.Key(KeyCode.Escape);
 		Engine.Run(0.2f);
 		Assert.NotNull(GameObject.Find("UI Root/FakeUI(Clone)"));
 		Assert.Null(GameObject.Find("UI Root/ExitMenu(Clone)"));
+		Assert.Null(TopMenu.Instance.PageList);
+		Assert.Empty(Engine.Errors);
+
+		// A mission starts from there, and its battle's start hides the top menu and the loading page.
+		Main.Instance.TeachManager.State = TeachManager.TeachState.End;
+		TestGame.Restart(data);
+		Assert.True(Engine.Tap(Container + "MainMenu/Mission"));
+		Engine.Run(0.5f);
+		Assert.True(Engine.Tap(Container + "MissionPanel/Btn_StartMission"));
+		Assert.True(Engine.Tap("UI Root/RecommandWeaponUpgradePanel/Bg/Play"));
+		Engine.Run(4f);
+		Assert.True(Engine.Tap(Container + "LoadingPage/BeginBox"));
+		Engine.Run(1f);
+		Assert.Null(GameObject.Find(Container + "LoadingPage"));
 		Assert.Null(TopMenu.Instance.PageList);
 		Assert.Empty(Engine.Errors);
 
