@@ -76,6 +76,7 @@ public class EnemyTests
 		Unit rifleman = Spawn("SpawnRifleman1");
 		Engine.Step(kFrame);
 		Assert.Equal("WarriorLogicExecutor,MovementExecutor", Stack(rifleman));
+		Assert.True(rifleman.unitNav.navMeshAgent.radius > 0f);
 
 		Assert.True(RunUntil(() => rifleman.mind.HasExecutorOfType<AattackRiflemanExecutor>(), 15f));
 		Assert.Equal("Fire1", rifleman.fireNode.name);
@@ -218,5 +219,117 @@ public class EnemyTests
 		Assert.NotNull(wreck);
 		Assert.Equal(place, wreck.transform.position);
 		Assert.Equal(1, Main.Instance.MissionManager.CurrentJeepKill);
+	}
+
+	[Fact]
+	public void AMoveToAPointEndsThereAndNotOnTheOldPath()
+	{
+		StartMission("mis_tencent1");
+		Unit runner = Spawn("SpawnRifleman1");
+		Unit stepper = Spawn("SpawnRifleman2");
+		Engine.Step(kFrame);
+
+		// The first breaks off its way to its fire node and runs off.
+		runner.mind.CancelChildrenExecutors(runner.mind.stack[0]);
+		new RunAwayExecutor(runner.mind).AddToMind();
+		Assert.True(RunUntil(() => !Unit.All.Contains(runner), 6f));
+
+		// The second, at its fire node, steps to a point within the agent's stopping distance.
+		Assert.True(RunUntil(() => stepper.mind.HasExecutorOfType<AattackRiflemanExecutor>(), 15f));
+		new MovementExecutor(stepper.mind, stepper.transform.position + new Vector3(0.005f, 0f, 0f), true).AddToMind();
+		Engine.Run(0.2f);
+		Assert.False(stepper.mind.HasExecutorOfType<MovementExecutor>());
+	}
+
+	[Fact]
+	public void AMachineGunnerRunsOnFromCoverBetweenItAndThePlayer()
+	{
+		KTPlayer player = StartMission("mis_fc2_03");
+		Unit gunner = Spawn("SpawnMachineGun");
+		Assert.True(RunUntil(() => gunner.attackState == AttackExecutor.State.Cover, 20f));
+
+		// The gunner stands to the player's side with a crate just ahead on its way to the player.
+		gunner.transform.position = player.transform.position + new Vector3(20f, -6f, 0f);
+		GameObject crate = new GameObject("Crate");
+		crate.layer = (int)LayerEnum.ELayer.Cover;
+		crate.transform.position = gunner.transform.position + new Vector3(-0.3f, 0.5f, 0f);
+		crate.AddComponent<BoxCollider>().size = new Vector3(0.2f, 1f, 1f);
+		gunner.mind.GetExecutorWithType<AttackMachineGunExecutor>().CheckLineWay();
+		Assert.Equal(AttackExecutor.State.FindNextFireNode, gunner.attackState);
+	}
+
+	[Fact]
+	public void AMedicThatStaysAfterItsRoundsCrouchesAndHealsAgain()
+	{
+		StartMission("mis_tencent1");
+		Unit medic = Spawn("SpawnMedic");
+		medic.prop.nextLoopTime = 2f;
+		medic.prop.changeCoverProbability = 0f;
+		medic.shootCount = 1;
+
+		// The round ends while the shot's repeat is pending; the medic stays and crouches again.
+		Assert.True(RunUntil(() => medic.shootCounter > 0, 30f));
+		Assert.True(RunUntil(() => medic.shootCounter == 0, 10f));
+		Assert.True(RunUntil(() => medic.shootCounter > 0, 5f));
+		Assert.Equal("WarriorLogicExecutor,AttackMedicNewExecutor", Stack(medic));
+	}
+
+	[Fact]
+	public void VehiclesWhoseLogicStartsAgainOnTheirModelKeepTheirTurrets()
+	{
+		StartMission("mis_fc2_03");
+		Unit tank = Spawn("SpawnTank");
+		Unit fighter = Spawn("SpawnFighter");
+		Engine.Step(kFrame);
+		// Their logic starts again on the same models, as a reused unit's does.
+		foreach (Unit vehicle in new[] { tank, fighter })
+		{
+			vehicle.mind.CancelAllExcutors();
+			new VehicleLogicExcutor(vehicle.mind).AddToMind();
+		}
+		Engine.Step(kFrame);
+
+		Assert.True(RunUntil(() => tank.shootCounter > 0, 15f));
+		fighter.mind.CancelChildrenExecutors(fighter.mind.stack[0]);
+		Assert.Empty(Engine.Errors.FindAll(e => e.Contains("UnitSpace")));
+	}
+
+	[Fact]
+	public void AFighterTurretTurnsBackFromWhereItAimed()
+	{
+		StartMission("mis_fc2_03");
+		Unit fighter = Spawn("SpawnFighter");
+		Engine.Step(kFrame);
+		FighterTurret turret = fighter.GetComponentInChildren<FighterTurret>();
+		turret.ActiveTurret();
+		Engine.Run(1f);
+
+		Quaternion aimed = turret.transform.localRotation;
+		turret.DeActiveTurret();
+		Engine.Step(kFrame);
+		Assert.True(Quaternion.Angle(aimed, turret.transform.localRotation) < 20f);
+	}
+
+	[Fact]
+	public void PanzersTakeTheReloadNodesOfTheirOwnZones()
+	{
+		StartMission("mis_fc2_03");
+		// The tank's zone gets two reload nodes, so a panzer reloading there moves the shared turn on.
+		SpawnNode tankSpawn = NavigationPath.Instance.spawnNodes.Find(n => n.name == "SpawnTank");
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject node = new GameObject("Reload" + i);
+			node.transform.position = tankSpawn.Position + new Vector3(5f * i, 0f, -5f);
+			node.AddComponent<ReloadNode>().zone = tankSpawn.zone;
+		}
+		foreach (string spawn in new[] { "SpawnTank", "SpawnPanzer" })
+		{
+			SpawnNode at = NavigationPath.Instance.spawnNodes.Find(n => n.name == spawn);
+			Unit panzer = Main.Instance.MissionManager.EnemyManager.SpawnUnit("Panzer", at.Position, at.transform.rotation, at);
+			panzer.mind.CancelAllExcutors();
+			new PanzerReloadExecutor(panzer.mind).AddToMind();
+			Engine.Step(kFrame);
+		}
+		Assert.Empty(Engine.Errors.FindAll(e => e.Contains("UnitSpace")));
 	}
 }

@@ -165,7 +165,7 @@ namespace UnitSpace
 			else if(_mind.unit.attackState == State.FindNextFireNode)
 			{
 				// On success the unit is left to walk the path, and OnPathComplete picks up;
-				// shootCounter is cleared in both cases.
+				// shootCounter is cleared in both cases, on failure before the next round.
 				bool isFind = _mind.unit.body.FindNextFireNode();
 				if(!isFind)
 				{
@@ -182,7 +182,10 @@ namespace UnitSpace
 					_mind.unit.shootCounter = 0;//子弹填充量置为0
 					ChooseNextStateAction();
 				}
-				_mind.unit.shootCounter = 0;//子弹填充量置为0
+				else
+				{
+					_mind.unit.shootCounter = 0;//子弹填充量置为0
+				}
 				_mind.unit.body.CallDrone();
 			}
 			else if(_mind.unit.attackState == State.SquatToHide)

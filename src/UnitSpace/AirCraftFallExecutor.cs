@@ -36,7 +36,7 @@ namespace UnitSpace
             Vector3 pos= SingletonMonoBehaviour<NavigationPath>.Instance.fallNodes[(int)Mathf.Ceil(Random.Range(0, SingletonMonoBehaviour<NavigationPath>.Instance.fallNodes.Count))].transform.position;
             // The fall node's yaw is set to the aircraft's heading plus 170 degrees, so the flight
             // to it ends nearly reversed. The fall node itself is modified.
-            node.transform.eulerAngles=new Vector3(node.transform.eulerAngles.x, _mind.unit.transform.eulerAngles.y+170, node.transform.eulerAngles.y);
+            node.transform.eulerAngles=new Vector3(node.transform.eulerAngles.x, _mind.unit.transform.eulerAngles.y+170, node.transform.eulerAngles.z);
             Executor setData = new MovementExecutor(_mind, node, false,false,false);
             setData.AddToMind();
             // Smoke is only attached when the model has a child named "smoke", so par can remain

@@ -100,9 +100,9 @@ namespace UnitSpace
             // seconds at 420 degrees per second allows up to 840 degrees, so the limit rarely
             // applies.
             float angle = m_moveTime * _unit.prop.anglurSpeed;
-            if (angle < Mathf.Abs(m_yawTo - m_yawFrom))
+            if (angle < Mathf.Abs(MathUtil.WrapDegrees(m_yawTo - m_yawFrom)))
             {
-                if (m_yawFrom < m_yawTo)
+                if (MathUtil.WrapDegrees(m_yawTo - m_yawFrom) > 0)
                     m_yawTo = MathUtil.WrapDegrees(m_yawFrom + angle);
                 else
                     m_yawTo = MathUtil.WrapDegrees(m_yawFrom - angle);

@@ -42,7 +42,7 @@ namespace UnitSpace
             unit = (EnemyCarrierUnit)_mind.unit;
             unit.body.StopAnimation();
 
-            // May be null; RotateToPlayer checks for this, but rotateToForward does not.
+            // May be null; RotateToPlayer and rotateToForward check for this.
             m_objTurret = GameObjectExtensions.FindChildByName(unit.gameObject, "turret");
         }
 
@@ -241,7 +241,8 @@ namespace UnitSpace
             Vector3 dir = _mind.unit.transform.forward;
             dir.y = 0;
             _to = Quaternion.LookRotation(dir);
-            _from = m_objTurret.transform.rotation;
+            // Without a turret there is nothing to turn, so the move starts at once.
+            _from = m_objTurret != null ? m_objTurret.transform.rotation : _to;
             float angle = Quaternion.Angle(_from, _to);
             float time = angle / 40.0f;
 

@@ -141,11 +141,11 @@ namespace UnitSpace
         public void CheckLineWay()
         {
             RaycastHit hitPointInfo;
-            // The ray's second argument is used as a direction, and the cast only reaches 0.5
+            // The ray points from the unit toward the player, and the cast only reaches 0.5
             // units, so it detects cover immediately ahead.
             int mask = LayerEnum.Bits(LayerEnum.ELayer.Cover);
             //射出去的射线  
-            Ray ray = new Ray(_mind.unit.transform.TransformPoint(0f, 0.5f, 0f), this.player.TransformPoint(0f, 0.5f, 0f));
+            Ray ray = new Ray(_mind.unit.transform.TransformPoint(0f, 0.5f, 0f), this.player.TransformPoint(0f, 0.5f, 0f) - _mind.unit.transform.TransformPoint(0f, 0.5f, 0f));
             //バリケードがある場合は、次の目的地に移動開始
             if (Physics.Raycast(ray, out hitPointInfo, 0.5f, mask))
             {

@@ -154,6 +154,7 @@ namespace UnitSpace
             {
                 _mind.unit.attackState = AttackExecutor.State.FindNextFireNode;
                 _mind.unit.shootCounter = 0;
+                _shootIntervalTimer.Stop();
             }
             else
             {

@@ -134,7 +134,7 @@ namespace UnitSpace
 		{
 			state = FTState.Foward;
 			_to = _initQuaternion;
-			_from = transform.rotation;
+			_from = transform.localRotation;
 			float turret_rotate_dur = Quaternion.Angle(_from, _to) / 260;
 			
 			_turretRotateTimer.Set(0);

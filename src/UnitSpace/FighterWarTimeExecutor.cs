@@ -52,9 +52,10 @@ namespace UnitSpace
 			GameObject go = _mind.unit.gameObject.FindChildByName("Turret");
 			if(go != null)
 			{
-				// The components are added and stored only when missing; if one is already
-				// attached, its field stays unset.
-				if(go.GetComponent<FighterTurret>() ==null){
+				// The components are added and initialised only when missing; one already
+				// attached is reused.
+				m_scrTurret = go.GetComponent<FighterTurret>();
+				if(m_scrTurret ==null){
 					m_scrTurret = go.AddComponent<FighterTurret>();
 					m_scrTurret.init(_mind.unit);
 				}
@@ -63,7 +64,8 @@ namespace UnitSpace
 				Debug.Log("no Turret");
 			}
 
-			if(_mind.unit.gameObject.GetComponent<FighterMissileEmitter>() == null){
+			m_scrMissileEmitter = _mind.unit.gameObject.GetComponent<FighterMissileEmitter>();
+			if(m_scrMissileEmitter == null){
 				m_scrMissileEmitter = _mind.unit.gameObject.AddComponent<FighterMissileEmitter>();
 				m_scrMissileEmitter.init(_mind.unit);
 			}

@@ -55,7 +55,7 @@ namespace UnitSpace
             rs = ReloadState.Forward;
             // An empty ReloadNodes list throws here before the null check runs; the check only
             // catches a null entry in the list.
-            NodeReload = ReloadNodes[panzer_unload_node_idx];
+            NodeReload = ReloadNodes[panzer_unload_node_idx % ReloadNodes.Count];
             if ( null == NodeReload)
             {
                 Debug.Log("you should set a reload_node");
@@ -65,8 +65,7 @@ namespace UnitSpace
             Executor executor = new MovementExecutor(_mind, NodeReload, true, true);
             executor.AddToMind();
             // Wraps by the list count, e.g. with 3 nodes the index runs 0,1,2,0; the index is
-            // shared across zones, so a zone with fewer nodes still gets a value below its own
-            // count.
+            // shared across zones, so the lookup above wraps it by this zone's own count.
             panzer_unload_node_idx = (panzer_unload_node_idx + 1)%ReloadNodes.Count;
         }
 

@@ -74,11 +74,16 @@ namespace UnitSpace
                 state = TankTState.WaitingToFire;
                 m_bFireAllowed = true;
 
-                // Already facing the player leaves the rotate timer done, and Update then fires at
-                // once because m_bFireAllowed is set.
+                // Already facing the player only takes the player's node as the aim and leaves the
+                // rotate timer done, and Update then fires at once because m_bFireAllowed is set.
                 if(!CheckTurretDirectionPointing())
                 {
                     TurretRotateToPlayer();
+                }
+                else
+                {
+                    m_shootNode = SingletonMonoBehaviour<Main>.Instance.Player.currentNode;
+                    m_aimPoint = m_shootNode.transform.position;
                 }
             }
         }

@@ -459,7 +459,7 @@ namespace UnitSpace
             _speed = unit.prop.runSpeed;
             // A near-zero radius keeps agents from pushing each other; CheckLink widens it only
             // while crossing links and then restores it.
-            _nav.radius = float.MinValue;
+            _nav.radius = float.Epsilon;
             _nav.obstacleAvoidanceType = ObstacleAvoidanceType.LowQualityObstacleAvoidance;
             // Maximum acceleration makes the agent reach full speed at once.
             _nav.acceleration = float.MaxValue;
@@ -658,7 +658,7 @@ namespace UnitSpace
                         _nav.Resume();
                         isOnLink = false;
                         _unit.body.Run();
-                        _nav.radius = float.MinValue;
+                        _nav.radius = float.Epsilon;
                     }
                 }
                 else if(linkType == LinkType.Rope)
@@ -671,7 +671,7 @@ namespace UnitSpace
                         isOnLink = false;
                         isOnRope = false;
                         _unit.body.Run();
-                        _nav.radius = float.MinValue;
+                        _nav.radius = float.Epsilon;
                         _unit.transform.position = endLink;
                         _nav.CompleteOffMeshLink();
                         _nav.Resume();
@@ -710,12 +710,15 @@ namespace UnitSpace
             SetMovementSpeed(type);
 
 
-            // Frees the old target but reserves none, since a raw position has no node.
+            // Frees the old target but reserves none, since a raw position has no node; the old
+            // node path is dropped too.
             IOccupiedNode occupiedNode = _targetNode as IOccupiedNode;
             if( null != occupiedNode )
             {
                 occupiedNode.RemoveOccupant(this);
             }
+            _targetNode = null;
+            _path = null;
 
             _nav.destination = pos;
             SetState(State.Move);
@@ -891,7 +894,7 @@ namespace UnitSpace
 		{
             if (_nav.pathPending) return;
             // The agent has reached the current waypoint; move on or finish.
-            if (_nav.remainingDistance <= 0)
+            if (_nav.remainingDistance <= _nav.stoppingDistance)
 			{
                 if (_path != null)
                 {

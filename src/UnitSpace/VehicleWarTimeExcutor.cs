@@ -30,9 +30,10 @@ namespace UnitSpace
             GameObject objTurret = _mind.unit.gameObject.FindChildByName("Bone076");
             if(objTurret != null)
             {
-                // m_scrTurret is set only when the component is new; if the bone already carries a
-                // TankTurret the field stays null and a fire node then throws.
-                if(objTurret.GetComponent<TankTurret>() == null)
+                // The component is added and initialised only when new; a TankTurret already on
+                // the bone is reused.
+                m_scrTurret = objTurret.GetComponent<TankTurret>();
+                if(m_scrTurret == null)
                 {
                     m_scrTurret = objTurret.AddComponent<TankTurret>();
                     m_scrTurret.init(_mind.unit);
