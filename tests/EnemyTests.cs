@@ -108,9 +108,9 @@ public class EnemyTests
 		Hit(rifleman, 30f);
 		Spawn("SpawnMedic");
 
-		// Each care adds 30% of the maximum (15).
+		// A care adds 30% of the maximum (15), once.
 		Assert.True(RunUntil(() => rifleman.health > 20f, 20f));
-		Assert.Equal(0f, (rifleman.health - 20f) % 15f);
+		Assert.Equal(35f, rifleman.health);
 	}
 
 	[Fact]

@@ -66,8 +66,8 @@ namespace UnitSpace
                 _mind.unit.unitNav.navMeshAgent.enabled = false;
                 CrouchDownExecutor c = new CrouchDownExecutor(_mind, false);
                 _mind.AddExecutor(c);
-                // Goes straight to CrouchIdle, skipping CrouchDown.
-                unit.attackState = AttackExecutor.State.CrouchIdle;
+                // The child's finish moves CrouchDown on to CrouchIdle.
+                unit.attackState = AttackExecutor.State.CrouchDown;
             }
             else if (state == AttackExecutor.State.CrouchDown)
             {
