@@ -297,6 +297,24 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void AMedicThatChangedCoverHealsOnceOnItsNextCare()
+	{
+		StartMission("mis_tencent1");
+		Unit rifleman = Spawn("SpawnRifleman1");
+		Assert.True(RunUntil(() => rifleman.mind.HasExecutorOfType<AattackRiflemanExecutor>(), 15f));
+		Unit medic = Spawn("SpawnMedic");
+		medic.prop.changeCoverProbability = 1f;
+		medic.shootCount = 1;
+
+		// Hit while the medic runs to its next fire node; its next care there adds 15, once.
+		Assert.True(RunUntil(() => Stack(medic) == "WarriorLogicExecutor,AttackMedicNewExecutor,MovementExecutor", 40f));
+		Hit(rifleman, 30f);
+		Assert.True(RunUntil(() => rifleman.health > 20f, 20f));
+		Engine.Run(1f);
+		Assert.Equal(35f, rifleman.health);
+	}
+
+	[Fact]
 	public void VehiclesWhoseLogicStartsAgainOnTheirModelKeepTheirTurrets()
 	{
 		StartMission("mis_fc2_03");

@@ -200,6 +200,7 @@ namespace UnitSpace
         public override void OnPathComplete()
         {
             _mind.unit.body.FindNextFireNodeFinish();
+            CancelChildren();
             nextHealth();
         }
 
