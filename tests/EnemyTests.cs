@@ -100,6 +100,16 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void ASniperAimsItsLaserAndHitsThePlayerWhoStaysOnHisNode()
+	{
+		KTPlayer player = StartMission("mis_tencent1");
+		Unit sniper = Spawn("SpawnSniper");
+
+		Assert.True(RunUntil(() => sniper.attackState == AttackExecutor.State.SniperAiming, 20f));
+		Assert.True(RunUntil(() => player.health < player.healthMax, 5f));
+	}
+
+	[Fact]
 	public void AMedicHealsAWoundedComrade()
 	{
 		StartMission("mis_tencent1");
