@@ -70,7 +70,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheSettingsMenusTurnSpeedSliderTakesADragAndSavesTheRate()
+	public void TheSettingsMenusTurnSpeedSliderTakesADragAndCancelPutsTheRateBack()
 	{
 		TestGame.BootToMenu();
 		Assert.True(Engine.Tap("UI Root/TopMenu/TopBack/Set"));
@@ -80,17 +80,8 @@ public class MenuTests
 		Assert.True(Engine.Drag("UI Root/SetMenu(Clone)/Bar", 100f, 0f));
 		Assert.True(Main.Instance.PlayerData.GetPlayerTurnRate() > rate);
 		Assert.Equal(Main.Instance.PlayerData.GetPlayerTurnRate(), KTPlayerCamera.Instance.TurnRate);
-	}
 
-	[Fact]
-	public void CancelInTheSettingsMenuPutsTheTurnRateBack()
-	{
-		TestGame.BootToMenu();
-		Assert.True(Engine.Tap("UI Root/TopMenu/TopBack/Set"));
-		Engine.Run(0.2f);
-		float rate = Main.Instance.PlayerData.GetPlayerTurnRate();
-
-		Assert.True(Engine.Drag("UI Root/SetMenu(Clone)/Bar", 100f, 0f));
+		// Cancel puts back the rate in effect on opening, saved and in the camera.
 		Assert.True(Engine.Tap("UI Root/SetMenu(Clone)/Cancel"));
 		Assert.Equal(rate, Main.Instance.PlayerData.GetPlayerTurnRate());
 		Assert.Equal(rate, KTPlayerCamera.Instance.TurnRate);
