@@ -17,8 +17,8 @@ public class AirAttackEffect : MonoBehaviour
 		void Start ()
 		{
 				SoundManager.PlaySFX (SingletonMonoBehaviour<DHSound>.Instance.Effect_AirCome);
-				GameObject ladderPrefab = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset ("Prefabs/Menus/AirAttackUI", typeof(GameObject));
-				airUI = NGUITools.AddChild (SingletonMonoBehaviour<Main>.Instance.UIRoot.gameObject, ladderPrefab);
+				GameObject airUIPrefab = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset ("Prefabs/Menus/AirAttackUI", typeof(GameObject));
+				airUI = NGUITools.AddChild (SingletonMonoBehaviour<Main>.Instance.UIRoot.gameObject, airUIPrefab);
 				Invoke ("ToBegin", 3f);
 				float hidetime = 0.5f;
 				if (SingletonMonoBehaviour<Main>.Instance.Player.control.EnableSight) {
@@ -39,10 +39,10 @@ public class AirAttackEffect : MonoBehaviour
 						// seconds; after count reaches 10 no more drop even though the sweep
 						// continues.
 						if ((nexttime > 0.2f && count < 5) || (nexttime > 0.1f && count >= 5 && count < 10)) {
-								GameObject boobo = SingletonMonoBehaviour<ResourcePool>.Instance.Activate ("LIP/Prefabs/Effect/AirAttackBomb");
+								GameObject bomb = SingletonMonoBehaviour<ResourcePool>.Instance.Activate ("LIP/Prefabs/Effect/AirAttackBomb");
 								// Spawn point is camera-relative: 20 units up, 7 to 13 ahead, up
 								// to 5 to either side, so bombs fall into view.
-								boobo.transform.position = Camera.main.transform.TransformPoint (Random.Range (-5f, 5f), 20, 10 + Random.Range (-3f, 3f));
+								bomb.transform.position = Camera.main.transform.TransformPoint (Random.Range (-5f, 5f), 20, 10 + Random.Range (-3f, 3f));
 								count++;
 								nexttime = 0;	
 						}
