@@ -27,8 +27,8 @@ public class AirAttackUnit : MonoBehaviour
 						string pfEffect = "Kill_Shot_FX/Prefabs/AttackFX/ExplosionFX_01";
 						// Integer Random.Range(0, 2) returns 0 or 1, so each explosion prefab is
 						// chosen about half the time.
-						float numSoundDel = Random.Range (0, 2);
-						if (numSoundDel < 1) {
+						float pick = Random.Range (0, 2);
+						if (pick < 1) {
 								pfEffect = "Kill_Shot_FX/Prefabs/AttackFX/ExplosionFX_02";
 						}
 						GameObject boom = SingletonMonoBehaviour<ResourcePool>.Instance.Activate (pfEffect);
@@ -54,8 +54,8 @@ public class AirAttackUnit : MonoBehaviour
 						if (mapEnv == "env_R3") {
 								pfEffect = "Kill_Shot_FX/Prefabs/AttackFX/ExplosionFX_01_Sand";
 						}
-						float numSoundDel = Random.Range (0, 2);
-						if (numSoundDel < 1) {
+						float pick = Random.Range (0, 2);
+						if (pick < 1) {
 								pfEffect = "Kill_Shot_FX/Prefabs/AttackFX/ExplosionFX_02";
 								if (mapEnv == "env_R3") {
 										pfEffect = "Kill_Shot_FX/Prefabs/AttackFX/ExplosionFX_02_Sand";
