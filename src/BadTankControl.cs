@@ -25,13 +25,13 @@ public class BadTankControl : MonoBehaviour
     private void Start() {
         // Random horizontal tilt of up to 0.5 against a vertical of 1, so the turret flies mostly
         // upward in a random compass direction.
-        float ran1 = Random.Range(0f, 0.5f);
-        float ran2 = Random.Range(0, 360) * Mathf.Deg2Rad;
+        float tilt = Random.Range(0f, 0.5f);
+        float heading = Random.Range(0, 360) * Mathf.Deg2Rad;
 
 
-        Vector2 ranDir = new Vector2(ran1 * Mathf.Cos(ran2), ran1 * Mathf.Sin(ran2));
+        Vector2 tiltDir = new Vector2(tilt * Mathf.Cos(heading), tilt * Mathf.Sin(heading));
 
-        Vector3 dir = new Vector3(ranDir.x, 1, ranDir.y);
+        Vector3 dir = new Vector3(tiltDir.x, 1, tiltDir.y);
         // Launch speed is always 8 units per second, whatever the tilt.
         m_turretV3 = dir.normalized * m_turretV;
 
