@@ -32,12 +32,12 @@ public class EnemyHealthBar : MonoBehaviour
 			
 			// An anchor 0.18 units above the Head bone is parented to it so the bar follows head
 			// animation.
-			GameObject k = new GameObject ();
-			GameObject Head = GameObjectExtensions.FindChildByName (unit.gameObject, "Head");
-			k.transform.parent = Head.transform;
-			k.name= "HealthPoint";
-			k.transform.position = Head.transform.position + new Vector3 (0, 0.18f, 0);
-			head = k.transform;
+			GameObject healthPoint = new GameObject ();
+			GameObject headBone = GameObjectExtensions.FindChildByName (unit.gameObject, "Head");
+			healthPoint.transform.parent = headBone.transform;
+			healthPoint.name= "HealthPoint";
+			healthPoint.transform.position = headBone.transform.position + new Vector3 (0, 0.18f, 0);
+			head = healthPoint.transform;
 			
 			GameObject healthPrefab = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset("LIP/Prefabs/EnemyHealthBar", typeof(GameObject));
 			GameObject newHealthBar = Instantiate((Object)healthPrefab) as GameObject;
