@@ -13,16 +13,16 @@ public class EnemyShootWarn : MonoBehaviour {
 				private float  desTime;  
 	public static void Creat(EnemyShootWarn.WarnType type){
 
-		GameObject menusPrefab = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset("Prefabs/Menus/EnemyShootWarn", typeof(GameObject));
-		GameObject recharg = NGUITools.AddChild (SingletonMonoBehaviour<Main>.Instance.UIRoot.gameObject,menusPrefab);
+		GameObject warnPrefab = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset("Prefabs/Menus/EnemyShootWarn", typeof(GameObject));
+		GameObject warnObject = NGUITools.AddChild (SingletonMonoBehaviour<Main>.Instance.UIRoot.gameObject,warnPrefab);
 
-		EnemyShootWarn p = recharg.GetComponent<EnemyShootWarn>();
+		EnemyShootWarn warn = warnObject.GetComponent<EnemyShootWarn>();
 		if (type == EnemyShootWarn.WarnType.Grenade) {
-			p.mark.spriteName = "WarnGrenade";
+			warn.mark.spriteName = "WarnGrenade";
 			SoundManager.PlaySFX(SingletonMonoBehaviour<DHSound>.Instance.GrenadeComeing);
 		}
 		else {
-			p.mark.spriteName = "WarnRPG";
+			warn.mark.spriteName = "WarnRPG";
 			SoundManager.PlaySFX(SingletonMonoBehaviour<DHSound>.Instance.RPGComeing);
 		}
 	}
