@@ -12,14 +12,14 @@ public class Parachute : MonoBehaviour {
 	/// </summary>
 	public static Parachute Creat(Transform parent){
 		
-		GameObject obj = Instantiate(Resources.Load("Units/Parachute/Parachute")) as GameObject;
+		GameObject parachuteObject = Instantiate(Resources.Load("Units/Parachute/Parachute")) as GameObject;
 		
-		obj.transform.parent = parent;
+		parachuteObject.transform.parent = parent;
 		
-		obj.transform.localPosition = new Vector3(0,-0.1f,0);
-		obj.transform.eulerAngles = parent.transform.eulerAngles;
+		parachuteObject.transform.localPosition = new Vector3(0,-0.1f,0);
+		parachuteObject.transform.eulerAngles = parent.transform.eulerAngles;
 		
-		return obj.GetComponent<Parachute>();
+		return parachuteObject.GetComponent<Parachute>();
 		
 	}
 	
