@@ -21,7 +21,7 @@ public class SupportManager
 
         if (_isSupport)
         {
-            GameObject _prefab;
+            GameObject _pathObject;
             List<object> _sdList = ConfigDataUtil.LoadAndImportData(AssetManager.Instance.ResourceManager, "Data/MissionDataSupport");
 
             List<string> _pathList = new List<string>();
@@ -94,10 +94,10 @@ public class SupportManager
             {
                 // The list index becomes the zone number on the zone and on all its nodes, so
                 // config path order sets the zones.
-                _prefab = Object.Instantiate(Resources.Load(_pathList[k])) as GameObject;
-                _prefab.transform.parent = NavigationPath.Instance.transform;
-                _prefab.GetComponent<NavigationZone>().zone = k;
-                List<NavigationNode> nodeList = new List<NavigationNode>(_prefab.GetComponentsInChildren<NavigationNode>());
+                _pathObject = Object.Instantiate(Resources.Load(_pathList[k])) as GameObject;
+                _pathObject.transform.parent = NavigationPath.Instance.transform;
+                _pathObject.GetComponent<NavigationZone>().zone = k;
+                List<NavigationNode> nodeList = new List<NavigationNode>(_pathObject.GetComponentsInChildren<NavigationNode>());
                 foreach (NavigationNode node in nodeList)
                 {
                     node.zone = k;
