@@ -15,12 +15,12 @@ public class UnitLoading : MonoBehaviour {
 		unit = gameObject.GetComponent<Unit> ();
 
 
-		GameObject tmppoint = new GameObject ();
-		GameObject tmpHead = unit.body.headNubTransform.gameObject;
-		tmppoint.transform.parent = tmpHead.transform;
-		tmppoint.name =  "HealthPoint";
-		tmppoint.transform.position = tmpHead.transform.position + new Vector3(0,0.18f,0);
-		head = tmppoint.transform;
+		GameObject healthPoint = new GameObject ();
+		GameObject headNub = unit.body.headNubTransform.gameObject;
+		healthPoint.transform.parent = headNub.transform;
+		healthPoint.name =  "HealthPoint";
+		healthPoint.transform.position = headNub.transform.position + new Vector3(0,0.18f,0);
+		head = healthPoint.transform;
 
 	}
 	
@@ -30,11 +30,11 @@ public class UnitLoading : MonoBehaviour {
 		if (loadingtime >= maxtime && !ismarked) {
 			ismarked = true;
 			GameObject PreMark = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset("LIP/Prefabs/EnemyMark", typeof(GameObject));
-			GameObject tmp = (GameObject)Instantiate(PreMark) as GameObject;
-			mark = tmp.transform;
+			GameObject markObject = (GameObject)Instantiate(PreMark) as GameObject;
+			mark = markObject.transform;
 			if(unit.prop.type == UnitProp.Type.Hostage || unit.prop.type == UnitProp.Type.Civilian){
 				// Hostages and civilians still get a marker but it is fully transparent.
-				tmp.GetComponent<UISprite>().alpha = 0.0f;
+				markObject.GetComponent<UISprite>().alpha = 0.0f;
 			}
 		}
 
