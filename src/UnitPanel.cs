@@ -376,10 +376,10 @@ public class UnitPanel : MonoBehaviour {
             SoundManager.PlaySFX(DHSound.Instance.fx_get_award);
             GameObject getGiftPrfb = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/GetGiftMenu", typeof(GameObject));
             GameObject getGiftClone = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, getGiftPrfb);
-            GetGiftMenu createRoom = getGiftClone.GetComponent<GetGiftMenu>();
+            GetGiftMenu getGiftMenu = getGiftClone.GetComponent<GetGiftMenu>();
             // Hands the medal and its index to the reward menu; the claim itself is recorded
             // there, not here.
-            createRoom.Init(mdu, panelID);
+            getGiftMenu.Init(mdu, panelID);
         }
     }
 
