@@ -25,9 +25,9 @@ public class UnitPool
     /// </summary>
     public void Load()
     {
-        List<string> sendName = SingletonMonoBehaviour<NavigationPath>.Instance.GetAllSpawnUnitName();
+        List<string> unitNames = SingletonMonoBehaviour<NavigationPath>.Instance.GetAllSpawnUnitName();
         
-        foreach(string name in sendName)
+        foreach(string name in unitNames)
         {
             UnitData unitData = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetUnitData(name);
             UnitAssetData assetData = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetUnitAssetData(unitData.unitAssetData);
@@ -138,10 +138,10 @@ public class UnitPool
         // The lookup is repeated because AddUnitGameObject stores nothing when the build fails.
         if(_units.TryGetValue(name, out result) && result != null)
         {
-            GameObject temp = GameObject.Instantiate( result ) as GameObject;
-            temp.SetActive( true );
+            GameObject clone = GameObject.Instantiate( result ) as GameObject;
+            clone.SetActive( true );
 
-            return temp;
+            return clone;
         }
 
         return null;
@@ -278,10 +278,10 @@ public class UnitPool
 
         // This runs last so the component queries pick up the colliders and region maps from every
         // part attached above.
-        ShotEvaluator shotCollider = enmeyGameObject.AddComponent<ShotEvaluator>();
-        shotCollider.SetTextureRegionMaps( enmeyGameObject.GetComponentsInChildren<TextureRegionMap>() );
-        shotCollider.SetMeshColliders( enmeyGameObject.GetComponentsInChildren<MeshCollider>() );
-        shotCollider.SetSkinMeshColliders( enmeyGameObject.GetComponentsInChildren<SkinnedMeshCollider>() );
+        ShotEvaluator shotEvaluator = enmeyGameObject.AddComponent<ShotEvaluator>();
+        shotEvaluator.SetTextureRegionMaps( enmeyGameObject.GetComponentsInChildren<TextureRegionMap>() );
+        shotEvaluator.SetMeshColliders( enmeyGameObject.GetComponentsInChildren<MeshCollider>() );
+        shotEvaluator.SetSkinMeshColliders( enmeyGameObject.GetComponentsInChildren<SkinnedMeshCollider>() );
         
         return enmeyGameObject;
     }
