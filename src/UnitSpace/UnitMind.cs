@@ -51,17 +51,17 @@ public class UnitMind
     //--------------------------------------------------------------------------
     private int FindExecutorIndex( Executor executor )
     {
-        int indToRemove = -1;
+        int foundIndex = -1;
         for( int index = 0; index < _executorStack.Count; index++)
         {
             if( _executorStack[index] == executor )
             {
-                indToRemove = index;
+                foundIndex = index;
                 break;
             }
 
         }
-        return indToRemove;
+        return foundIndex;
     }
     //--------------------------------------------------------------------------
     public void FinishExecutor( Executor executor, ExecutorResult result )
@@ -72,11 +72,11 @@ public class UnitMind
         if( ind <= 0 ) return;
 
         // Always at least 0 at this point, so the bottom executor is the parent passed the result.
-        int parentEceInd = ind - 1;
+        int parentIndex = ind - 1;
         Executor parentExec = null;
-        if( parentEceInd >= 0 )
+        if( parentIndex >= 0 )
         {
-         parentExec = _executorStack[parentEceInd];   
+         parentExec = _executorStack[parentIndex];   
         }
 
 
@@ -153,8 +153,8 @@ public class UnitMind
 
             case UnitMindType.Vehicle:
             {
-                Executor expVLogicExec = new VehicleLogicExcutor(this);
-                expVLogicExec.AddToMind();
+                Executor vehicleLogicExec = new VehicleLogicExcutor(this);
+                vehicleLogicExec.AddToMind();
             }
             break;
             // Heli gets no executor, so its stack stays empty and every event and tick is dropped.
