@@ -76,12 +76,12 @@ namespace UnitSpace
 						if(_mind.unit.body.dagger != null)
 							_mind.unit.body.dagger.SetActive(true);
 						_activeAnimation = _mind.unit.body.TakeHostage();
-						Unit unit = _mind.unit.targetUnit;
+						Unit hostage = _mind.unit.targetUnit;
 						// Faces the camera, then turns 20 degrees left so the hostage is not
 						// directly between the unit and the camera.
 						_mind.unit.gameObject.transform.rotation = Quaternion.LookRotation(SingletonMonoBehaviour<KTPlayerCamera>.Instance.transform.position - _mind.unit.gameObject.transform.position);
 						_mind.unit.gameObject.transform.Rotate(Vector3.up, -20);
-						unit.mind.OnTakenAsHostage("hold");
+						hostage.mind.OnTakenAsHostage("hold");
 						// Once this timer reaches 1 after handleTargetExpireTime seconds, the
 						// hostage is killed unless it is already dead or gone.
 						_killHosTimer.InterpTo(1,_mind.unit.prop.handleTargetExpireTime);
@@ -328,11 +328,11 @@ namespace UnitSpace
 			if(_mind.unit.targetUnit == null || _mind.unit.targetUnit.isDead)
 				return;
 			Weapon.Projectile.SimulationResults[] results;
-			Transform aimTormTorsoTransform = _mind.unit.targetUnit.body.bipTransform;
+			Transform torsoTransform = _mind.unit.targetUnit.body.bipTransform;
 			Vector3 muzzleDirection = _mind.unit.targetUnit.gameObject.transform.forward;
 			// The ray starts 10 units behind the hostage torso along its forward axis, so it
 			// passes through the torso.
-			Vector3 origin = aimTormTorsoTransform.position - muzzleDirection*10 ;
+			Vector3 origin = torsoTransform.position - muzzleDirection*10 ;
 			Weapon.Projectile.Simulate(Weapon.ProjectileData.DefaultData, origin, muzzleDirection, out results);		
 			Unit.ProcessHitCollection collection = new Unit.ProcessHitCollection();
 			// float.MaxValue damage makes this hit lethal.
