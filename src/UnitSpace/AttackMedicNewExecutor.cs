@@ -105,8 +105,8 @@ namespace UnitSpace
             {
                 // If no next node is found, the unit restarts at Idle, but the counter reset and
                 // drone call below still run.
-                bool flag = _mind.unit.body.FindNextFireNode();
-                if (flag == false)
+                bool found = _mind.unit.body.FindNextFireNode();
+                if (found == false)
                 {
                     _mind.unit.attackState = AttackExecutor.State.Idle;
                     ChooseNextStateAction();
