@@ -158,10 +158,10 @@ namespace UnitSpace
         {
             for (int i = 0; i < ListedMonoBehaviour<Unit>.All.Count; i++)
             {
-                Unit temp = ListedMonoBehaviour<Unit>.All[i];
-                if (temp != _mind.unit)
+                Unit other = ListedMonoBehaviour<Unit>.All[i];
+                if (other != _mind.unit)
                 {
-                    if (Vector3.Distance(temp.transform.position, _mind.unit.transform.position) < 1)
+                    if (Vector3.Distance(other.transform.position, _mind.unit.transform.position) < 1)
                     {
                         RunToNext();
                         return;
@@ -174,7 +174,7 @@ namespace UnitSpace
         {
             UnityEngine.AI.NavMeshHit hit;
 
-            bool flag = false;
+            bool moving = false;
             // 获得2个位置左右附近随机的点
             if (UnityEngine.AI.NavMesh.SamplePosition(SingletonMonoBehaviour<Main>.Instance.Player.currentNode.transform.TransformPoint(UnityEngine.Random.Range(-2f, 2f), 0f, UnityEngine.Random.Range(3f, 5f)), out hit, 5, ~0))
             {
@@ -190,12 +190,12 @@ namespace UnitSpace
                     _mind.unit.attackState = AttackExecutor.State.FindNextFireNode;
 
                     _activeAnimation = _mind.unit.body.Run();
-                    flag = true;
+                    moving = true;
                 }
             }
 
             // With no reachable point, the unit keeps shooting from where it stands.
-            if (flag == false)
+            if (moving == false)
             {
                 _mind.unit.attackState = AttackExecutor.State.Shoot;
                 _activeAnimation = _mind.unit.body.StartShootingMachinePose();
