@@ -21,7 +21,6 @@ namespace UnitSpace
 		protected override void ChooseNextStateAction ()
 		{
             Unit unit = _mind.unit;
-            UnitBody modelBase = unit.body;
             AttackExecutor.State state = unit.attackState;
 
             if (state == AttackExecutor.State.Idle)
