@@ -146,9 +146,9 @@ namespace UnitSpace
 					go.transform.position = rpg.transform.position;
 					go.transform.eulerAngles = rpg.transform.eulerAngles;
 					
-					RPGBullet script = go.AddComponent<RPGBullet>();
-					script.Init(SingletonMonoBehaviour<Main>.Instance.Player.currentNode.transform.TransformPoint(0, 1.5f, 0));
-					script.setPlayer(SingletonMonoBehaviour<Main>.Instance.Player.currentNode, _mind.unit);
+					RPGBullet rpgBullet = go.AddComponent<RPGBullet>();
+					rpgBullet.Init(SingletonMonoBehaviour<Main>.Instance.Player.currentNode.transform.TransformPoint(0, 1.5f, 0));
+					rpgBullet.setPlayer(SingletonMonoBehaviour<Main>.Instance.Player.currentNode, _mind.unit);
 					// Once the first rocket has gone, StandUp leads to a weapon change instead of
 					// a direct rocket shot.
 					_mind.unit.body.isFirst = false;
