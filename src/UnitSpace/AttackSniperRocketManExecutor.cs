@@ -222,13 +222,13 @@ namespace UnitSpace{
 					
 					// The rocket is copied from a child object of the unit, so the original keeps
 					// its place and stays ready to be copied again.
-					GameObject rpgBulletPrefabM = GameObjectExtensions.FindChildByName(_mind.unit.gameObject,"Rpg_dan");
+					GameObject rpg = GameObjectExtensions.FindChildByName(_mind.unit.gameObject,"Rpg_dan");
 					
-					GameObject bullet = UnityEngine.Object.Instantiate(rpgBulletPrefabM) as GameObject;
+					GameObject bullet = UnityEngine.Object.Instantiate(rpg) as GameObject;
 					
-					bullet.transform.position = rpgBulletPrefabM.transform.position;
+					bullet.transform.position = rpg.transform.position;
 					
-					bullet.transform.eulerAngles = rpgBulletPrefabM.transform.eulerAngles;
+					bullet.transform.eulerAngles = rpg.transform.eulerAngles;
 
 					RPGBullet rpgBullet = bullet.AddComponent<RPGBullet>();
 
@@ -443,9 +443,9 @@ namespace UnitSpace{
 					
 					var dir2 = (Main.Instance.Player.transform.position - _mind.unit.body.muzzleSlot.position).normalized;
 					
-					var end1 = new Vector3( dir1.x ,dir2.y ,dir1.z ).normalized;
+					var aimDir = new Vector3( dir1.x ,dir2.y ,dir1.z ).normalized;
 
-					end =  start + end1  * kMaxLaserDistance ;
+					end =  start + aimDir  * kMaxLaserDistance ;
 				}
 
 				
