@@ -327,9 +327,9 @@ namespace UnitSpace{
 					// Keeps the gun's horizontal heading but takes the pitch from the direction to
 					// the player, so the laser dips or rises towards the player without turning
 					// sideways.
-					var end1 = new Vector3( dir1.x ,dir2.y ,dir1.z ).normalized;
+					var aimDir = new Vector3( dir1.x ,dir2.y ,dir1.z ).normalized;
 
-					end =  start + end1  * kMaxLaserDistance ;
+					end =  start + aimDir  * kMaxLaserDistance ;
 				}
 
 				
