@@ -90,10 +90,10 @@ namespace UnitSpace
             {
                 // Called on every shot, so a new fire node is requested even when the shot count
                 // has not been reached yet.
-                bool nextIdleloop = _mind.unit.body.FindNextFireNode();
+                bool foundNode = _mind.unit.body.FindNextFireNode();
                 // Turn back to forward only once enough shots were fired and a next node exists;
                 // otherwise keep looping at this node.
-                if (_mind.unit.shootCounter >= _mind.unit.shootCount && nextIdleloop)
+                if (_mind.unit.shootCounter >= _mind.unit.shootCount && foundNode)
                 {
                     rotateToForward();
                     _mind.unit.shootCounter = 0;
@@ -114,9 +114,9 @@ namespace UnitSpace
 
             else if (_mind.unit.attackState == State.FindNextFireNode)
             {
-                bool nextIdleloop = _mind.unit.body.FindNextFireNode();
+                bool foundNode = _mind.unit.body.FindNextFireNode();
                 // No next node found: fall back to Idle and start aiming again immediately.
-                if (!nextIdleloop)
+                if (!foundNode)
                 {
                     _mind.unit.attackState = State.Idle;
                     ChooseNextStateAction();
