@@ -136,10 +136,10 @@ namespace UnitSpace
 
 		void DropOffRopes()
 		{
-			GameObject _objRope = Resources.Load<GameObject>("Units/Vehicle/Rope");
+			GameObject ropePrefab = Resources.Load<GameObject>("Units/Vehicle/Rope");
 			
 			for(int i = 0; i < unit.EnemyUnitList.Count; i ++){
-				GameObject go = UnityEngine.Object.Instantiate(_objRope) as GameObject;
+				GameObject go = UnityEngine.Object.Instantiate(ropePrefab) as GameObject;
 				go.transform.parent = unit.transform;
 				go.transform.localScale = new Vector3(1.0f, 0.01f, 1.0f);
 				go.transform.position = unit.EnemyUnitList[i].transform.position;
