@@ -75,7 +75,7 @@ namespace UnitSpace
                     CheckHitPlayer();
                 }
                 // The shot timer is started only once, on entering Shoot. Later loops in Shoot do
-                // not restart it, so the target hit in OnShootTimeFinish lands once, kTotal 2 s
+                // not restart it, so the target hit in OnShootTimeFinish lands once, kAttackTime (2 s)
                 // after firing starts.
                 _shootTimer.Start(kAttackTime);
                 _mind.unit.attackState = AttackExecutor.State.Shoot;
