@@ -160,23 +160,23 @@ namespace UnitSpace {
             for (int i = 0; i < EnemyUnitList.Count; i++) {
                 // let them jump off later
                 float wait_time = 0f;
-                int g_id = 0;
+                int groundIndex = 0;
                 if (i == 0) {
                     wait_time = TransportData.enemyWaitTime0;
-                    g_id = TransportData.enemyDGroundIndex0;
+                    groundIndex = TransportData.enemyDGroundIndex0;
                 } else if (i == 1) {
                     wait_time = TransportData.enemyWaitTime1;
-                    g_id = TransportData.enemyDGroundIndex1;
+                    groundIndex = TransportData.enemyDGroundIndex1;
                 } else if (i == 2) {
                     wait_time = TransportData.enemyWaitTime2;
-                    g_id = TransportData.enemyDGroundIndex2;
+                    groundIndex = TransportData.enemyDGroundIndex2;
                 } else {
                     wait_time = TransportData.enemyWaitTime3;
-                    g_id = TransportData.enemyDGroundIndex3;
+                    groundIndex = TransportData.enemyDGroundIndex3;
                 }
 
                 Unit u = EnemyUnitList[i];
-                StartCoroutine(UnloadEnemy(u, wait_time, g_id));
+                StartCoroutine(UnloadEnemy(u, wait_time, groundIndex));
             }
         }
 
@@ -191,7 +191,7 @@ namespace UnitSpace {
                    this.TransportData.transportTimes == this.TransportCounter;
         }
 
-        private IEnumerator UnloadEnemy(Unit unit, float wait_time, int g_id) {
+        private IEnumerator UnloadEnemy(Unit unit, float wait_time, int groundIndex) {
             yield return new WaitForSeconds(wait_time);
 
             // may be dead
@@ -204,13 +204,13 @@ namespace UnitSpace {
 
                 Executor excutor = null;
                 if (this.prop.type == UnitProp.Type.Jeep) {
-                    excutor = new JumpOffJeepExecutor(unit.mind, this, g_id);
+                    excutor = new JumpOffJeepExecutor(unit.mind, this, groundIndex);
                 }
                 else if (this.prop.type == UnitProp.Type.EnemyCarrier) {
-                    excutor = new JumpOffCarrier(unit.mind, this, g_id);
+                    excutor = new JumpOffCarrier(unit.mind, this, groundIndex);
                 }
                 else if (this.prop.type == UnitProp.Type.Helicopter) {
-                    excutor = new SlipDownRopeExecutor(unit.mind, this, g_id);
+                    excutor = new SlipDownRopeExecutor(unit.mind, this, groundIndex);
                 }
                 else {
                     Debug.Log("wrong carrier type!");
