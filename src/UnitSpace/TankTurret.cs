@@ -174,18 +174,18 @@ namespace UnitSpace
 
         void FireBullets()
         {
-            GameObject m_objPoint = _unit.gameObject.FindChildByName("Weapon");
-            GameObject weapon = Resources.Load("Units/Vehicle/Missile") as GameObject;
-            GameObject missileObj = (GameObject) Instantiate(weapon);
-            missileObj.transform.position = m_objPoint.transform.position;
-            missileObj.transform.eulerAngles = m_objPoint.transform.eulerAngles;
+            GameObject weaponSlot = _unit.gameObject.FindChildByName("Weapon");
+            GameObject missilePrefab = Resources.Load("Units/Vehicle/Missile") as GameObject;
+            GameObject missileObj = (GameObject) Instantiate(missilePrefab);
+            missileObj.transform.position = weaponSlot.transform.position;
+            missileObj.transform.eulerAngles = weaponSlot.transform.eulerAngles;
 
-            RPGBullet tmpBullet = missileObj.AddComponent<RPGBullet>();
+            RPGBullet missile = missileObj.AddComponent<RPGBullet>();
             // Aims at the node position captured in TurretRotateToPlayer, not the live player
             // position.
-            tmpBullet.Init(m_aimPoint);
-            tmpBullet.moveSpeed = 30f;
-            tmpBullet.setPlayer(m_shootNode, _unit);
+            missile.Init(m_aimPoint);
+            missile.moveSpeed = 30f;
+            missile.setPlayer(m_shootNode, _unit);
 
             _unit.shootCounter ++;
 
@@ -218,8 +218,8 @@ namespace UnitSpace
 
             // Degrees per second: a 60 degree turn takes 60/12 = 5 s.
             float speed = 12.0f;
-            float angleOfTime = Quaternion.Angle(_from, _to)/speed;
-            if(angleOfTime <= 0.0f)
+            float turnTime = Quaternion.Angle(_from, _to)/speed;
+            if(turnTime <= 0.0f)
             {
                 return true;
             }
@@ -236,10 +236,10 @@ namespace UnitSpace
             _from = transform.rotation;
 
             float speed = 12.0f;
-            float angleOfTime = Quaternion.Angle(_from, _to)/speed;
+            float turnTime = Quaternion.Angle(_from, _to)/speed;
 
             _turretRotateTimer.Set(0);
-            _turretRotateTimer.InterpTo(1, angleOfTime);
+            _turretRotateTimer.InterpTo(1, turnTime);
         }
 
         void Recoil()
