@@ -160,18 +160,18 @@ namespace UnitSpace
 
             // Degrees per second: a 130 degree turn takes 130/260 = 0.5 s.
             float speed = 260.0f;
-            float angleOfTime = Quaternion.Angle(_from, _to)/speed;
+            float turnTime = Quaternion.Angle(_from, _to)/speed;
 
             // Already facing the player (zero angle) means no timer is started, so fire
             // immediately.
-            if(angleOfTime <= 0.0f)
+            if(turnTime <= 0.0f)
             {
                 FireBullets();
             }
             else
             {
                 _turretRotateTimer.Set(0);
-                _turretRotateTimer.InterpTo(1, angleOfTime);
+                _turretRotateTimer.InterpTo(1, turnTime);
             }
         }
 
@@ -184,14 +184,14 @@ namespace UnitSpace
             _from = transform.rotation;
 
             float speed = 260.0f;
-            float angleOfTime = Quaternion.Angle(_from, _to)/speed;
+            float turnTime = Quaternion.Angle(_from, _to)/speed;
 
             _turretRotateTimer.Set(0);
-            _turretRotateTimer.InterpTo(1, angleOfTime);
+            _turretRotateTimer.InterpTo(1, turnTime);
 
             // With no turn needed the timer would never drive Update, so deactivation and the
             // reset to the initial local rotation happen here.
-            if(angleOfTime <=0.0f)
+            if(turnTime <=0.0f)
             {
                 DeActiveTurret();
                 transform.localRotation = _initQuaternion;
