@@ -52,14 +52,14 @@ namespace UnitSpace
                 objTank.transform.position = _mind.unit.gameObject.transform.position;
                 objTank.transform.rotation = _mind.unit.gameObject.transform.rotation;
 
-                BadTankControl tankManager = objTank.GetComponent<BadTankControl>();
+                BadTankControl badTank = objTank.GetComponent<BadTankControl>();
                 
-                GameObject objSrc = _mind.unit.gameObject.FindChildByName("tank_tower");
+                GameObject tower = _mind.unit.gameObject.FindChildByName("tank_tower");
 
                 // The wreck's turret copies the live turret's pose, so the wreck points where the
                 // tank was aiming.
-                tankManager.ObjTurret.transform.position = objSrc.transform.position;
-                tankManager.ObjTurret.transform.rotation = objSrc.transform.rotation;
+                badTank.ObjTurret.transform.position = tower.transform.position;
+                badTank.ObjTurret.transform.rotation = tower.transform.rotation;
 
                 _mind.unit.RemoveFromScene(0f);
             }
