@@ -51,9 +51,9 @@ namespace UnitSpace
             {
                 // Runs in the first tick past 0.12 s; it relies on RemoveFromScene ending the
                 // ticks, or another wreck would be spawned on each later tick.
-                GameObject gameObject =  (GameObject)Object.Instantiate( Resources.Load("Units/Vehicle/BadEnemyCarrier") );
-                gameObject.transform.position = _mind.unit.gameObject.transform.position;
-                gameObject.transform.rotation = _mind.unit.gameObject.transform.rotation;
+                GameObject wreck =  (GameObject)Object.Instantiate( Resources.Load("Units/Vehicle/BadEnemyCarrier") );
+                wreck.transform.position = _mind.unit.gameObject.transform.position;
+                wreck.transform.rotation = _mind.unit.gameObject.transform.rotation;
                 _mind.unit.RemoveFromScene();
             }
         }

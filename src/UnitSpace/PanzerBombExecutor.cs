@@ -49,9 +49,9 @@ namespace UnitSpace
             // spawned every tick.
             if (time > 0.12f)
             {
-                GameObject gameObject = (GameObject)Object.Instantiate( Resources.Load( "Units/Vehicle/bad_panzer" ) );
-                gameObject.transform.position = _mind.unit.gameObject.transform.position;
-                gameObject.transform.rotation = _mind.unit.gameObject.transform.rotation;
+                GameObject wreck = (GameObject)Object.Instantiate( Resources.Load( "Units/Vehicle/bad_panzer" ) );
+                wreck.transform.position = _mind.unit.gameObject.transform.position;
+                wreck.transform.rotation = _mind.unit.gameObject.transform.rotation;
                 _mind.unit.RemoveFromScene();
             }
         }
