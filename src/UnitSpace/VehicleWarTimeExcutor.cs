@@ -62,9 +62,9 @@ namespace UnitSpace
             {
                 NavigationNode _thisNode = _mind.unit.unitNav.currentNode;
                 // A node that is both a path node and a fire node both moves on and starts firing.
-                PathNode _retNode = _thisNode as PathNode;
+                PathNode pathNode = _thisNode as PathNode;
 
-                if(_retNode != null)
+                if(pathNode != null)
                 {
                     MoveToNextNode();
                 }
