@@ -92,19 +92,19 @@ namespace UnitSpace
             if(result != ExecutorResult.PathNotFound)
             {
                 NavigationNode _thisNode = _mind.unit.unitNav.currentNode;
-                PanzerFireNode _retNode = _thisNode as PanzerFireNode;
+                PanzerFireNode fireNode = _thisNode as PanzerFireNode;
 
                 //路线上攻击点
-                if(_retNode != null)
+                if(fireNode != null)
                 {
                     // Firing starts on arrival and runs on its own turret timers while the unit
                     // waits or moves on.
-                    m_scrTurret.ActiveTurret(_retNode.RoundTimes);
+                    m_scrTurret.ActiveTurret(fireNode.RoundTimes);
                     
-                    if(_retNode.WaitingTime > 0)
+                    if(fireNode.WaitingTime > 0)
                     {
                         _waitingTimer.Set(0);
-                        _waitingTimer.InterpTo(1, _retNode.WaitingTime);
+                        _waitingTimer.InterpTo(1, fireNode.WaitingTime);
 
                         // Animation stops only when the unit actually waits at the node.
                         _mind.unit.body.StopAnimation();
