@@ -36,7 +36,7 @@ namespace UnitSpace
         /// Shared across all instances, so successive panzers take the zone's reload nodes in
         /// round-robin order rather than piling onto one node.
         /// </summary>
-        static int panzer_unload_node_idx = 0;
+        static int panzer_reload_node_idx = 0;
 
         public override string GetName()
         {
@@ -55,7 +55,7 @@ namespace UnitSpace
             rs = ReloadState.Forward;
             // An empty ReloadNodes list throws here before the null check runs; the check only
             // catches a null entry in the list.
-            NodeReload = ReloadNodes[panzer_unload_node_idx % ReloadNodes.Count];
+            NodeReload = ReloadNodes[panzer_reload_node_idx % ReloadNodes.Count];
             if ( null == NodeReload)
             {
                 Debug.Log("you should set a reload_node");
@@ -66,7 +66,7 @@ namespace UnitSpace
             executor.AddToMind();
             // Wraps by the list count, e.g. with 3 nodes the index runs 0,1,2,0; the index is
             // shared across zones, so the lookup above wraps it by this zone's own count.
-            panzer_unload_node_idx = (panzer_unload_node_idx + 1)%ReloadNodes.Count;
+            panzer_reload_node_idx = (panzer_reload_node_idx + 1)%ReloadNodes.Count;
         }
 
         public override void OnTick(float deltaTimeSec)
