@@ -87,9 +87,9 @@ namespace UnitSpace
 					AirCraftNode aircraft_node = (AirCraftNode)_mind.unit.unitNav.currentNode;
 					// The bob height follows 0.5*sin(pi*t*WaitingTime), about one half-wave per
 					// second of waiting.
-					float _height = _stayTimer.Get() * aircraft_node.WaitingTime;
+					float elapsed = _stayTimer.Get() * aircraft_node.WaitingTime;
 					_mind.unit.transform.position = new Vector3(_mind.unit.transform.position.x,
-					                                            aircraft_node.Position.y + 0.5f * Mathf.Sin(Mathf.PI * _height ),
+					                                            aircraft_node.Position.y + 0.5f * Mathf.Sin(Mathf.PI * elapsed ),
 					                                            _mind.unit.transform.position.z);
 
 					if(_stayTimer.IsDone()){
@@ -190,10 +190,10 @@ namespace UnitSpace
 
 		void GotoNextNode()
 		{
-			NavigationNode tempNode = _mind.unit.unitNav.currentNode;
-			if(tempNode.linkedNodes.Count>0){
+			NavigationNode currentNode = _mind.unit.unitNav.currentNode;
+			if(currentNode.linkedNodes.Count>0){
 				// Only the first linked node is used, so a fighter route is a single chain.
-				Executor executor = new MovementExecutor(_mind, tempNode.linkedNodes[0], true, true, false);
+				Executor executor = new MovementExecutor(_mind, currentNode.linkedNodes[0], true, true, false);
 				executor.AddToMind();
 				m_fighterState = FighterState.Move;
 			}else
@@ -208,14 +208,14 @@ namespace UnitSpace
 		}
 
 		void ReleaseDrones(){
-			FighterDroneNode tempNode = (FighterDroneNode)_mind.unit.unitNav.currentNode;
+			FighterDroneNode droneNode = (FighterDroneNode)_mind.unit.unitNav.currentNode;
 
 			// Each drone is reset and given a VehicleLogicExcutor, placed at DroneBirth facing a
 			// random horizontal direction.
-			for (int i = 0; i < tempNode.drone_num; i ++) {
+			for (int i = 0; i < droneNode.drone_num; i ++) {
 
 				Debug.Log ("generate a drone");
-				UnitData data = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetUnitData(tempNode.drone);
+				UnitData data = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetUnitData(droneNode.drone);
 				GameObject go = SingletonMonoBehaviour<Main>.Instance.MissionManager.EnemyManager.unitPool.GetUnitCharacter(data.unitAssetData);
 				
 				if(go!=null){
