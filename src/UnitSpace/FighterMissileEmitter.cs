@@ -100,9 +100,9 @@ namespace UnitSpace {
 				Vector3 vec2 = new Vector3(vec.x, 0f, vec.z);
 				// Move the target 0.4 units further along the horizontal flight line, past the
 				// player's node.
-				Vector3 vec3 = m_aimPoint+ vec2.normalized * 0.4f;						
+				Vector3 target = m_aimPoint+ vec2.normalized * 0.4f;						
 				RPGBullet ammo = missileObj.AddComponent<RPGBullet>();
-				ammo.Init(vec3);
+				ammo.Init(target);
 				ammo.moveSpeed = 12;
 				ammo.setPlayer(m_shootNode, unit);				
 			}
@@ -115,9 +115,9 @@ namespace UnitSpace {
 
 				Vector3 vec =  m_aimPoint - missileObj.transform.position;
 				Vector3 vec2 = new Vector3(vec.x, 0f, vec.z);
-				Vector3 vec3 = m_aimPoint + vec2.normalized * 0.4f;				
+				Vector3 target = m_aimPoint + vec2.normalized * 0.4f;				
 				RPGBullet ammo = missileObj.AddComponent<RPGBullet>();
-				ammo.Init(vec3);
+				ammo.Init(target);
 				ammo.moveSpeed = 12;
 				ammo.setPlayer(m_shootNode, unit);					
 			}
