@@ -75,10 +75,10 @@ namespace UnitSpace
         protected void InitPosture()
         {
             //姿勢
-            float angisP = Vector3.Dot(m_startTrans.forward.normalized, (m_destinationPos - m_startPos).normalized);
+            float forwardDot = Vector3.Dot(m_startTrans.forward.normalized, (m_destinationPos - m_startPos).normalized);
             // Pitch is at most plus or minus 10 degrees, scaled by how well the unit's forward
             // direction lines up with the direction of travel.
-            m_pitchTo = MathUtil.WrapDegrees(angisP * 10);
+            m_pitchTo = MathUtil.WrapDegrees(forwardDot * 10);
             m_pitchFrom = MathUtil.WrapDegrees(_unit.transform.eulerAngles.x);
             // Blends at 100 degrees per second. A change that would take under 0.05 seconds (under
             // 5 degrees) is applied at once instead.
@@ -112,10 +112,10 @@ namespace UnitSpace
             _yawTimer.InterpTo(1.0f, m_moveTime);
 
             //ロールの確定
-            float angisR = Vector3.Dot(m_startTrans.right.normalized, (m_destinationPos - m_startPos).normalized);
+            float rightDot = Vector3.Dot(m_startTrans.right.normalized, (m_destinationPos - m_startPos).normalized);
             // Roll is at most plus or minus 20 degrees and is negated, so the unit banks in the
             // opposite direction to the sideways travel.
-            m_rollTo = MathUtil.WrapDegrees(-angisR * 20);
+            m_rollTo = MathUtil.WrapDegrees(-rightDot * 20);
             m_rollFrom = MathUtil.WrapDegrees(_unit.transform.eulerAngles.z);
             time = Mathf.Abs(m_rollFrom - m_rollTo) / 100;
             if (time < 0.05)
@@ -204,11 +204,11 @@ namespace UnitSpace
                 _path.Clear();
             }
 
-            Vector3 tt= (SingletonMonoBehaviour<Main>.Instance.Player.currentNode.transform.position - m_startPos);
+            Vector3 toPlayer= (SingletonMonoBehaviour<Main>.Instance.Player.currentNode.transform.position - m_startPos);
             // Dropping the height makes the facing purely horizontal. If the player is straight
             // above or below, the vector becomes zero and LookRotation has no direction to use.
-            tt.y = 0;
-            m_destinationEuler = Quaternion.LookRotation(tt).eulerAngles;
+            toPlayer.y = 0;
+            m_destinationEuler = Quaternion.LookRotation(toPlayer).eulerAngles;
             m_moveTime = Vector3.Distance(m_startPos, m_destinationPos) / _speed;
             _movingTimer.Set(0.0f);
             _movingTimer.InterpTo(1.0f, m_moveTime, MathUtil.EInterpType.INTERP_TYPE_EASE_BETWEEN);
