@@ -9,7 +9,7 @@ namespace UnitSpace
     public class AirCraftFallExecutor : Executor
     {
         private const string kSmoke = "Cover_for_real/Effect/SceneFX_Fire_Smoke";
-        private GameObject par;
+        private GameObject smoke;
         public AirCraftFallExecutor( UnitMind mind ) : base ( mind ) { }
 
 		//デバッグ表示用のexecutor名を返却する
@@ -37,16 +37,16 @@ namespace UnitSpace
             // The fall node's yaw is set to the aircraft's heading plus 170 degrees, so the flight
             // to it ends nearly reversed. The fall node itself is modified.
             node.transform.eulerAngles=new Vector3(node.transform.eulerAngles.x, _mind.unit.transform.eulerAngles.y+170, node.transform.eulerAngles.z);
-            Executor setData = new MovementExecutor(_mind, node, false,false,false);
-            setData.AddToMind();
-            // Smoke is only attached when the model has a child named "smoke", so par can remain
+            Executor move = new MovementExecutor(_mind, node, false,false,false);
+            move.AddToMind();
+            // Smoke is only attached when the model has a child named "smoke", so smoke can remain
             // null.
             Transform parent=_mind.unit.transform.FindChild("smoke");
             if (parent != null)
             {
                 
-                par= SingletonMonoBehaviour<EffectsManager>.Instance.SpawnParticleEffect(kSmoke, _mind.unit.gameObject.transform.position, Quaternion.identity);
-                par.transform.parent = parent;
+                smoke= SingletonMonoBehaviour<EffectsManager>.Instance.SpawnParticleEffect(kSmoke, _mind.unit.gameObject.transform.position, Quaternion.identity);
+                smoke.transform.parent = parent;
             }
 
 
@@ -87,7 +87,7 @@ namespace UnitSpace
             CancelChildren();
             Executor bomb = new AirCraftBombExecutor(_mind);
             bomb.AddToMind();
-            Object.Destroy(par);
+            Object.Destroy(smoke);
         }
     }
     #endregion
