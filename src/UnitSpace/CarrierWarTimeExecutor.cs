@@ -46,11 +46,11 @@ namespace UnitSpace
                 return;
             }
 
-            Executor unloadAway = new MovementExecutor(_mind, unit.UnloadNodes[0],
+            Executor moveExecutor = new MovementExecutor(_mind, unit.UnloadNodes[0],
                 runFast: true,
                 usePriorityQueue: true,
                 avoidCars: false);
-            unloadAway.AddToMind();
+            moveExecutor.AddToMind();
         }
         public override void OnChildFinished(ExecutorResult result)
         {
