@@ -128,7 +128,7 @@ namespace UnitSpace
 			List<DroneNode> dnodes = SingletonMonoBehaviour<NavigationPath>.Instance.droneNodes;
 			// Random.Range(int, int) excludes the upper bound, so the index stays in 0..Count-1
 			// and CeilToInt has no effect on it.
-			DroneNode dNode = (DroneNode)dnodes[Mathf.CeilToInt(UnityEngine.Random.Range(0, dnodes.Count))];
+			DroneNode dNode = dnodes[Mathf.CeilToInt(UnityEngine.Random.Range(0, dnodes.Count))];
 			
 			//计算随机点坐标
 			float angle = UnityEngine.Random.Range(0, 360) * Mathf.PI / 180;
