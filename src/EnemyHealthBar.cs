@@ -40,7 +40,7 @@ public class EnemyHealthBar : MonoBehaviour
 			head = healthPoint.transform;
 			
 			GameObject healthPrefab = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset("LIP/Prefabs/EnemyHealthBar", typeof(GameObject));
-			GameObject newHealthBar = Instantiate((Object)healthPrefab) as GameObject;
+			GameObject newHealthBar = Instantiate(healthPrefab) as GameObject;
 			bar = newHealthBar.transform;
 			healthbar = newHealthBar.GetComponent<UISlider>();	
 			
@@ -74,8 +74,7 @@ public class EnemyHealthBar : MonoBehaviour
 		
 		public void UpdataHealthBar(){
 			healthbar.alpha = 1;
-			// Cast to float avoids integer division, e.g. 30 of 120 gives 0.25 rather than 0.
-			healthbar.value = (float)unit.health / unit.maxHealth;
+			healthbar.value = unit.health / unit.maxHealth;
 			if (unit.health <= 0 || issafe) {
 				healthbar.alpha = 0;
 			}
@@ -87,7 +86,7 @@ public class EnemyHealthBar : MonoBehaviour
 			// set.
 			yield return new WaitForSeconds(0.02f);
 			healthbar.alpha = 1;
-			healthbar.value = (float)unit.health / unit.maxHealth;
+			healthbar.value = unit.health / unit.maxHealth;
 			if (unit.health <= 0 || issafe) {
 				healthbar.alpha = 0;
 			}
