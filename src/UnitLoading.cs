@@ -30,7 +30,7 @@ public class UnitLoading : MonoBehaviour {
 		if (loadingtime >= maxtime && !ismarked) {
 			ismarked = true;
 			GameObject PreMark = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset("LIP/Prefabs/EnemyMark", typeof(GameObject));
-			GameObject markObject = (GameObject)Instantiate(PreMark) as GameObject;
+			GameObject markObject = Instantiate(PreMark) as GameObject;
 			mark = markObject.transform;
 			if(unit.prop.type == UnitProp.Type.Hostage || unit.prop.type == UnitProp.Type.Civilian){
 				// Hostages and civilians still get a marker but it is fully transparent.
