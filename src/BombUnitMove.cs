@@ -22,10 +22,10 @@ public class BombUnitMove : MonoBehaviour {
 		
 		if(transform.position.y < beginPosition.y)
 		{
-			RaycastHit ray ;
-			if(Physics.Raycast(transform.position,-Vector3.up,out ray))
+			RaycastHit hit ;
+			if(Physics.Raycast(transform.position,-Vector3.up,out hit))
 			{
-				hit_pos = ray.point;
+				hit_pos = hit.point;
 			}
 			if(transform.position.y > (hit_pos.y))
 			{
