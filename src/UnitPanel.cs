@@ -63,7 +63,6 @@ public class UnitPanel : MonoBehaviour {
     {
         centertimes = 0;
         UICenterOnChild centerOnChild = NGUITools.FindInParents<UICenterOnChild>(gameObject);
-        UIPanel panel = NGUITools.FindInParents<UIPanel>(gameObject);
         if (centerOnChild != null && centerOnChild.enabled)
         {
             centerOnChild.CenterOn(transform);
