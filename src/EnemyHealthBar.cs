@@ -32,15 +32,15 @@ public class EnemyHealthBar : MonoBehaviour
 			
 			// An anchor 0.18 units above the Head bone is parented to it so the bar follows head
 			// animation.
-			GameObject k = new GameObject ();
-			GameObject Head = GameObjectExtensions.FindChildByName (unit.gameObject, "Head");
-			k.transform.parent = Head.transform;
-			k.name= "HealthPoint";
-			k.transform.position = Head.transform.position + new Vector3 (0, 0.18f, 0);
-			head = k.transform;
+			GameObject healthPoint = new GameObject ();
+			GameObject headBone = GameObjectExtensions.FindChildByName (unit.gameObject, "Head");
+			healthPoint.transform.parent = headBone.transform;
+			healthPoint.name= "HealthPoint";
+			healthPoint.transform.position = headBone.transform.position + new Vector3 (0, 0.18f, 0);
+			head = healthPoint.transform;
 			
 			GameObject healthPrefab = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset("LIP/Prefabs/EnemyHealthBar", typeof(GameObject));
-			GameObject newHealthBar = Instantiate((Object)healthPrefab) as GameObject;
+			GameObject newHealthBar = Instantiate(healthPrefab) as GameObject;
 			bar = newHealthBar.transform;
 			healthbar = newHealthBar.GetComponent<UISlider>();	
 			
@@ -74,8 +74,7 @@ public class EnemyHealthBar : MonoBehaviour
 		
 		public void UpdataHealthBar(){
 			healthbar.alpha = 1;
-			// Cast to float avoids integer division, e.g. 30 of 120 gives 0.25 rather than 0.
-			healthbar.value = (float)unit.health / unit.maxHealth;
+			healthbar.value = unit.health / unit.maxHealth;
 			if (unit.health <= 0 || issafe) {
 				healthbar.alpha = 0;
 			}
@@ -87,7 +86,7 @@ public class EnemyHealthBar : MonoBehaviour
 			// set.
 			yield return new WaitForSeconds(0.02f);
 			healthbar.alpha = 1;
-			healthbar.value = (float)unit.health / unit.maxHealth;
+			healthbar.value = unit.health / unit.maxHealth;
 			if (unit.health <= 0 || issafe) {
 				healthbar.alpha = 0;
 			}
