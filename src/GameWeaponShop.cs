@@ -42,32 +42,32 @@ public class GameWeaponShop : MonoBehaviour
 		// The config manager hands out a copy of its list, and matched names are removed from that
 		// copy, so it is emptied as it sorts.
 		List<string> rangedWeaponNames = SingletonMonoBehaviour<ConfigDataManager>.Instance.RangedWeaponNames;
-		List<int> list = new List<int>();
-		List<int> list2 = new List<int>();
+		List<int> softCosts = new List<int>();
+		List<int> hardCosts = new List<int>();
 		for (int i = 0; i < rangedWeaponNames.Count; i++)
 		{
 			Weapon.RangedWeaponConfigTable rangedWeaponConfigTable = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(rangedWeaponNames[i]);
 			RangedWeaponConfig baseConfigData = rangedWeaponConfigTable.GetBaseConfigData();
 			if (GetWeaponData.GetWeaponCostIsHard(rangedWeaponNames[i]))
 			{
-				list2.Add(baseConfigData.HardCurrencyCost);
+				hardCosts.Add(baseConfigData.HardCurrencyCost);
 			}
 			else
 			{
-				list.Add(baseConfigData.SoftCurrencyCost);
+				softCosts.Add(baseConfigData.SoftCurrencyCost);
 			}
 		}
-		list2.Sort();
-		list.Sort();
-		for (int j = 0; j < list.Count; j++)
+		hardCosts.Sort();
+		softCosts.Sort();
+		for (int j = 0; j < softCosts.Count; j++)
 		{
 			for (int k = 0; k < rangedWeaponNames.Count; k++)
 			{
-				Weapon.RangedWeaponConfigTable rangedWeaponConfigTable2 = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(rangedWeaponNames[k]);
-				RangedWeaponConfig baseConfigData2 = rangedWeaponConfigTable2.GetBaseConfigData();
+				Weapon.RangedWeaponConfigTable rangedWeaponConfigTable = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(rangedWeaponNames[k]);
+				RangedWeaponConfig baseConfigData = rangedWeaponConfigTable.GetBaseConfigData();
 				// Weapons with the same price are matched in their config order, one per sorted
 				// entry; hard-currency weapons are left for the second pass.
-				if (baseConfigData2.SoftCurrencyCost == list[j] && !GetWeaponData.GetWeaponCostIsHard(rangedWeaponNames[k]))
+				if (baseConfigData.SoftCurrencyCost == softCosts[j] && !GetWeaponData.GetWeaponCostIsHard(rangedWeaponNames[k]))
 				{
 					this.rangedWeaponNames.Add(rangedWeaponNames[k]);
 					rangedWeaponNames.Remove(rangedWeaponNames[k]);
@@ -75,13 +75,13 @@ public class GameWeaponShop : MonoBehaviour
 				}
 			}
 		}
-		for (int l = 0; l < list2.Count; l++)
+		for (int l = 0; l < hardCosts.Count; l++)
 		{
 			for (int m = 0; m < rangedWeaponNames.Count; m++)
 			{
-				Weapon.RangedWeaponConfigTable rangedWeaponConfigTable3 = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(rangedWeaponNames[m]);
-				RangedWeaponConfig baseConfigData3 = rangedWeaponConfigTable3.GetBaseConfigData();
-				if (baseConfigData3.HardCurrencyCost == list2[l])
+				Weapon.RangedWeaponConfigTable rangedWeaponConfigTable = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(rangedWeaponNames[m]);
+				RangedWeaponConfig baseConfigData = rangedWeaponConfigTable.GetBaseConfigData();
+				if (baseConfigData.HardCurrencyCost == hardCosts[l])
 				{
 					this.rangedWeaponNames.Add(rangedWeaponNames[m]);
 					rangedWeaponNames.Remove(rangedWeaponNames[m]);
@@ -94,7 +94,7 @@ public class GameWeaponShop : MonoBehaviour
 	public void CreatWeaponList(GameWeaponShop.WeaponType type)
 	{
 		// Counts only the shown items, which decides which of them get a page dot.
-		int num = 0;
+		int shownCount = 0;
 		for (int i = 0; i < this.weaponGrid.GetChildList().Count; i++)
 		{
 			// Destroy takes effect at the end of the frame, so the child list stays stable while
@@ -107,10 +107,10 @@ public class GameWeaponShop : MonoBehaviour
 		}
 		for (int k = 0; k < this.rangedWeaponNames.Count; k++)
 		{
-			string text = this.rangedWeaponNames[k];
-			Weapon.RangedWeaponConfigTable rangedWeaponConfigTable = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(text);
+			string weaponName = this.rangedWeaponNames[k];
+			Weapon.RangedWeaponConfigTable rangedWeaponConfigTable = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(weaponName);
 			RangedWeaponConfig baseConfigData = rangedWeaponConfigTable.GetBaseConfigData();
-			bool flag = false;
+			bool show = false;
 			// Hidden weapons are never listed, whatever the type.
 			if (baseConfigData.IsHidden)
 			{
@@ -118,31 +118,31 @@ public class GameWeaponShop : MonoBehaviour
 			}
 			if (type == GameWeaponShop.WeaponType.Normal)
 			{
-				flag = true;
+				show = true;
 			} 
 			else if (type == GameWeaponShop.WeaponType.Special)
 			{
 				continue;
 			}
-			if (flag)
+			if (show)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.weaponItem.gameObject) as GameObject;
-				gameObject.transform.parent = this.weaponGrid.transform;
-				gameObject.transform.localScale = this.weaponItem.transform.localScale;
-				gameObject.gameObject.SetActive(true);
-				gameObject.gameObject.name = text;
-				GameShopWeaponItem component = gameObject.GetComponent<GameShopWeaponItem>();
-				component.Init(text);
+				GameObject item = UnityEngine.Object.Instantiate(this.weaponItem.gameObject) as GameObject;
+				item.transform.parent = this.weaponGrid.transform;
+				item.transform.localScale = this.weaponItem.transform.localScale;
+				item.gameObject.SetActive(true);
+				item.gameObject.name = weaponName;
+				GameShopWeaponItem shopItem = item.GetComponent<GameShopWeaponItem>();
+				shopItem.Init(weaponName);
 				// One dot is made for every two items, for items 0, 2, 4 and so on.
-				if (num % 2 == 0)
+				if (shownCount % 2 == 0)
 				{
-					GameObject gameObject2 = UnityEngine.Object.Instantiate(this.dot.gameObject) as GameObject;
-					gameObject2.transform.parent = this.dotGird.transform;
-					gameObject2.transform.localScale = this.dot.transform.localScale;
-					gameObject2.gameObject.SetActive(true);
-					component.dot = gameObject2.gameObject.FindChildByName("Dot").GetComponent<UISprite>();
+					GameObject dotObject = UnityEngine.Object.Instantiate(this.dot.gameObject) as GameObject;
+					dotObject.transform.parent = this.dotGird.transform;
+					dotObject.transform.localScale = this.dot.transform.localScale;
+					dotObject.gameObject.SetActive(true);
+					shopItem.dot = dotObject.gameObject.FindChildByName("Dot").GetComponent<UISprite>();
 				}
-				num++;
+				shownCount++;
 			}
 		}
 		// Reposition runs now so the layout is ready while the grids are hidden.
@@ -167,8 +167,8 @@ public class GameWeaponShop : MonoBehaviour
 	{
 		for (int i = 0; i < this.weaponGrid.GetChildList().Count; i++)
 		{
-			GameShopWeaponItem component = this.weaponGrid.GetChildList()[i].gameObject.GetComponent<GameShopWeaponItem>();
-			component.ResetInfo();
+			GameShopWeaponItem item = this.weaponGrid.GetChildList()[i].gameObject.GetComponent<GameShopWeaponItem>();
+			item.ResetInfo();
 		}
 	}
 
