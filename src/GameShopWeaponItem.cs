@@ -75,29 +75,29 @@ public class GameShopWeaponItem : MonoBehaviour
 			this.typeLable.text = Localization.Get("冲锋枪");
 		}
 		// The grade sets the star count, C=1 up to SS=5; an unknown grade shows one star.
-		int num = 1;
+		int starCount = 1;
 		if (baseConfigData.WeaponLevel == "C")
 		{
-			num = 1;
+			starCount = 1;
 		}
 		else if (baseConfigData.WeaponLevel == "B")
 		{
-			num = 2;
+			starCount = 2;
 		}
 		else if (baseConfigData.WeaponLevel == "A")
 		{
-			num = 3;
+			starCount = 3;
 		}
 		else if (baseConfigData.WeaponLevel == "S")
 		{
-			num = 4;
+			starCount = 4;
 		}
 		else if (baseConfigData.WeaponLevel == "SS")
 		{
-			num = 5;
+			starCount = 5;
 		}
 		// Stars are only switched on and never off, so the prefab must start with all five hidden.
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < starCount; i++)
 		{
 			this.star[i].gameObject.SetActive(true);
 		}
@@ -194,13 +194,13 @@ public class GameShopWeaponItem : MonoBehaviour
 		// Only items that own a page dot do this, one for every second item.
 		if (this.dot != null)
 		{
-			float num = base.transform.position.x - this.dot.transform.position.x;
-			num = Mathf.Abs(num);
+			float distance = base.transform.position.x - this.dot.transform.position.x;
+			distance = Mathf.Abs(distance);
 			// The dot fades as the item moves off its spot: 0.3 units away gives alpha 0.7, and 1
 			// unit or more hides it.
-			if (num <= 1f)
+			if (distance <= 1f)
 			{
-				this.dot.alpha = 1f - num;
+				this.dot.alpha = 1f - distance;
 			}
 			else
 			{
