@@ -3,7 +3,7 @@ using UnityEngine;
 public class GameShopWeaponItem : MonoBehaviour
 {
 	/// <summary>
-	/// These two names are compared again as literals in ResetInfo; a rename must change both.
+	/// Unowned weapons with these two names get the extra unlock overlay in ResetInfo.
 	/// </summary>
 	public const string level2name = "Archer LMG-6E2";
 
@@ -152,7 +152,7 @@ public class GameShopWeaponItem : MonoBehaviour
 				this.infoMoneyLable.text = string.Empty + this.weaponConfig.SoftCurrencyCost;
 			}
 			// Unowned weapons with these two names also get the extra unlock overlay.
-			if (this.weaponName == "Archer LMG-6E2" || this.weaponName == "QuinnOsprey")
+			if (this.weaponName == level2name || this.weaponName == level3name)
 			{
 				this.perPaneSprite.gameObject.SetActive(true);
 				this.perUnlockSprite.gameObject.SetActive(true);
