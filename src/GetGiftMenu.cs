@@ -32,41 +32,41 @@ public class GetGiftMenu : MonoBehaviour
 		{
 			// Slot children are looked up as Gift1, Gift2 and so on, inside the panel that is
 			// active.
-			GameObject gameObject = this.BackBig;
-			if (!gameObject.activeSelf)
+			GameObject panel = this.BackBig;
+			if (!panel.activeSelf)
 			{
-				gameObject = this.BackSmall;
+				panel = this.BackSmall;
 			}
-			GameObject gameObject2 = gameObject.FindChildByName("Gift" + (i + 1));
-			gameObject2.GetComponent<UISprite>().spriteName = "GiftGet" + this.unit.giftList[i];
-			string text = string.Empty;
+			GameObject slot = panel.FindChildByName("Gift" + (i + 1));
+			slot.GetComponent<UISprite>().spriteName = "GiftGet" + this.unit.giftList[i];
+			string giftName = string.Empty;
 			// Gift codes are 1 grenade, 2 rocket launcher, 3 medkit, 4 energy and 5 gems; the
 			// codes also name the GiftGetN sprites.
 			if (this.unit.giftList[i] == 1)
 			{
-				text = Localization.Get("手雷");
+				giftName = Localization.Get("手雷");
 			}
 			if (this.unit.giftList[i] == 2)
 			{
-				text = Localization.Get("火箭筒");
+				giftName = Localization.Get("火箭筒");
 			}
 			if (this.unit.giftList[i] == 3)
 			{
-				text = Localization.Get("医疗包");
+				giftName = Localization.Get("医疗包");
 			}
 			if (this.unit.giftList[i] == 4)
 			{
-				text = Localization.Get("体力");
+				giftName = Localization.Get("体力");
 			}
 			if (this.unit.giftList[i] == 5)
 			{
-				text = Localization.Get("宝石");
+				giftName = Localization.Get("宝石");
 			}
-			gameObject2.FindChildByName("Label").GetComponent<UILabel>().text = string.Empty + text + " X " + this.unit.giftCountList[i];
+			slot.FindChildByName("Label").GetComponent<UILabel>().text = string.Empty + giftName + " X " + this.unit.giftCountList[i];
 			// A single gift is moved to the centre and the second slot is hidden.
 			if (this.unit.giftList.Count == 1 && i == 0)
 			{
-				gameObject2.transform.localPosition = new Vector3(0f, gameObject2.transform.localPosition.y, gameObject2.transform.localPosition.z);
+				slot.transform.localPosition = new Vector3(0f, slot.transform.localPosition.y, slot.transform.localPosition.z);
 				base.gameObject.FindChildByName("Gift2").SetActive(false);
 			}
 		}
