@@ -32,31 +32,31 @@ public class ChangeWeaponPage : MonoBehaviour
 	public static void Creat(string _weaponName, GameWeaponShop _weaponShop)
 	{
 		GameObject original = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/ChangeWeaponPage", typeof(GameObject));
-		GameObject gameObject = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, original);
-		ChangeWeaponPage component = gameObject.GetComponent<ChangeWeaponPage>();
-		component.Init(_weaponName, _weaponShop);
+		GameObject pageObject = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, original);
+		ChangeWeaponPage page = pageObject.GetComponent<ChangeWeaponPage>();
+		page.Init(_weaponName, _weaponShop);
 	}
 
 	public void Init(string _weaponName, GameWeaponShop _weaponShop)
 	{
 		// The slots are 0 for the weapon chosen in the shop, 1 for the primary weapon and 2 for
 		// the secondary; the three UI arrays follow the same order.
-		string[] array = new string[3];
+		string[] slotWeaponNames = new string[3];
 		this.gameWeaponShop = _weaponShop;
-		array[0] = (this.selectWeaponName = _weaponName);
-		array[1] = (this.primaryWeaponName = PlayerData.Instance.GetWeaponForSlot(PlayerData.eWeaponSlot.Primary));
-		array[2] = (this.secondaryWeaponName = PlayerData.Instance.GetWeaponForSlot(PlayerData.eWeaponSlot.Secondary));
+		slotWeaponNames[0] = (this.selectWeaponName = _weaponName);
+		slotWeaponNames[1] = (this.primaryWeaponName = PlayerData.Instance.GetWeaponForSlot(PlayerData.eWeaponSlot.Primary));
+		slotWeaponNames[2] = (this.secondaryWeaponName = PlayerData.Instance.GetWeaponForSlot(PlayerData.eWeaponSlot.Secondary));
 		for (int i = 0; i < 3; i++)
 		{
 			// The sprite name comes from the localized weapon name, so each translation must match
 			// a sprite.
-			this.weaponSprite[i].spriteName = Localization.Get(array[i]);
-			Weapon.RangedWeaponConfigTable rangedWeaponConfigTable = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(array[i]);
+			this.weaponSprite[i].spriteName = Localization.Get(slotWeaponNames[i]);
+			Weapon.RangedWeaponConfigTable rangedWeaponConfigTable = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetRangedWeaponConfigTable(slotWeaponNames[i]);
 			RangedWeaponConfig baseConfigData = rangedWeaponConfigTable.GetBaseConfigData();
 			this.weaponName[i].text = baseConfigData.DisplayName;
-			this.weaponDamage[i].text = string.Empty + GetWeaponData.GetWeaponCurrentConfig(array[i]).Damage;
+			this.weaponDamage[i].text = string.Empty + GetWeaponData.GetWeaponCurrentConfig(slotWeaponNames[i]).Damage;
 			// The "next" label shows the damage at maximum upgrade, not at the next level.
-			this.weaponNextDamage[i].text = string.Empty + GetWeaponData.GetWeaponMaxConfig(array[i]).Damage;
+			this.weaponNextDamage[i].text = string.Empty + GetWeaponData.GetWeaponMaxConfig(slotWeaponNames[i]).Damage;
 		}
 	}
 
