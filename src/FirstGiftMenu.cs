@@ -29,6 +29,6 @@ public class FirstGiftMenu : MonoBehaviour
 	public static void Create()
 	{
 		GameObject original = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/FirstGiftMenu", typeof(GameObject));
-		GameObject gameObject = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, original);
+		NGUITools.AddChild(Main.Instance.UIRoot.gameObject, original);
 	}
 }
