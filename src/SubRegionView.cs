@@ -162,11 +162,10 @@ public class SubRegionView : MonoBehaviour
 						if( lockedMissionFound )
 						{
 							showUnlockDetail = true;
-							string[] strArray =  preReqs;
 
-							for( int i2 = 0; i2 < strArray.Length; i2++ )
+							for( int j = 0; j < preReqs.Length; j++ )
 							{
-								MissionData preMission = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetMissionData(strArray[i2]);
+								MissionData preMission = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetMissionData(preReqs[j]);
 								if( preMission != null )
 								{
 									string[] arrayUnlocks = preMission.Unlocks;
@@ -174,9 +173,9 @@ public class SubRegionView : MonoBehaviour
 									// Searches the first prerequisite found in config for an
 									// unlock entry naming this mission; unlock is null when none
 									// matches.
-									for(int i3 = 0 ; i3 < arrayUnlocks.Length; i3++ )
+									for(int k = 0 ; k < arrayUnlocks.Length; k++ )
 									{
-										unlock = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetUnlockData(arrayUnlocks[i3]);
+										unlock = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetUnlockData(arrayUnlocks[k]);
 										if( unlock != null && unlock.Mission == allMission.data.Name)
 										{
 											break;
