@@ -97,9 +97,9 @@ public class GetGiftMenu : MonoBehaviour
 			}
 			if (this.unit.giftList[i] == 5)
 			{
-				Main.Instance.PlayerData.AddCurrency(Enums.eCurrency.Hard, (long)this.unit.giftCountList[i], PlayerData.eCurrencyFrom.Gifting, null);
+				Main.Instance.PlayerData.AddCurrency(Enums.eCurrency.Hard, this.unit.giftCountList[i], PlayerData.eCurrencyFrom.Gifting, null);
 				// Only gem gifts are reported to analytics as a bonus.
-				Umeng.GA.Bonus((double)this.unit.giftCountList[i], Umeng.GA.BonusSource.Source2);
+				Umeng.GA.Bonus(this.unit.giftCountList[i], Umeng.GA.BonusSource.Source2);
 			}
 		}
 		// The medal is marked as claimed only after every gift has been added.

@@ -79,7 +79,7 @@ public class LevelUpPage : MonoBehaviour {
         obj.transform.localScale = light1.gameObject.transform.localScale*Random.Range(1,3);
         obj.gameObject.SetActive(true);
         obj.transform.Rotate(0, 0, Random.Range(0, 360));
-        obj.gameObject.GetComponent<TweenRotation>().to.z = (float)Random.Range(-40, 40);
+        obj.gameObject.GetComponent<TweenRotation>().to.z = Random.Range(-40, 40);
         Destroy(obj, 2f);
     }
     

@@ -304,7 +304,7 @@ public class OverMenu : MonoBehaviour {
 				
 				// Linear count over 1.5 s; at 1.25 s with a total of 800 it shows 0.75*800/1.5 =
 				// 400.
-				TotalCoin.text = string.Empty + (int)((realTime-0.5f)*(float)coinTotal/1.5f);
+				TotalCoin.text = string.Empty + (int)((realTime-0.5f)*coinTotal/1.5f);
 				
 				if(step == 0){
 					

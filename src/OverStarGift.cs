@@ -58,7 +58,7 @@ public class OverStarGift : MonoBehaviour {
 				
 				PlayerData.Instance.AddCurrency(Enums.eCurrency.Hard,count,PlayerData.eCurrencyFrom.Gifting,null);
 				
-				Umeng.GA.Bonus((double)count,Umeng.GA.BonusSource.玩家赠送);
+				Umeng.GA.Bonus(count,Umeng.GA.BonusSource.玩家赠送);
 				
 			}
 			

@@ -275,7 +275,7 @@ public class SubRegionView : MonoBehaviour
 		this._selectMissionIdx = grid.GetIndex(trans);
 		missionDescriptionView.Init ( _missions[_selectMissionIdx].data );
 
-		MissionView view = trans.GetComponent<MissionView>() as MissionView;
+		MissionView view = trans.GetComponent<MissionView>();
 		UIWidget widget = view.bg.GetComponent<UIWidget>();
 		Debug.Log("selectIndicator = " + selectIndicator);
 		// Moves the shared selection frame under the clicked mission image and sizes it to that

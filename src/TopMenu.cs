@@ -108,17 +108,17 @@ public class TopMenu : SingletonMonoBehaviour<TopMenu>
             // The three info panes are each 16% of the width, with centres at 1/12, 3/12 and 5/12
             // of the width. Example: width 1200 gives panes 192 wide at x = 100, 300 and 500.
             InfoPane[i].width = (int)(Size.x * 0.16f);
-            InfoPane[i].gameObject.transform.localPosition = (Vector2)new Vector2((0.5f + i) * (Size.x / 6.0f), InfoPane[i].gameObject.transform.localPosition.y);
+            InfoPane[i].gameObject.transform.localPosition = new Vector2((0.5f + i) * (Size.x / 6.0f), InfoPane[i].gameObject.transform.localPosition.y);
         }
 
-        LevelPane.gameObject.transform.localPosition = (Vector2)new Vector2(-0.1f * Size.x, LevelPane.gameObject.transform.localPosition.y);
-        AchievementButton.gameObject.transform.localPosition = (Vector2)new Vector2(-0.21f * Size.x, AchievementButton.gameObject.transform.localPosition.y);
+        LevelPane.gameObject.transform.localPosition = new Vector2(-0.1f * Size.x, LevelPane.gameObject.transform.localPosition.y);
+        AchievementButton.gameObject.transform.localPosition = new Vector2(-0.21f * Size.x, AchievementButton.gameObject.transform.localPosition.y);
         PageShow.width = (int)(Size.x * 0.15f);
-        PageShow.gameObject.transform.localPosition = (Vector2)new Vector2(-0.34f * Size.x, PageShow.gameObject.transform.localPosition.y);
+        PageShow.gameObject.transform.localPosition = new Vector2(-0.34f * Size.x, PageShow.gameObject.transform.localPosition.y);
         BackButton.width = (int)(Size.x * 0.04f);
-        BackButton.gameObject.transform.localPosition = (Vector2)new Vector2(-0.465f * Size.x, BackButton.gameObject.transform.localPosition.y);
+        BackButton.gameObject.transform.localPosition = new Vector2(-0.465f * Size.x, BackButton.gameObject.transform.localPosition.y);
         SetButton.width = (int)(Size.x * 0.04f);
-        SetButton.gameObject.transform.localPosition = (Vector2)new Vector2(-0.465f * Size.x, SetButton.gameObject.transform.localPosition.y);      
+        SetButton.gameObject.transform.localPosition = new Vector2(-0.465f * Size.x, SetButton.gameObject.transform.localPosition.y);      
     }
 	
 	// Update is called once per frame
