@@ -100,8 +100,9 @@ public class RegionScrollView : MonoBehaviour
 	{
 		Vector2 viewSize = UIUtils.ViewSize(this.gameObject);
 		grid.cellWidth = viewSize.x;
-		// Each page fills the view width; 70 and 104 units are taken off the height.
-		grid.cellHeight = viewSize.y - 70f - 104f;
+		// Each page fills the view width; the top menu's and the mission panel's bottom heights are
+		// taken off the height.
+		grid.cellHeight = viewSize.y - TopMenu.kHeight - MissionPanel.kBottomHeight;
 
 		for (int i = 0; i < _regions.Count; ++i)
 		{
