@@ -280,7 +280,7 @@ public class PlayerUpGradeManager
     /// <summary>
     /// Each comparison keeps the larger value, so this returns the highest of the six saved levels.
     /// </summary>
-    public static int GetLowestLevel()
+    public static int GetHighestLevel()
     {
         int level = PlayerData.Instance.GetPlayerPartLevel(PlayerUpGradeManager.Type.Damage);
         if (level < PlayerData.Instance.GetPlayerPartLevel(PlayerUpGradeManager.Type.Energy))
