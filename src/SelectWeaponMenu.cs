@@ -25,8 +25,8 @@ public class SelectWeaponMenu : MonoBehaviour
 
     //Drag motion
     private bool m_isDragging = false;
-    private float m_rotateNum0 = 0;
-    private float m_rotateNum1 = 0.85f;
+    private float m_rotateEaseTime = 0;
+    private float m_rotateEaseDuration = 0.85f;
     private float m_startRotateV;
     private float m_normalRotateV = -2.5f;
     private float m_rotateV = -2.5f;
@@ -542,17 +542,17 @@ public class SelectWeaponMenu : MonoBehaviour
     void Update()
     {
         // Auto-spin runs only on a settled, undragged weapon. The speed eases from the last drag
-        // speed to the idle speed over m_rotateNum1 seconds; for example, 0.425 s after release it
-        // is halfway between them.
+        // speed to the idle speed over m_rotateEaseDuration seconds; for example, 0.425 s after
+        // release it is halfway between them.
         if (m_showedWeaponsList != null && 
             m_showedWeaponsList[m_selectedWeaponIndex] != null && 
             !m_isDragging && 
             !m_showedWeaponsList[m_selectedWeaponIndex].IsMoving)
         {
-            m_rotateNum0 += Time.deltaTime;
+            m_rotateEaseTime += Time.deltaTime;
             // Lerp clamps its factor, so after 0.85 s the speed stays at the idle -2.5 degrees per
             // second.
-            m_rotateV = Mathf.Lerp(m_startRotateV, m_normalRotateV, m_rotateNum0 / m_rotateNum1);
+            m_rotateV = Mathf.Lerp(m_startRotateV, m_normalRotateV, m_rotateEaseTime / m_rotateEaseDuration);
 
             GameObject locator = m_showedWeaponsList[m_selectedWeaponIndex].gameObject.FindChildByName("ShopLocator");
             m_showedWeaponsList[m_selectedWeaponIndex].gameObject.transform.RotateAround(
@@ -700,7 +700,7 @@ public class SelectWeaponMenu : MonoBehaviour
         {
             m_isDragging = false;
             // Resetting the timer restarts the ease from the drag speed back to the idle speed.
-            m_rotateNum0 = 0;
+            m_rotateEaseTime = 0;
         }
     }
 
