@@ -189,20 +189,20 @@ public class MissionDescriptionView : MonoBehaviour
         {
             recommandView1, recommandView2, recommandView3, recommandView4
         };
-        int num = 0;
+        int count = 0;
         // The first pass counts matches to size the array exactly; the second pass fills it with
         // the same test, so both tests must stay identical.
         for (int i = 0; i < NUM_RECOMMAND_VIEW; ++i)
         {
             if (allViews[i].gameObject.activeSelf && allViews[i].recData.badge != UIRecommandView.BadgeType.Green)
-                ++num;
+                ++count;
         }
-        UIRecommandView[] views = new UIRecommandView[num];
-        num = 0;
+        UIRecommandView[] views = new UIRecommandView[count];
+        count = 0;
         for (int i = 0; i < NUM_RECOMMAND_VIEW; ++i)
         {
             if (allViews[i].gameObject.activeSelf && allViews[i].recData.badge != UIRecommandView.BadgeType.Green)
-                views[num++] = allViews[i];
+                views[count++] = allViews[i];
         }
 
         // An empty array means every shown recommendation is met (or none is shown); the caller
