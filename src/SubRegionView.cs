@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Security.Cryptography;
 
 /// <summary>
 /// One chapter page: lists its missions, totals their stars and tracks the selected mission.
