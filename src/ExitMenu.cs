@@ -23,7 +23,7 @@ public class ExitMenu : MonoBehaviour {
 		// Skipped if an exit or settings menu is already open, preventing stacked dialogs.
 		if (GameObject.Find ("ExitMenu(Clone)") == null&& GameObject.Find ("SetMenu(Clone)") == null) {
 			GameObject exitMenuPrefab = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset ("Prefabs/Menus/ExitMenu", typeof(GameObject));
-			GameObject recharg = NGUITools.AddChild (GameObject.Find ("UI Root"), exitMenuPrefab);
+			NGUITools.AddChild (GameObject.Find ("UI Root"), exitMenuPrefab);
 		}
 	}
 

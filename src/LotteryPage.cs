@@ -188,7 +188,7 @@ public class LotteryPage : MonoBehaviour {
 
     public static void Creat() {
         GameObject obj = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/LotteryPage", typeof(GameObject));
-        GameObject newObj = NGUITools.AddChild(GameObject.Find("UI Root"), obj);
+        NGUITools.AddChild(GameObject.Find("UI Root"), obj);
 
     }
 

@@ -37,6 +37,6 @@ public class MultPane : SingletonMonoBehaviour<MultPane>
     {
         // Adds a hidden pane under the UI root; Start hides it until show gets a positive time.
         GameObject getGiftPrfb = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/MultPane", typeof(GameObject));
-        GameObject getGiftClone = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, getGiftPrfb);
+        NGUITools.AddChild(Main.Instance.UIRoot.gameObject, getGiftPrfb);
     }
 }

@@ -69,7 +69,7 @@ public class TurnSpeedSet : MonoBehaviour
 		// Opens the settings menu only when neither it nor the exit menu is already present.
 		if (GameObject.Find ("SetMenu(Clone)") == null && GameObject.Find("ExitMenu(Clone)")== null) {
 			GameObject gameObj = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset ("Prefabs/Menus/SetMenu", typeof(GameObject));
-			GameObject menu = NGUITools.AddChild (SingletonMonoBehaviour<Main>.Instance.UIRoot.gameObject, gameObj);
+			NGUITools.AddChild (SingletonMonoBehaviour<Main>.Instance.UIRoot.gameObject, gameObj);
 		}
 	}
 

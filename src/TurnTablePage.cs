@@ -23,7 +23,7 @@ public class TurnTablePage : MonoBehaviour {
 		if(isShow == false){
 			isShow = true;
 			GameObject tmpObj = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset("Prefabs/Menus/TurnTablePage", typeof(GameObject));
-			GameObject tmpMenu = NGUITools.AddChild(SingletonMonoBehaviour<Main>.Instance.UIRoot.gameObject, tmpObj);
+			NGUITools.AddChild(SingletonMonoBehaviour<Main>.Instance.UIRoot.gameObject, tmpObj);
 		}
 	}
 

@@ -8,7 +8,7 @@ public class VideoToolPage : MonoBehaviour {
 		// The page opens only when the remote value is exactly "1".
 		if (UmengGame.GetConfigParamForKey ("VideoTool") == "1") {
 			GameObject gameObj = (GameObject)SingletonMonoBehaviour<Main>.Instance.ResourceManager.LoadAsset ("Prefabs/Menus/VideoToolPage", typeof(GameObject));
-			GameObject menu = NGUITools.AddChild (SingletonMonoBehaviour<Main>.Instance.UIRoot.gameObject, gameObj);
+			NGUITools.AddChild (SingletonMonoBehaviour<Main>.Instance.UIRoot.gameObject, gameObj);
 		}
 	}
 
