@@ -164,12 +164,12 @@ public class UpgradeUIController : MonoBehaviour
 			Vector3 objLocalPos		= panelTransform.InverseTransformPoint(obj.transform.position);
 			
 			Vector3 distanceVec		= objLocalPos - localCenter;
-			float mindDistance		= Mathf.Abs(distanceVec.magnitude);
+			float distance		= Mathf.Abs(distanceVec.magnitude);
 			
 			// A strict comparison means the earlier option wins a tie.
-			if(minDistance > mindDistance)
+			if(minDistance > distance)
 			{
-				minDistance = mindDistance;
+				minDistance = distance;
 				closestObj = obj;
 			}
 		}
