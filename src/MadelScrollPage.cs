@@ -21,7 +21,7 @@ public class MadelScrollPage : MonoBehaviour {
     void Start () {
         MadelData = Main.Instance.MadelDataManager;
         panelList = new List<UnitPanel>();
-        int bin = 0;
+        int earnedCount = 0;
         for (int i = 0; i < 50; ++i)
         {
             UnitPanel clone;
@@ -60,12 +60,12 @@ public class MadelScrollPage : MonoBehaviour {
                 // Stage 1 and 2 both count as earned, claimed or not.
                 if (MadelData.madelDataUnit[i].stage > 0)
                 {
-                    ++bin;
+                    ++earnedCount;
                 }
             }
             // The total is fixed at 50 whatever the config holds, and is rewritten on each pass,
             // so only the last write stays.
-            TotalMadelCount.text = string.Empty + bin + "/50";
+            TotalMadelCount.text = string.Empty + earnedCount + "/50";
             panelList.Add(clone);
         }
 
