@@ -254,15 +254,15 @@ public class MadelDataManager
 	public int GetNewMadelCount()
 	{
 		PlayerData playerData = Main.Instance.PlayerData ;
-		int i = 0;
+		int count = 0;
 		if(madelDataUnit != null)
 		for(int j = 0 ; j < madelDataUnit.Count ; ++j)
 		{
 			if(madelDataUnit[j].currentcount >= madelDataUnit[j].needcount && playerData.GetMadelGot(string.Empty + j) == false)
 			{
-				++i;
+				++count;
 			}
 		}
-		return i ;
+		return count ;
 	}
 }
