@@ -36,7 +36,7 @@ public class MultPane : SingletonMonoBehaviour<MultPane>
     public static void Create()
     {
         // Adds a hidden pane under the UI root; Start hides it until show gets a positive time.
-        GameObject getGiftPrfb = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/MultPane", typeof(GameObject));
-        NGUITools.AddChild(Main.Instance.UIRoot.gameObject, getGiftPrfb);
+        GameObject multPanePrefab = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/MultPane", typeof(GameObject));
+        NGUITools.AddChild(Main.Instance.UIRoot.gameObject, multPanePrefab);
     }
 }
