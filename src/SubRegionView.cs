@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Security.Cryptography;
 
 /// <summary>
 /// One chapter page: lists its missions, totals their stars and tracks the selected mission.
@@ -162,11 +161,10 @@ public class SubRegionView : MonoBehaviour
 						if( lockedMissionFound )
 						{
 							showUnlockDetail = true;
-							string[] strArray =  preReqs;
 
-							for( int i2 = 0; i2 < strArray.Length; i2++ )
+							for( int j = 0; j < preReqs.Length; j++ )
 							{
-								MissionData preMission = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetMissionData(strArray[i2]);
+								MissionData preMission = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetMissionData(preReqs[j]);
 								if( preMission != null )
 								{
 									string[] arrayUnlocks = preMission.Unlocks;
@@ -174,9 +172,9 @@ public class SubRegionView : MonoBehaviour
 									// Searches the first prerequisite found in config for an
 									// unlock entry naming this mission; unlock is null when none
 									// matches.
-									for(int i3 = 0 ; i3 < arrayUnlocks.Length; i3++ )
+									for(int k = 0 ; k < arrayUnlocks.Length; k++ )
 									{
-										unlock = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetUnlockData(arrayUnlocks[i3]);
+										unlock = SingletonMonoBehaviour<ConfigDataManager>.Instance.GetUnlockData(arrayUnlocks[k]);
 										if( unlock != null && unlock.Mission == allMission.data.Name)
 										{
 											break;
@@ -276,7 +274,7 @@ public class SubRegionView : MonoBehaviour
 		this._selectMissionIdx = grid.GetIndex(trans);
 		missionDescriptionView.Init ( _missions[_selectMissionIdx].data );
 
-		MissionView view = trans.GetComponent<MissionView>() as MissionView;
+		MissionView view = trans.GetComponent<MissionView>();
 		UIWidget widget = view.bg.GetComponent<UIWidget>();
 		Debug.Log("selectIndicator = " + selectIndicator);
 		// Moves the shared selection frame under the clicked mission image and sizes it to that
