@@ -10,15 +10,15 @@ public class ExplodersGroup : SingletonMonoBehaviour<ExplodersGroup>
 	{
 		for (int i = 0; i < this.ExploderList.Count; i++)
 		{
-			GameObject gameObject = this.ExploderList[i];
-			if (gameObject != null)
+			GameObject exploderObject = this.ExploderList[i];
+			if (exploderObject != null)
 			{
-				float num = Vector3.Distance(gameObject.transform.position, bombPoint);
-				if (num < exploder_dis)
+				float distance = Vector3.Distance(exploderObject.transform.position, bombPoint);
+				if (distance < exploder_dis)
 				{
 					// Chained explosives go off later the farther they are, 0.05 s per unit of
 					// distance, so one 10 units away fires after 0.5 s.
-					gameObject.GetComponent<Exploder>().BombDelay(num * 0.05f);
+					exploderObject.GetComponent<Exploder>().BombDelay(distance * 0.05f);
 				}
 			}
 		}
@@ -26,30 +26,30 @@ public class ExplodersGroup : SingletonMonoBehaviour<ExplodersGroup>
 		// damage units below.
 		if (bombType == Exploder.BombType.ToEnemy)
 		{
-			CarHit[] array = UnityEngine.Object.FindObjectsOfType<CarHit>();
-			for (int j = 0; j < array.Length; j++)
+			CarHit[] cars = UnityEngine.Object.FindObjectsOfType<CarHit>();
+			for (int j = 0; j < cars.Length; j++)
 			{
-				if (array[j].fire)
+				if (cars[j].fire)
 				{
-					float num2 = Vector3.Distance(bombPoint, array[j].fire.transform.position);
-					if (num2 < unit_dis)
+					float distance = Vector3.Distance(bombPoint, cars[j].fire.transform.position);
+					if (distance < unit_dis)
 					{
 						// The huge damage value is meant to destroy the car outright in one hit.
-						array[j].Hit(100000f);
+						cars[j].Hit(100000f);
 					}
 				}
 			}
-			FracturedChunk[] array2 = UnityEngine.Object.FindObjectsOfType<FracturedChunk>();
-			for (int k = 0; k < array2.Length; k++)
+			FracturedChunk[] chunks = UnityEngine.Object.FindObjectsOfType<FracturedChunk>();
+			for (int k = 0; k < chunks.Length; k++)
 			{
 				// Player-owned chunks and chunks already broken are skipped, so a chunk is never
 				// destructed twice.
-				if (!array2[k].isPlayer && !array2[k].isBreak)
+				if (!chunks[k].isPlayer && !chunks[k].isBreak)
 				{
-					float num3 = Vector3.Distance(bombPoint, array2[k].transform.position);
-					if (num3 < unit_dis)
+					float distance = Vector3.Distance(bombPoint, chunks[k].transform.position);
+					if (distance < unit_dis)
 					{
-						array2[k].DoDestruct();
+						chunks[k].DoDestruct();
 					}
 				}
 			}
@@ -136,14 +136,14 @@ public class ExplodersGroup : SingletonMonoBehaviour<ExplodersGroup>
 
 	public bool BombCheckUnitAround(Vector3 bombPoint)
 	{
-		foreach (UnitSpace.Unit current in ListedMonoBehaviour<UnitSpace.Unit>.All)
+		foreach (UnitSpace.Unit unit in ListedMonoBehaviour<UnitSpace.Unit>.All)
 		{
-			if (!current.isDead)
+			if (!unit.isDead)
 			{
-				float num = Vector3.Distance(current.gameObject.transform.position, bombPoint);
+				float distance = Vector3.Distance(unit.gameObject.transform.position, bombPoint);
 				// A fixed 5 unit radius, not a parameter; it returns true on the first living unit
 				// found.
-				if (num < 5f)
+				if (distance < 5f)
 				{
 					return true;
 				}
