@@ -59,17 +59,17 @@ public class Exploder : MonoBehaviour {
 		if(!is_bombed){
 			is_bombed = true;
 			
-			GameObject ob4 = Instantiate(Resources.Load("Prefabs/BombCenter")) as GameObject;
-			ob4.name = "BombCenter";
-			ob4.transform.position = transform.position;			
-			Destroy(ob4 , 0.5f);
+			GameObject bombCenter = Instantiate(Resources.Load("Prefabs/BombCenter")) as GameObject;
+			bombCenter.name = "BombCenter";
+			bombCenter.transform.position = transform.position;			
+			Destroy(bombCenter , 0.5f);
 	
 			if(m_ground != null){
 				SingletonMonoBehaviour<EffectsManager>.Instance.SpawnDecal("Decal/GroundGrey", m_ground.gameObject, m_hit.point, m_hit.normal);
 			}
 
 			SingletonMonoBehaviour<ExplodersGroup>.Instance.BombCheckAround(transform.position, 0, bombDistance, bombFrom, bombType);			
-			float offset = -1;
+			float heightOffset = -1;
 			float life_span = 3;
 			string ef="Kill_Shot_FX/Prefabs/AttackFX/ExplosionFX";
 			// Overrides the previous line, so the smoke-ground effect is the default.
@@ -85,13 +85,13 @@ public class Exploder : MonoBehaviour {
 				SoundManager.PlaySFX(SingletonMonoBehaviour<DHSound>.Instance.Effect_Bomb);
 				// Normal blasts sit at ground level and live 10 seconds; others are lowered 1 unit
 				// and live 3.
-				offset=0;
+				heightOffset=0;
 				life_span =10;
 			}
 			
 			GameObject expl = SingletonMonoBehaviour<ResourcePool>.Instance.Activate(ef);
 			if(expl!=null){
-				expl.transform.position = transform.position + new Vector3(0 , offset , 0);
+				expl.transform.position = transform.position + new Vector3(0 , heightOffset , 0);
 				expl.transform.LookAt(Camera.main.transform);
 				
 				SimpleMover sm = expl.GetComponent<SimpleMover>();
