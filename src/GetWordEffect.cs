@@ -29,8 +29,8 @@ public class GetWordEffect : MonoBehaviour {
         if (tmp != null) {
             Destroy(tmp);
         }
-        GameObject obj = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/GetWordEffect", typeof(GameObject));
-        GameObject newObj = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, obj);
+        GameObject prefab = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/GetWordEffect", typeof(GameObject));
+        GameObject newObj = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, prefab);
         newObj.name = "GetWordEffect";
         newObj.GetComponent<GetWordEffect>().label.text = text;
     }

@@ -6,8 +6,8 @@ public class HitBlood : MonoBehaviour {
     public GameObject hitTexture;
 
     public static void Creat(Vector3 point) {
-        GameObject obj = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/HitBlood", typeof(GameObject));
-        GameObject newObj = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, obj);
+        GameObject prefab = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/HitBlood", typeof(GameObject));
+        GameObject newObj = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, prefab);
         
         HitBlood hit = newObj.GetComponent<HitBlood>();
         Vector3 pos = EnemyHealthBar.WorldToUI(point);

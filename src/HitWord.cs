@@ -72,8 +72,8 @@ public class HitWord : MonoBehaviour {
         if (hit != null) {
             Destroy(hit);
         }
-        GameObject obj = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/HitWord", typeof(GameObject));
-        GameObject newObj = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, obj);
+        GameObject prefab = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/HitWord", typeof(GameObject));
+        GameObject newObj = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, prefab);
         hit = newObj;
         HitWord hitWorld = hit.GetComponent<HitWord>();
         hitWorld.Init(type, count);
