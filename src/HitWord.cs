@@ -75,8 +75,8 @@ public class HitWord : MonoBehaviour {
         GameObject prefab = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/HitWord", typeof(GameObject));
         GameObject newObj = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, prefab);
         hit = newObj;
-        HitWord hitWorld = hit.GetComponent<HitWord>();
-        hitWorld.Init(type, count);
+        HitWord hitWord = hit.GetComponent<HitWord>();
+        hitWord.Init(type, count);
     }
 
 }
