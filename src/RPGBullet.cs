@@ -30,9 +30,9 @@ public class RPGBullet : MonoBehaviour
         transform.localEulerAngles = transform.localEulerAngles + new Vector3(0, 90, 0);
         bulletBox.transform.LookAt(tarPoint);
 
-        GameObject prefab = SingletonMonoBehaviour<ResourcePool>.Instance.Activate("Kill_Shot_FX/Prefabs/AttackFX/TankFX_Trail");
-        prefab.transform.position = transform.position;
-        prefab.transform.parent = transform;
+        GameObject trail = SingletonMonoBehaviour<ResourcePool>.Instance.Activate("Kill_Shot_FX/Prefabs/AttackFX/TankFX_Trail");
+        trail.transform.position = transform.position;
+        trail.transform.parent = transform;
     }
 
     /// <summary>
