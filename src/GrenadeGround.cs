@@ -13,9 +13,9 @@ public class GrenadeGround : MonoBehaviour {
 		// Faces the marker's forward axis upward so it lies flat on the ground.
 		g.transform.forward= Vector3.up;
 		g.transform.position = position;
-		GrenadeGround j  = g.GetComponent<GrenadeGround>();
+		GrenadeGround grenadeGround = g.GetComponent<GrenadeGround>();
 
-		j.Init(destroyTime);
+		grenadeGround.Init(destroyTime);
 	}
 
 	public void Init(float destroyTime){
