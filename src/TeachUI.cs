@@ -76,10 +76,10 @@ public class TeachUI: MonoBehaviour
             SelectMission.SetActive(false);
 
             SelectEnter.SetActive(true);
-            GameObject locals = teachMenu.topMenu.weaponPage.gameObject;
+            GameObject weaponPage = teachMenu.topMenu.weaponPage.gameObject;
             // The start button here is looked up under weaponPage, and the UILevel branch looks it
             // up under missionPanel; both need a child named Btn_StartMission.
-            SelectEnter.transform.position = locals.FindChildByName("Btn_StartMission").transform.position + new Vector3(0f, 0.1f, 0f);
+            SelectEnter.transform.position = weaponPage.FindChildByName("Btn_StartMission").transform.position + new Vector3(0f, 0.1f, 0f);
         }
         else if(Main.Instance.TeachManager.State == TeachManager.TeachState.UIPlayer)
         {
@@ -99,8 +99,8 @@ public class TeachUI: MonoBehaviour
 
             
             SelectEnter.SetActive(true);
-            GameObject locals = teachMenu.topMenu.MainMenu.missionPanel.gameObject;
-            SelectEnter.transform.position = locals.FindChildByName("Btn_StartMission").transform.position + new Vector3(0f, 0.1f, 0f);
+            GameObject missionPanel = teachMenu.topMenu.MainMenu.missionPanel.gameObject;
+            SelectEnter.transform.position = missionPanel.FindChildByName("Btn_StartMission").transform.position + new Vector3(0f, 0.1f, 0f);
             teachMenu.soundManager.playSound("TeachUI4");
         }
         else if (Main.Instance.TeachManager.State == TeachManager.TeachState.UIEnter)
