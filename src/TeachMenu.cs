@@ -152,11 +152,11 @@ public class TeachMenu : SingletonMonoBehaviour<TeachMenu>
                 // Unity's bool conversion also treats a destroyed target as false.
                 if ( (bool)target == true )
                 {
-                    GameObject player = Main.Instance.Player.playerCamera.gameObject;
-                    Vector3 ta = target.transform.position + new Vector3( 0.1f, 0.8f, 0 );
+                    GameObject playerCamera = Main.Instance.Player.playerCamera.gameObject;
+                    Vector3 aimPoint = target.transform.position + new Vector3( 0.1f, 0.8f, 0 );
                     // Lerping forward by deltaTime/4 slowly turns the camera toward the target,
                     // about 0.4% of the remaining angle per frame at 60 fps.
-                    player.transform.forward = Vector3.Lerp( player.transform.forward, ta - player.transform.position, Time.deltaTime / 4f );
+                    playerCamera.transform.forward = Vector3.Lerp( playerCamera.transform.forward, aimPoint - playerCamera.transform.position, Time.deltaTime / 4f );
                     if ( target.isDead )
                     {
                         teachManager.State = TeachManager.TeachState.Slow;
@@ -194,9 +194,9 @@ public class TeachMenu : SingletonMonoBehaviour<TeachMenu>
             {
                 if ( target != null )
                 {
-                    GameObject player = Main.Instance.Player.playerCamera.gameObject;
-                    Vector3 ta = target.transform.position + new Vector3( 0.1f, 0.8f, 0 );
-                    player.transform.forward = Vector3.Lerp( player.transform.forward, ta - player.transform.position, Time.deltaTime / 4f );
+                    GameObject playerCamera = Main.Instance.Player.playerCamera.gameObject;
+                    Vector3 aimPoint = target.transform.position + new Vector3( 0.1f, 0.8f, 0 );
+                    playerCamera.transform.forward = Vector3.Lerp( playerCamera.transform.forward, aimPoint - playerCamera.transform.position, Time.deltaTime / 4f );
                     if ( target.isDead )
                     {
                         teachManager.State = TeachManager.TeachState.Slow;
