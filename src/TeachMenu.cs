@@ -586,9 +586,9 @@ public class TeachMenu : SingletonMonoBehaviour<TeachMenu>
     /// </summary>
     void OnRegionLoadedNext()
     {
-        bool m_playerCreated = (Main.Instance.Player != null);
+        bool playerCreated = (Main.Instance.Player != null);
 
-        if ( m_playerCreated )
+        if ( playerCreated )
         {
             Main.Instance.RestorePlayerVisuals();
         }
@@ -596,7 +596,7 @@ public class TeachMenu : SingletonMonoBehaviour<TeachMenu>
         {
             Main.Instance.CreatePlayer( () =>
             {
-                m_playerCreated = true;
+                playerCreated = true;
             } );
         }
         teachPhone.LoadingPage.gameObject.SetActive( false );

@@ -28,14 +28,14 @@ public class _Editor : MonoBehaviour
 	
 	void OnRegionLoaded()
 	{
-		bool m_playerCreated = SingletonMonoBehaviour<Main>.Instance.Player != null;
-        if (m_playerCreated)
+		bool playerCreated = SingletonMonoBehaviour<Main>.Instance.Player != null;
+        if (playerCreated)
         {
             SingletonMonoBehaviour<Main>.Instance.RestorePlayerVisuals();
         }
         else
         {
-            SingletonMonoBehaviour<Main>.Instance.CreatePlayer(() => m_playerCreated = true);
+            SingletonMonoBehaviour<Main>.Instance.CreatePlayer(() => playerCreated = true);
         }
 
 		hudMenu.gameObject.SetActive(true);
