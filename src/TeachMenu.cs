@@ -35,11 +35,11 @@ public class TeachMenu : SingletonMonoBehaviour<TeachMenu>
 
     private float startTime;
 
-    private int teachOneEnemyid;
     /// <summary>
     /// Holds the index into NavigationPath.Instance.spawnNodes of the last spawn node switched on
     /// during OtherShoot; it starts at 1 when that state begins.
     /// </summary>
+    private int teachOneEnemyid;
     void Start()
     {
     }
