@@ -60,14 +60,14 @@ public class TeachSniper: MonoBehaviour
             {
                 // Local position is read after the world position is set, so the bounds below are
                 // in the bracket parent's UI units.
-                Vector3 pos1 = bracket.transform.localPosition;
+                Vector3 bracketPos = bracket.transform.localPosition;
 
                 //准备瞄准
                 if (Main.Instance.TeachManager.State == TeachManager.TeachState.SniperAim)
                 {
                     // The target counts as centred when the bracket is within ±15 horizontally and
                     // ±60 vertically; only then does the hand point at the fire button.
-                    if (pos1.x < 15f && pos1.x > -15f && pos1.y < 60f && pos1.y > -60f)
+                    if (bracketPos.x < 15f && bracketPos.x > -15f && bracketPos.y < 60f && bracketPos.y > -60f)
                     {
                         selectHand.gameObject.SetActive(true);
                         selectHand.transform.position = teachMenu.HUDMenu.shootButton.transform.position;
