@@ -595,7 +595,7 @@ public class BulletCameraNew : MonoBehaviour
 				}
 				if(m_realTimeAccum > 2 &&!isMenu){
 					Main.Instance.Player.control.Notify_StartBulletTime();
-					KTPlayerCamera.Instance.fovControl.Fov = 60.0f;
+					KTPlayerCamera.Instance.fovControl.Fov = KTPlayerCamera.ThirdPersonFov;
 				isMenu = true;
 						//镜头移动
 						Vector3 v = transform.position;

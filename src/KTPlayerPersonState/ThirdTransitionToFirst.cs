@@ -19,7 +19,7 @@ namespace KTPlayerPersonState
             float fov	= SingletonMonoBehaviour<KTPlayerCamera>.Instance.fovControl.CalcFovFromPower(Owner.weapon.Sight.Power);
 			// FOV is capped at 60 so a weak sight never zooms out past that; the 0.3 s transition
 			// also drives the rotation blend in Update.
-			SingletonMonoBehaviour<KTPlayerCamera>.Instance.FovTransitionTo(Mathf.Min(fov, 60), 0.3f);
+			SingletonMonoBehaviour<KTPlayerCamera>.Instance.FovTransitionTo(Mathf.Min(fov, KTPlayerCamera.ThirdPersonFov), 0.3f);
 
 			// Rotation endpoints are captured once at entry, so later camera movement during the
 			// transition is not followed.
@@ -36,7 +36,7 @@ namespace KTPlayerPersonState
                 Owner.animator.SetBool(KTAnimHash.standBool, true);
 
                 float fov	= SingletonMonoBehaviour<KTPlayerCamera>.Instance.fovControl.CalcFovFromPower(Owner.weapon.Sight.Power);
-			    SingletonMonoBehaviour<KTPlayerCamera>.Instance.FovTransitionTo(Mathf.Min(fov, 60), 0.3f);
+			    SingletonMonoBehaviour<KTPlayerCamera>.Instance.FovTransitionTo(Mathf.Min(fov, KTPlayerCamera.ThirdPersonFov), 0.3f);
 
 			    _to		= SingletonMonoBehaviour<KTPlayerCamera>.Instance.transform.rotation;
 			    _from	= Owner.player.transform.rotation;
