@@ -344,7 +344,7 @@ public class BulletCameraNew : MonoBehaviour
 
 				m_refocusOnAnimalTimer.Update(deltaTime);
 				cameraPosition = Vector3.Lerp(m_startPosition, targetPosition, m_refocusOnAnimalTimer );
-				m_lookTarget = Vector3.Lerp( m_lookTargetStart, m_animalBoundsCenter_Look, (float) m_refocusOnAnimalTimer );
+				m_lookTarget = Vector3.Lerp( m_lookTargetStart, m_animalBoundsCenter_Look, m_refocusOnAnimalTimer );
 			}
 			slowtime += Time.deltaTime/Time.timeScale;
 			// At 1.3 s, game speed ramps back to normal over 0.1 s, and the scream and fall sounds
@@ -370,7 +370,7 @@ public class BulletCameraNew : MonoBehaviour
 			if( m_bullet )
 			{
 				Vector3 bulletPos = m_bullet.transform.position;
-				m_lookTarget = bulletPos + (m_hitPosition - bulletPos).normalized * (float) m_lookAheadDist;
+				m_lookTarget = bulletPos + (m_hitPosition - bulletPos).normalized * m_lookAheadDist;
 				m_bullet.transform.position = Vector3.Lerp( m_bulletStartPosition, m_hitPosition, m_bulletInterp.Get() );
 			}
 			

@@ -13,7 +13,7 @@ public class HitBlood : MonoBehaviour {
         Vector3 pos = EnemyHealthBar.WorldToUI(point);
         hit.hitPoint.transform.LookAt(pos);
 
-        float health = (float)Main.Instance.Player.health/(float)Main.Instance.Player.healthMax;
+        float health = Main.Instance.Player.health/Main.Instance.Player.healthMax;
         if (health > 0.3f) {
             hit.hitTexture.SetActive(false);
         }

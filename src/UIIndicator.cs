@@ -6,7 +6,7 @@ public class UIIndicator : MonoBehaviour
 
 	private void Awake()
 	{
-		UIWidget widget = GetComponent<UIWidget>() as UIWidget;
+		UIWidget widget = GetComponent<UIWidget>();
 
 		this.Init(new Vector3(widget.width, widget.height));
 	}
@@ -16,14 +16,14 @@ public class UIIndicator : MonoBehaviour
 	/// </summary>
 	public void Init(Vector2 size)
 	{
-		UIWidget widget = GetComponent<UIWidget>() as UIWidget;
+		UIWidget widget = GetComponent<UIWidget>();
 		widget.width = (int)size.x;
 		widget.height = (int)size.y;
 
 		for( int i = 0 ; i < 4; i++ )
 		{
 			Transform child = transform.GetChild(i);
-			UIAnchor anchor = child.GetComponent<UIAnchor>() as UIAnchor;
+			UIAnchor anchor = child.GetComponent<UIAnchor>();
 			anchor.enabled = true;
 		}
 	}
