@@ -599,11 +599,10 @@ public class BulletCameraNew : MonoBehaviour
 				isMenu = true;
 						//镜头移动
 						Vector3 v = transform.position;
-						Vector3 m_p = shootPoint;
-						float d = Vector3.Distance(v,m_p);
+						float d = Vector3.Distance(v,shootPoint);
 						// Puts the camera 5 units from the shoot point along the original line of
 						// sight; d is under 10 here, and a zero distance would divide by zero.
-						transform.position = m_p - 5*(m_p-v)/d ;
+						transform.position = shootPoint - 5*(shootPoint-v)/d ;
 						var curUI = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/CloseShootMenu", typeof(GameObject));
 						movie_ui =  Instantiate(curUI) as GameObject;
 						if(m_target.GetComponent<Unit>().prop.type == UnitProp.Type.Hostage)
