@@ -97,8 +97,6 @@ public class CameraRotate : MonoBehaviour
 		float deltaAngle = -(2.0f*Mathf.PI)*(Time.deltaTime)/m_lookAroundTime;
 		angle = angle + deltaAngle;
 		
-		float theta = -0.5f * Mathf.PI;
-		
 		transform.position = calPosition(angle) + m_lookingPoint;
 		transform.LookAt(m_lookingPoint);
 	}
