@@ -18,16 +18,16 @@ public class GetWordEffect : MonoBehaviour {
     }
 
     public static void DestoryGetWord() {
-        GameObject tmp = GameObject.Find("GetWordEffect");
-        if (tmp != null) {
-            Destroy(tmp);
+        GameObject existing = GameObject.Find("GetWordEffect");
+        if (existing != null) {
+            Destroy(existing);
         }
     }
 
     public static void Creat(string text) {
-        GameObject tmp = GameObject.Find("GetWordEffect");
-        if (tmp != null) {
-            Destroy(tmp);
+        GameObject existing = GameObject.Find("GetWordEffect");
+        if (existing != null) {
+            Destroy(existing);
         }
         GameObject prefab = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/GetWordEffect", typeof(GameObject));
         GameObject newObj = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, prefab);
