@@ -328,13 +328,13 @@ public class TeachMenu : SingletonMonoBehaviour<TeachMenu>
             soundManager.playSound( "TeachOneAim2" );
             teachManager.State = TeachManager.TeachState.Aim;
 
-            var markPos = HUDMenu.ContralMark.gameObject;
-            markPos.SetActive( true );
+            var mark = HUDMenu.ContralMark.gameObject;
+            mark.SetActive( true );
             teachOperatePane.backBlack.gameObject.SetActive( false );
             teachOperatePane.touchWord.gameObject.SetActive( false );
             teachOperatePane.titlePane.gameObject.FindChildByName( "Label" ).GetComponent<UILabel>().text = Localization.Get("瞄准，射击");
             teachOperatePane.fingerMove.gameObject.SetActive( true );
-            teachOperatePane.fingerMove.gameObject.transform.position = markPos.transform.position;
+            teachOperatePane.fingerMove.gameObject.transform.position = mark.transform.position;
             teachOperatePane.panel.depth = 200;
             // Unit.All must hold at least one unit here; the first one is the scripted target.
             target = Unit.All[ 0 ];
