@@ -344,7 +344,7 @@ public class BulletCameraNew : MonoBehaviour
 
 				m_refocusOnAnimalTimer.Update(deltaTime);
 				cameraPosition = Vector3.Lerp(m_startPosition, targetPosition, m_refocusOnAnimalTimer );
-				m_lookTarget = Vector3.Lerp( m_lookTargetStart, m_animalBoundsCenter_Look, (float) m_refocusOnAnimalTimer );
+				m_lookTarget = Vector3.Lerp( m_lookTargetStart, m_animalBoundsCenter_Look, m_refocusOnAnimalTimer );
 			}
 			slowtime += Time.deltaTime/Time.timeScale;
 			// At 1.3 s, game speed ramps back to normal over 0.1 s, and the scream and fall sounds
@@ -370,7 +370,7 @@ public class BulletCameraNew : MonoBehaviour
 			if( m_bullet )
 			{
 				Vector3 bulletPos = m_bullet.transform.position;
-				m_lookTarget = bulletPos + (m_hitPosition - bulletPos).normalized * (float) m_lookAheadDist;
+				m_lookTarget = bulletPos + (m_hitPosition - bulletPos).normalized * m_lookAheadDist;
 				m_bullet.transform.position = Vector3.Lerp( m_bulletStartPosition, m_hitPosition, m_bulletInterp.Get() );
 			}
 			
@@ -595,15 +595,14 @@ public class BulletCameraNew : MonoBehaviour
 				}
 				if(m_realTimeAccum > 2 &&!isMenu){
 					Main.Instance.Player.control.Notify_StartBulletTime();
-					KTPlayerCamera.Instance.fovControl.Fov = 60.0f;
+					KTPlayerCamera.Instance.fovControl.Fov = KTPlayerCamera.ThirdPersonFov;
 				isMenu = true;
 						//镜头移动
 						Vector3 v = transform.position;
-						Vector3 m_p = shootPoint;
-						float d = Vector3.Distance(v,m_p);
+						float d = Vector3.Distance(v,shootPoint);
 						// Puts the camera 5 units from the shoot point along the original line of
 						// sight; d is under 10 here, and a zero distance would divide by zero.
-						transform.position = m_p - 5*(m_p-v)/d ;
+						transform.position = shootPoint - 5*(shootPoint-v)/d ;
 						var curUI = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/CloseShootMenu", typeof(GameObject));
 						movie_ui =  Instantiate(curUI) as GameObject;
 						if(m_target.GetComponent<Unit>().prop.type == UnitProp.Type.Hostage)

@@ -6,14 +6,14 @@ public class HitBlood : MonoBehaviour {
     public GameObject hitTexture;
 
     public static void Creat(Vector3 point) {
-        GameObject obj = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/HitBlood", typeof(GameObject));
-        GameObject newObj = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, obj);
+        GameObject prefab = (GameObject)Main.Instance.ResourceManager.LoadAsset("Prefabs/Menus/HitBlood", typeof(GameObject));
+        GameObject newObj = NGUITools.AddChild(Main.Instance.UIRoot.gameObject, prefab);
         
         HitBlood hit = newObj.GetComponent<HitBlood>();
         Vector3 pos = EnemyHealthBar.WorldToUI(point);
         hit.hitPoint.transform.LookAt(pos);
 
-        float health = (float)Main.Instance.Player.health/(float)Main.Instance.Player.healthMax;
+        float health = Main.Instance.Player.health/Main.Instance.Player.healthMax;
         if (health > 0.3f) {
             hit.hitTexture.SetActive(false);
         }

@@ -35,11 +35,11 @@ public class TeachMenu : SingletonMonoBehaviour<TeachMenu>
 
     private float startTime;
 
-    private int teachOneEnemyid;
     /// <summary>
     /// Holds the index into NavigationPath.Instance.spawnNodes of the last spawn node switched on
     /// during OtherShoot; it starts at 1 when that state begins.
     /// </summary>
+    private int teachOneEnemyid;
     void Start()
     {
     }
@@ -152,11 +152,11 @@ public class TeachMenu : SingletonMonoBehaviour<TeachMenu>
                 // Unity's bool conversion also treats a destroyed target as false.
                 if ( (bool)target == true )
                 {
-                    GameObject player = Main.Instance.Player.playerCamera.gameObject;
-                    Vector3 ta = target.transform.position + new Vector3( 0.1f, 0.8f, 0 );
+                    GameObject playerCamera = Main.Instance.Player.playerCamera.gameObject;
+                    Vector3 aimPoint = target.transform.position + new Vector3( 0.1f, 0.8f, 0 );
                     // Lerping forward by deltaTime/4 slowly turns the camera toward the target,
                     // about 0.4% of the remaining angle per frame at 60 fps.
-                    player.transform.forward = Vector3.Lerp( player.transform.forward, ta - player.transform.position, Time.deltaTime / 4f );
+                    playerCamera.transform.forward = Vector3.Lerp( playerCamera.transform.forward, aimPoint - playerCamera.transform.position, Time.deltaTime / 4f );
                     if ( target.isDead )
                     {
                         teachManager.State = TeachManager.TeachState.Slow;
@@ -194,9 +194,9 @@ public class TeachMenu : SingletonMonoBehaviour<TeachMenu>
             {
                 if ( target != null )
                 {
-                    GameObject player = Main.Instance.Player.playerCamera.gameObject;
-                    Vector3 ta = target.transform.position + new Vector3( 0.1f, 0.8f, 0 );
-                    player.transform.forward = Vector3.Lerp( player.transform.forward, ta - player.transform.position, Time.deltaTime / 4f );
+                    GameObject playerCamera = Main.Instance.Player.playerCamera.gameObject;
+                    Vector3 aimPoint = target.transform.position + new Vector3( 0.1f, 0.8f, 0 );
+                    playerCamera.transform.forward = Vector3.Lerp( playerCamera.transform.forward, aimPoint - playerCamera.transform.position, Time.deltaTime / 4f );
                     if ( target.isDead )
                     {
                         teachManager.State = TeachManager.TeachState.Slow;
@@ -328,13 +328,13 @@ public class TeachMenu : SingletonMonoBehaviour<TeachMenu>
             soundManager.playSound( "TeachOneAim2" );
             teachManager.State = TeachManager.TeachState.Aim;
 
-            var markPos = HUDMenu.ContralMark.gameObject;
-            markPos.SetActive( true );
+            var mark = HUDMenu.ContralMark.gameObject;
+            mark.SetActive( true );
             teachOperatePane.backBlack.gameObject.SetActive( false );
             teachOperatePane.touchWord.gameObject.SetActive( false );
             teachOperatePane.titlePane.gameObject.FindChildByName( "Label" ).GetComponent<UILabel>().text = Localization.Get("瞄准，射击");
             teachOperatePane.fingerMove.gameObject.SetActive( true );
-            teachOperatePane.fingerMove.gameObject.transform.position = markPos.transform.position;
+            teachOperatePane.fingerMove.gameObject.transform.position = mark.transform.position;
             teachOperatePane.panel.depth = 200;
             // Unit.All must hold at least one unit here; the first one is the scripted target.
             target = Unit.All[ 0 ];
@@ -586,9 +586,9 @@ public class TeachMenu : SingletonMonoBehaviour<TeachMenu>
     /// </summary>
     void OnRegionLoadedNext()
     {
-        bool m_playerCreated = (Main.Instance.Player != null);
+        bool playerCreated = (Main.Instance.Player != null);
 
-        if ( m_playerCreated )
+        if ( playerCreated )
         {
             Main.Instance.RestorePlayerVisuals();
         }
@@ -596,7 +596,7 @@ public class TeachMenu : SingletonMonoBehaviour<TeachMenu>
         {
             Main.Instance.CreatePlayer( () =>
             {
-                m_playerCreated = true;
+                playerCreated = true;
             } );
         }
         teachPhone.LoadingPage.gameObject.SetActive( false );
